@@ -1,0 +1,5 @@
+namespace GarreBex.Util
+{
+    /// <summary>Handles MCollection.ListChanged.</summary>
+    public delegate void MCollectionEventHandler(object sender, MCollectionEventArgs e);
+}
