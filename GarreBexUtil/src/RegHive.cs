@@ -1,12 +1,10 @@
+using Microsoft.Win32;
+
 namespace GarreBex.Util
 {
-    /// <summary>Registry hive that RegistryWOW6432 opens.</summary>
+    /// <summary>Registry hive that RegistryWOW6432 reads from.</summary>
     public enum RegHive
     {
-        HKEY_CLASSES_ROOT,
-        HKEY_CURRENT_USER,
-        HKEY_LOCAL_MACHINE,
-        HKEY_USERS,
-        HKEY_CURRENT_CONFIG
+        HKEY_LOCAL_MACHINE = RegistryHive.LocalMachine
     }
 }
