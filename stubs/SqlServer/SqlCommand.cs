@@ -41,10 +41,15 @@ namespace System.Data.SqlClient
             int affected = 0;
             SqliteCommand last = run(s => affected += s.ExecuteNonQuery());
             if (last != null)
-            {
-                affected += last.ExecuteNonQuery();
-                last.Dispose();
-            }
+                using (last)
+                    try
+                    {
+                        affected += last.ExecuteNonQuery();
+                    }
+                    catch (SqliteException e)
+                    {
+                        throw SqlException.From(e);
+                    }
             return affected;
         }
 

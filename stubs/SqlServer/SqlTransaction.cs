@@ -32,6 +32,14 @@ namespace System.Data.SqlClient
             done();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            // a transaction left without Commit is rolled back
+            if (disposing && connection != null)
+                Rollback();
+            base.Dispose(disposing);
+        }
+
         private void done()
         {
             if (connection != null && connection.CurrentTransaction == this)

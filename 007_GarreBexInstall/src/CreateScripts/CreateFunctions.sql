@@ -1,0 +1,2 @@
+-- Functions of the garrebex database: the program calls none.
+GO

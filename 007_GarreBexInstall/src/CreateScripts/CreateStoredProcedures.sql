@@ -1,0 +1,2 @@
+-- Stored procedures of the garrebex database: the program calls none.
+GO
