@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace GarreBex.InstrumentPlugins
+{
+    public class Appliances : List<Appliance>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace GarreBex.InstrumentPlugins
+{
+    public class Functions : List<PAT.TestDefinitions.Function>
+    {
+    }
+}
