@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using GarreBex.BusinessLayer.DataLayerControl;
+using GarreBex.InstrumentPlugins.Interfaces;
+
+namespace GarreBex.BusinessLayer
+{
+    /// <summary>
+    /// Captions of function, parameter and check-box function names in the user's language, kept
+    /// in the database table Translations (Name, Language, Caption). The instrument plug-ins bring
+    /// them; a name without a caption in the language is shown as it is.
+    /// </summary>
+    public static class TestLocalization
+    {
+        /// <summary>
+        /// Stores the plug-in's captions, replacing the stored ones of the same name and language.
+        /// </summary>
+        public static bool UpdateTranslations(IInstrumentPlugin plugin)
+        {
+            if (plugin == null || plugin.Translations == null)
+            {
+                return true;
+            }
+            try
+            {
+                DataAccess.InTransaction((connection, transaction) =>
+                {
+                    foreach (GarreBex.InstrumentPlugins.Translation translation in plugin.Translations)
+                    {
+                        foreach (KeyValuePair<string, string> caption in translation.Texts)
+                        {
+                            DataAccess.Execute(connection, transaction, "DELETE FROM Translations WHERE Name = @Name AND Language = @Language",
+                                "@Name", translation.Name, "@Language", caption.Key);
+                            DataAccess.Execute(connection, transaction, "INSERT INTO Translations (Name, Language, Caption) VALUES (@Name, @Language, @Caption)",
+                                "@Name", translation.Name, "@Language", caption.Key, "@Caption", caption.Value);
+                        }
+                    }
+                });
+                return true;
+            }
+            catch (Exception ex)
+            {
+                NLog.LogManager.GetCurrentClassLogger().ErrorException("Storing the translations failed.", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The caption of a name in the current UI language, or the name itself.
+        /// </summary>
+        public static string GetTranslation(string name)
+        {
+            string caption;
+            return name != null && GetTranslations(CultureInfo.CurrentUICulture.Name).TryGetValue(name, out caption) ? caption : name;
+        }
+
+        /// <summary>
+        /// All captions of a language (e.g. "de-DE"): stored for the culture itself, else for its
+        /// neutral language ("de").
+        /// </summary>
+        public static Dictionary<string, string> GetTranslations(string cultureName)
+        {
+            string language = cultureName ?? string.Empty;
+            string neutral = language.Split('-')[0];
+            DataTable table = new DataTable();
+            DataAccess.Fill(table, "SELECT Name, Language, Caption FROM Translations WHERE Language = @Language OR Language = @Neutral",
+                "@Language", language, "@Neutral", neutral);
+            Dictionary<string, string> captions = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (DataRow row in table.Rows)
+            {
+                string name = (string)row["Name"];
+                bool exact = string.Equals((string)row["Language"], language, StringComparison.OrdinalIgnoreCase);
+                if (!row.IsNull("Caption") && (exact || !captions.ContainsKey(name)))
+                {
+                    captions[name] = (string)row["Caption"];
+                }
+            }
+            return captions;
+        }
+    }
+}
