@@ -16,7 +16,11 @@
 // [IF EXISTS (SELECT * FROM sysdatabases WHERE name = 'x')] DROP DATABASE x, SELECT ... FROM sysdatabases.
 // Refused with a SqlException: TOP inside a subquery, IDENTITY on a column that is not the PRIMARY KEY,
 // stored procedures (CommandType.StoredProcedure, EXEC, CREATE PROCEDURE/FUNCTION), other IF forms.
-// Statements of one batch are separated by ';'. Foreign keys are enforced.
+// Statements of one batch are separated by ';'. Foreign keys are enforced. Whole numbers are read as int
+// (SCOPE_IDENTITY() too, which SQL Server gives as decimal). CREATE DATABASE makes no files of its ON/LOG ON
+// clauses (the database is its file in the instance folder); FOR ATTACH copies the .mdf it names (a database
+// file of this stand-in) into the instance folder. Opening master makes the instance folder.
+// The classes are public and compiled into each part that sets <UseSqlServerStandIn> (Directory.Build.props).
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
