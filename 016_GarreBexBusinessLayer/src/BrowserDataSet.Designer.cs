@@ -683,7 +683,7 @@ namespace GarreBex.BusinessLayer {
 
             public global::System.Data.DataView PastAppliances {
                 get {
-                    if (InstrumentPlugin.ShownApplianceProperties.Contains("ApplianceName")) {
+                    if (InstrumentPlugin != null && InstrumentPlugin.ShownApplianceProperties.Contains("ApplianceName")) {
                         this.TestResultCollection.PastAppliances.DefaultView.RowFilter =
                                         string.Format("{0}='{1}'", "ApplianceName", ApplianceName.Replace("'", "''"));
                     }
@@ -710,7 +710,7 @@ namespace GarreBex.BusinessLayer {
                     }
                     this.properties = new global::System.ComponentModel.BindingList<GarreBex.Util.NameValuePair>();
                     this.properties.ListChanged += properties_ListChanged;
-                    foreach (string property in this.SupportedAdditionalProperties) {
+                    foreach (string property in this.SupportedAdditionalProperties ?? new global::System.Collections.Specialized.StringCollection()) {
                         AppliancePropertiesRow row = this.findPropertyRow(property);
                         if (row == null) {
                             row = this.appliancePropertiesTable.NewAppliancePropertiesRow();

@@ -137,7 +137,11 @@ namespace GarreBex.BusinessLayer
             }
             foreach (PremisesRow row in Premises.Where(row => !premisesIds.Contains(row.PremisesId)).ToArray())
             {
-                Premises.Rows.Remove(row);
+                // Removing a building removes its locations with it.
+                if (row.RowState != DataRowState.Detached)
+                {
+                    Premises.Rows.Remove(row);
+                }
             }
             HashSet<int> projectIds = new HashSet<int>(Premises.Select(row => row.ProjectId));
             foreach (ProjectsRow row in Projects.Where(row => !projectIds.Contains(row.ProjectId)

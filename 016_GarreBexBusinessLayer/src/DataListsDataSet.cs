@@ -114,7 +114,7 @@ namespace GarreBex.BusinessLayer
         {
             DataListGroupsRow row = DataListGroups.NewDataListGroupsRow();
             row.Name = name;
-            row.InstrumentName = plugin.Name;
+            row.InstrumentName = plugin?.Name;
             DataListGroups.AddDataListGroupsRow(row);
             Update();
             return row;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using GarreBex.BusinessLayer.DataLayerControl;
+using GarreBex.BusinessLayer.DataSetTableAdapters;
 using NLog;
 
 namespace GarreBex.BusinessLayer
@@ -16,12 +17,6 @@ namespace GarreBex.BusinessLayer
     public class MeasurementsDataSet : DataSet
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
-
-        private static readonly TableAdapter autoTestsAdapter = new TableAdapter("AutoTests", "AutoTestId", "TestCode", "InstrumentName", "Name");
-        private static readonly TableAdapter functionsAdapter = new TableAdapter("Functions", "FunctionId", "ApplianceId", "AutoTestId", "Name", "Status");
-        private static readonly TableAdapter parametersAdapter = new TableAdapter("Parameters", "ParameterId", "FunctionId", "Name", "Value");
-        private static readonly TableAdapter limitsAdapter = new TableAdapter("Limits", "LimitId", "FunctionId", "Name", "Value1", "Value2");
-        private static readonly TableAdapter resultsAdapter = new TableAdapter("Results", "ResultId", "LimitId", "Status", "Value", "Quantity");
 
         public MeasurementsDataSet()
         {
@@ -49,7 +44,7 @@ namespace GarreBex.BusinessLayer
         public void FillAutoTests()
         {
             AutoTests.Clear();
-            DataAccess.Fill(AutoTests, autoTestsAdapter.SelectText(null));
+            DataAccess.Fill(AutoTests, AutoTestsTA.Adapter.SelectText(null));
         }
 
         /// <summary>
@@ -66,11 +61,11 @@ namespace GarreBex.BusinessLayer
             {
                 DataAccess.InTransaction((connection, transaction) =>
                 {
-                    autoTestsAdapter.WriteChanges(AutoTests, connection, transaction);
-                    functionsAdapter.WriteChanges(Functions, connection, transaction);
-                    parametersAdapter.WriteChanges(Parameters, connection, transaction);
-                    limitsAdapter.WriteChanges(Limits, connection, transaction);
-                    resultsAdapter.WriteChanges(Results, connection, transaction);
+                    AutoTestsTA.Adapter.WriteChanges(AutoTests, connection, transaction);
+                    FunctionsTA.Adapter.WriteChanges(Functions, connection, transaction);
+                    ParametersTA.Adapter.WriteChanges(Parameters, connection, transaction);
+                    LimitsTA.Adapter.WriteChanges(Limits, connection, transaction);
+                    ResultsTA.Adapter.WriteChanges(Results, connection, transaction);
                 });
                 AcceptChanges();
                 return true;
@@ -234,5 +229,35 @@ namespace GarreBex.BusinessLayer
         }
 
         #endregion
+    }
+}
+
+namespace GarreBex.BusinessLayer.DataSetTableAdapters
+{
+    // The adapters of the measurement tables (MeasurementsDataSet), named after the tables.
+
+    public class AutoTestsTA
+    {
+        internal static readonly TableAdapter Adapter = new TableAdapter("AutoTests", "AutoTestId", "TestCode", "InstrumentName", "Name");
+    }
+
+    public class FunctionsTA
+    {
+        internal static readonly TableAdapter Adapter = new TableAdapter("Functions", "FunctionId", "ApplianceId", "AutoTestId", "Name", "Status");
+    }
+
+    public class ParametersTA
+    {
+        internal static readonly TableAdapter Adapter = new TableAdapter("Parameters", "ParameterId", "FunctionId", "Name", "Value");
+    }
+
+    public class LimitsTA
+    {
+        internal static readonly TableAdapter Adapter = new TableAdapter("Limits", "LimitId", "FunctionId", "Name", "Value1", "Value2");
+    }
+
+    public class ResultsTA
+    {
+        internal static readonly TableAdapter Adapter = new TableAdapter("Results", "ResultId", "LimitId", "Status", "Value", "Quantity");
     }
 }
