@@ -598,7 +598,7 @@ namespace GarreBex.BusinessLayer {
                 GarreBex.InstrumentPlugins.LimitResults currentLimitResults = null;
                 foreach (TestResultsDataSet.TestResultsRow testResult in this.TestResultCollection.TestResults) {
                     result.AutoTests[0].Code = testResult.TestCode;
-                    if (testResult.FunctionName.Equals(Utility.PlaceholderFunction)) {
+                    if (testResult.FunctionName.Equals(Utility.Constants.PlaceholderFunction)) {
                         continue;
                     }
                     if ((currentFunctionId != testResult.FunctionId)) {

@@ -105,7 +105,7 @@ namespace GarreBex.BusinessLayer
             foreach (TestResultsDataSet.TestResultsRow row in testResults)
             {
                 // Placeholder rows are skipped entirely, and they do not update functionId.
-                if (!row.FunctionName.Equals(Utility.PlaceholderFunction))
+                if (!row.FunctionName.Equals(Utility.Constants.PlaceholderFunction))
                 {
                     if (MString.Equals(row.FunctionName, "RCDt"))
                     {

@@ -450,7 +450,7 @@ namespace GarreBex.Main {
                     if (autoTest.Functions != null && autoTest.Functions.Count != 0) {
                         addFunctions(autoTest.Functions, applianceRow.ApplianceId, autoTestRow.AutoTestId);
                     } else {
-                        addFunction(BusinessLayer.Utility.PlaceholderFunction, applianceRow.ApplianceId, autoTestRow.AutoTestId, Status.NONE);
+                        addFunction(BusinessLayer.Utility.Constants.PlaceholderFunction, applianceRow.ApplianceId, autoTestRow.AutoTestId, Status.NONE);
                     }
                 }
                 #endregion

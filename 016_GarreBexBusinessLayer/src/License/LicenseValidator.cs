@@ -5,7 +5,7 @@ using System.Collections.Specialized;
 using GarreBex.BusinessLayer;
 using GarreBex.InstrumentPlugins; 
 using GarreBex.InstrumentPlugins.Interfaces; 
-using Utility;
+using GarreBex.BusinessLayer.Utility;
 
 namespace GarreBex.BusinessLayer.License
 {
