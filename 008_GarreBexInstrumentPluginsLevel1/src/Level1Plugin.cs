@@ -17,6 +17,7 @@ namespace GarreBex.InstrumentPlugins.Level1
         {
             Name = "Level1";
             Version = new Version("1.0.0.0");
+            setApplianceProperties();
         }
 
         public override Guid Guid

@@ -295,8 +295,8 @@ namespace GarreBex.InstrumentPlugins.Level2 {
       return controlSum == calculatedSum;
     }
     /// <summary>
-    /// Starts at 65535 and subtracts each byte. For example, bytes 0x01 and 0x02 give 65535 - 1 - 2
-    /// = 65532. No modulus is applied.
+    /// Starts at 65535 and subtracts each byte, kept to the 16 bits the record holds. For example,
+    /// bytes 0x01 and 0x02 give 65535 - 1 - 2 = 65532.
     /// </summary>
     protected int calculateChecksum(byte[] data) {
             int val = 65535;
@@ -306,7 +306,7 @@ namespace GarreBex.InstrumentPlugins.Level2 {
                 val -= data[i];
             }
 
-            return val;
+            return val & 0xFFFF;
         }
 
     protected override void parseFunctions(string str, Appliance appliance) {

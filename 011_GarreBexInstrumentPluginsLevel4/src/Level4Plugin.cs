@@ -334,11 +334,10 @@ namespace GarreBex.InstrumentPlugins.Level4
 
 				if (IsReadAdapterData)
 				{
-					// AdapterStatus is not a named group in any of these patterns, so this lookup
-					// depends on PluginHelper. Cases 1 to 3 record which three-phase adapter was
-					// used, and case 3 also selects auto-test code set 1.
+					// The Adapter field's code says which three-phase adapter was used (cases 1 to
+					// 3); case 3 also selects auto-test code set 1.
 					var statusEx = PluginHelper.GetGroupInt(match, "AdapterStatus");
-					switch (PluginHelper.GetGroupInt(match, "AdapterStatus"))
+					switch (PluginHelper.GetGroupInt(match, "Adapter"))
 					{
 						case 0:
 							AutotestcodeIndex = 0;
@@ -624,13 +623,13 @@ namespace GarreBex.InstrumentPlugins.Level4
 		private StoredValue getFuseLimit(Function baseFunction, char fuseCode)
 		{
 			FuseFunction fuse = new FuseFunction();
-			FuseType f = FuseType.None;
-			// The fuse code character is parsed as an enum name or number. A character that is not
-			// defined in FuseType throws. If the current or time value is not in the options list,
-			// its index is -1.
+			FuseType f = FuseType.NO;
+			// The fuse code character is parsed as an enum name or number; a digit gives the fuse
+			// type of that number. If the current or time value is not in the options list, its
+			// index is -1.
 			f = (FuseType)Enum.Parse(typeof(FuseType), fuseCode.ToString());
 			fuse.FuzeType = f;
-			if (f.Equals(FuseType.None)) return null;
+			if (f.Equals(FuseType.NO)) return null;
 
 			fuse.CurrentIndex = Array.IndexOf(fuse.CurrentOptions, baseFunction.Parameters["Current"].Value);
 			fuse.TimeIndex = Array.IndexOf(fuse.TimeOptions, baseFunction.Parameters["Time"].Value);

@@ -953,8 +953,6 @@ namespace GarreBex.InstrumentPlugins.PAT.Definitions
 		#endregion
 
 		#region Protected Fields
-		protected ICommand getInstrumentDataCmd;
-		protected ICommand isInstrumentReadyCmd;
 		private TestDefinitions.Interfaces.IAutoTestDefinition autoTestDefinition;
 		private TestCodeDataProperties testCodeDataProperties;
 		private CheckBoxFunctionProperties checkBoxFunctionProperties;

@@ -64,15 +64,15 @@ namespace GarreBex.InstrumentPlugins.PAT
         /// </summary>
         public static Int32 calculateChecksum(Byte[] data)
         {
-            // The value starts at 0xFFFF and can drop below zero for long data, because no wrap or
-            // mask is applied. For example, bytes 0x01 and 0x02 give 0xFFFC.
+            // The value starts at 0xFFFF and is kept to the 16 bits the record holds. For example,
+            // bytes 0x01 and 0x02 give 0xFFFC.
             Int32 checksum = 0xFFFF;
             
             for (int i = 0; i < data.Length; i++)
             {
                 checksum -= data[i];
             }
-            return checksum;
+            return checksum & 0xFFFF;
         }
 
         public static void addAdditionalProperty(Appliance appliance, Match match, String groupName)
