@@ -2,8 +2,9 @@ namespace GarreBex.BusinessLayer.Properties {
 
     /// <summary>
     /// Settings of the business layer. The connection string of the typed DataSets' adapters comes
-    /// from the application's config file (app.config); the program's start replaces it with the
-    /// one the installer keeps in the registry, when there is one.
+    /// from the applicationSettings section of the program's config file (see app.config; the
+    /// default below without one); the program's start replaces it with the one the installer
+    /// keeps in the registry, when there is one.
     /// </summary>
     public sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
 
@@ -14,7 +15,6 @@ namespace GarreBex.BusinessLayer.Properties {
         }
 
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         [global::System.Configuration.DefaultSettingValueAttribute("Data Source=.\\GARLEVO;Initial Catalog=garrebex;Integrated Security=True")]
         public string ConnectionString {
             get { return ((string)(this["ConnectionString"])); }
