@@ -7,6 +7,10 @@ namespace GarreBex.Main
     {
         Success,
         Failure,
-        Skip
+        Skip,
+        // Names the step control of the program (015 StepControl) counts the items by.
+        Passed = Success,
+        Failed = Failure,
+        Skipped = Skip
     }
 }

@@ -80,11 +80,11 @@ namespace GarreBex.Main.Communication
         {
             StepState ret = base.readInstrumentData(step);
             // Adapter data is read only when the base read succeeded and the plugin supports it;
-            // its status is combined into the step result.
+            // its status then becomes the step result.
             if (ret == StepState.FinishedOK && instrumentPlugin.IsReadAdapterData)
             {
                 PluginStatus pluginStatus = instrumentPlugin.ReadAdapterData(out adapterData);
-                ret &= GetStepState(pluginStatus);
+                ret = GetStepState(pluginStatus);
             }
 
             return ret;

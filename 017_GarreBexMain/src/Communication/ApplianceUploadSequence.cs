@@ -148,6 +148,7 @@ namespace GarreBex.Main.Communication
 		{
 			// The sender starts before the queue is filled and waits until rows come in or reading
 			// finishes.
+			readingFinished = false;
 			Thread sendThread = new Thread((ThreadStart)delegate
 			{
 				send(applianceRows.Count);

@@ -166,12 +166,11 @@ namespace GarreBex.Main.Communication
                     }
                 }
                 OnProgress(storingListStep, ++resultIndex, itemCount, result);
-                // Any result other than Success or Skip marks the whole storing step as finished
-                // with errors.
+                // Any result other than Success or Skip marks the whole storing step as failed.
                 success = success && (result == ThreeStateStatus.Success || result == ThreeStateStatus.Skip);
                 storingListStep.AddExecutionTime();
             }
-            storingListStep.StepState = success ? StepState.FinishedOK : StepState.FinishedWithErrors;
+            storingListStep.StepState = success ? StepState.FinishedOK : StepState.FinishedFailed;
         }
 
         protected override StepState closeConnection(IStep step)

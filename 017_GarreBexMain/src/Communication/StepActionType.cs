@@ -18,6 +18,11 @@ namespace GarreBex.Main.Communication
         /// <summary>
         /// Runs without being shown to the user; in this file it is added with no description.
         /// </summary>
-        BackgroundAction    //action doesn't need display to the user
+        BackgroundAction,   //action doesn't need display to the user
+        /// <summary>
+        /// Name the step control of the program (015 StepControl) uses for the steps with item
+        /// progress: counters, progress bar and elapsed time.
+        /// </summary>
+        Automatic = MultiItemAction
     }
 }

@@ -5,7 +5,7 @@ namespace GarreBex.Main.Communication
     /// </summary>
     public delegate StepState DoWorkDelegate(IStep step);
 
-    public delegate void ProgressEventHandler(object sender, ProgressEventArgs args);
+    // ProgressEventHandler is declared once, beside IStepSequence (IStepSequence.2.cs).
 
     public delegate void StateChangedEventHandler(object sender, StateChangedEventArgs args);
 }

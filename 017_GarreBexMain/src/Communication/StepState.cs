@@ -14,6 +14,16 @@ namespace GarreBex.Main.Communication
         /// <summary>
         /// A finish state kept separate from failure, for when the instrument is not licensed.
         /// </summary>
-        FinishedNotLicensed
+        FinishedNotLicensed,
+
+        // Names the step control of the program (015 StepControl) shows the states by.
+        Ready = Clear,
+        Progress = InProgress,
+        /// <summary>A step that was not run (disabled, or skipped after a failure).</summary>
+        Pending = Skipped,
+        Finished = FinishedOK,
+        /// <summary>A step left out because the user cancelled the sequence.</summary>
+        UserSkipped = Cancelled,
+        Failed = FinishedFailed
     }
 }
