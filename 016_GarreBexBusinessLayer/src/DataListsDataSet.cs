@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using GarreBex.BusinessLayer.DataLayerControl;
 using GarreBex.BusinessLayer.DataListsDataSetTableAdapters;
@@ -58,9 +60,11 @@ namespace GarreBex.BusinessLayer
                     group.Delete();
                 }
             }
+            Dictionary<string, string> captions = TestLocalization.GetTranslations(CultureInfo.CurrentUICulture.Name);
             foreach (CheckBoxRow row in dataSet.CheckBox.Where(row => row.RowState != DataRowState.Deleted && row.IsNull("FunctionCaption")))
             {
-                row["FunctionCaption"] = TestLocalization.GetTranslation(row.FunctionName);
+                string caption;
+                row.FunctionCaption = row.FunctionName != null && captions.TryGetValue(row.FunctionName, out caption) ? caption : row.FunctionName;
             }
             dataSet.AcceptChanges();
             return dataSet;

@@ -66,6 +66,9 @@ namespace GarreBex.BusinessLayer
             string language = cultureName ?? string.Empty;
             string neutral = language.Split('-')[0];
             DataTable table = new DataTable();
+            table.Columns.Add("Name");
+            table.Columns.Add("Language");
+            table.Columns.Add("Caption");
             DataAccess.Fill(table, "SELECT Name, Language, Caption FROM Translations WHERE Language = @Language OR Language = @Neutral",
                 "@Language", language, "@Neutral", neutral);
             Dictionary<string, string> captions = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using GarreBex.BusinessLayer.DataLayerControl;
 
@@ -95,9 +96,11 @@ namespace GarreBex.BusinessLayer
             DataAccess.Fill(FunctionParameters,
                 "SELECT ParameterId, FunctionId, Name, Value FROM Parameters WHERE FunctionId = @FunctionId ORDER BY ParameterId",
                 "@FunctionId", functionId);
+            Dictionary<string, string> captions = TestLocalization.GetTranslations(CultureInfo.CurrentUICulture.Name);
             foreach (FunctionParametersRow row in FunctionParameters)
             {
-                row.Caption = TestLocalization.GetTranslation(row.Name);
+                string caption;
+                row.Caption = row.Name != null && captions.TryGetValue(row.Name, out caption) ? caption : row.Name;
             }
             FunctionParameters.AcceptChanges();
         }

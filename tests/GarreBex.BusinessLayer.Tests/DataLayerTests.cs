@@ -207,7 +207,8 @@ namespace GarreBex.BusinessLayer.Tests
                 + "<Premises><PremisesId>2</PremisesId><Name>Room</Name><ParentId>1</ParentId><ProjectId>1</ProjectId></Premises>"
                 + "<Premises><PremisesId>1</PremisesId><Name>House</Name><ProjectId>1</ProjectId></Premises>"
                 + "<Appliances><ApplianceId>1</ApplianceId><ApplianceTag>B7</ApplianceTag><PremisesId>2</PremisesId><UserId>1</UserId></Appliances>"
-                + "<Functions><FunctionId>1</FunctionId><ApplianceId>1</ApplianceId><Name>Riso</Name></Functions></DatabaseDataSet>"));
+                + "<Functions><FunctionId>1</FunctionId><ApplianceId>1</ApplianceId><Name>Riso</Name></Functions>"
+                + "<Translations><Name>Riso</Name><Language>en</Language><Caption>Insulation</Caption></Translations></DatabaseDataSet>"));
             Assert.True(import.ImportToDatabase());
 
             BrowserDataSet after = filled(false);
@@ -216,7 +217,9 @@ namespace GarreBex.BusinessLayer.Tests
             Assert.Equal(new[] { "Room", "House", "Imported" }, new[] { imported.PremisesName, imported.ParentName, imported.PremisesRow.ProjectsRow.Name });
             Assert.Equal(user.UserId, imported.UserId);
             Assert.Single(after.Users);
-            Assert.Equal("Riso", TestResultsDataSet.GetResults(imported, "en-GB").TestResults.Single().FunctionName);
+            // The caption of the culture's neutral language is taken when the culture has none.
+            Assert.Equal("Insulation", TestResultsDataSet.GetResults(imported, "en-GB").TestResults.Single().FunctionCaption);
+            Assert.Equal("Riso", TestResultsDataSet.GetResults(imported, "de-DE").TestResults.Single().FunctionCaption);
         }
     }
 }
