@@ -183,8 +183,8 @@ namespace GarreBex.BusinessLayer
                     BusinessSubjectsTA.Adapter.WriteDeletes(Customers, connection, transaction);
                     BusinessSubjectsTA.Adapter.WriteDeletes(Validators, connection, transaction);
 
-                    BusinessSubjectsTA.Adapter.WriteChanges(Customers, connection, transaction);
-                    BusinessSubjectsTA.Adapter.WriteChanges(Validators, connection, transaction);
+                    writeSubjects(Customers, Projects.CustomerIdColumn, connection, transaction);
+                    writeSubjects(Validators, Projects.ValidatorIdColumn, connection, transaction);
                     UsersTA.Adapter.WriteChanges(Users, connection, transaction);
                     ActivitiesTA.Adapter.WriteChanges(Activities, connection, transaction);
                     RepairCodesTA.Adapter.WriteChanges(RepairCodes, connection, transaction);
@@ -201,6 +201,24 @@ namespace GarreBex.BusinessLayer
             {
                 logger.ErrorException("Saving the browser data failed.", ex);
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// Writes customers or validators. Their relations to the projects carry no constraint,
+        /// so the projects that name a new subject are given its database id here.
+        /// </summary>
+        private void writeSubjects(DataTable subjects, DataColumn reference, SqlConnection connection, SqlTransaction transaction)
+        {
+            var added = subjects.Rows.Cast<DataRow>().Where(row => row.RowState == DataRowState.Added)
+                                .Select(row => new { Row = row, TemporaryId = row["SubjectId"] }).ToList();
+            BusinessSubjectsTA.Adapter.WriteChanges(subjects, connection, transaction);
+            foreach (var subject in added)
+            {
+                foreach (ProjectsRow project in Projects.Where(row => row.RowState != DataRowState.Deleted && subject.TemporaryId.Equals(row[reference])))
+                {
+                    project[reference] = subject.Row["SubjectId"];
+                }
             }
         }
 

@@ -67,6 +67,11 @@ namespace GarreBex.BusinessLayer.Tests
                 new object[] { appliance.ApplianceTag, appliance.ApplianceName, appliance.PremisesName, appliance.ParentName, appliance.MarkedForArchiveChange });
             Assert.Equal(new[] { appliance }, again.GetAppliancesInProject(appliance.PremisesRow.ProjectId, "ApplianceTag = 'A1'"));
 
+            BrowserDataSet.CustomersRow customer = again.Customers.NewCustomersRow();
+            customer.NameType = 1;
+            customer.Name = "Clinic";
+            again.Customers.AddCustomersRow(customer);
+            appliance.PremisesRow.ProjectsRow.CustomerId = customer.SubjectId;
             appliance.PremisesRow.ProjectsRow.Name = "Hospital";
             appliance.PremisesRow.Name = "Ward 3";
             appliance.ApplianceName = "Toaster";
@@ -77,6 +82,7 @@ namespace GarreBex.BusinessLayer.Tests
             appliance = third.Appliances.FindByApplianceId(saved.ApplianceId);
             Assert.Equal(new[] { "Hospital", "Ward 3", "Toaster", "changed" }, new[] { appliance.PremisesRow.ProjectsRow.Name,
                 appliance.PremisesName, appliance.ApplianceName, appliance.GetAppliancePropertiesRows()[0].Value });
+            Assert.Equal("Clinic", appliance.PremisesRow.ProjectsRow.CustomersRow.Name);
             Assert.Equal("Hospital 2", third.Projects.CreateNewProjectName("Hospital"));
             GarreBex.InstrumentPlugins.Appliance downloaded = new GarreBex.InstrumentPlugins.Appliance();
             downloaded.AdditionalProperties["UniqueCode"] = "changed";
