@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using GarreBex.BusinessLayer;
+using GarreBex.BusinessLayer.FunctionDefinitions;
+using GarreBex.Controls;
+using GarreBex.InstrumentPlugins;
+using GarreBex.Main;
+using GarreBex.Main.Properties;
+
+namespace GarreBex
+{
+	/// <summary>
+	/// Shows the detail lines of a measured function (caption, quantity, limit, result) and lets
+	/// the user set each line's status. A changed status goes into the function's result rows at
+	/// once (the caller saves them); Cancel puts the statuses back as they were.
+	/// </summary>
+	public class EditFunctionDetails : Form
+	{
+		private static readonly Status[] statuses = { Status.Pass, Status.Fail, Status.NA, Status.NONE };
+
+		private readonly IFunction function;
+		private readonly Dictionary<ITestResultDetails, short> originalStatus = new Dictionary<ITestResultDetails, short>();
+		private readonly DataGridView grid = new DataGridView();
+
+		public EditFunctionDetails(IFunction function)
+		{
+			this.function = function;
+			foreach (ITestResultDetails details in function.TestResultDetailsList)
+				originalStatus[details] = details.Status;
+			initializeComponent();
+			grid.DataSource = new BindingSource(function.TestResultDetailsList, null);
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			grid.EndEdit();
+			if (DialogResult != DialogResult.OK)
+			{
+				foreach (KeyValuePair<ITestResultDetails, short> entry in originalStatus)
+				{
+					if (entry.Key.Status != entry.Value)
+						entry.Key.Status = entry.Value;
+				}
+			}
+			base.OnFormClosing(e);
+		}
+
+		private void initializeComponent()
+		{
+			TestResult result = function.TestResult;
+			Text = "  " + Res.Edit + (result != null && !string.IsNullOrEmpty(result.Caption) ? " - " + result.Caption : string.Empty);
+			FormBorderStyle = FormBorderStyle.SizableToolWindow;
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.CenterParent;
+			ClientSize = new Size(520, 260);
+
+			grid.AutoGenerateColumns = false;
+			grid.AllowUserToAddRows = false;
+			grid.AllowUserToDeleteRows = false;
+			grid.RowHeadersVisible = false;
+			grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+			grid.EditMode = DataGridViewEditMode.EditOnEnter;
+			grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			grid.SetBounds(8, 8, 504, 206);
+			addColumn(new DataGridViewTextBoxColumn(), "Caption", Res.Function);
+			addColumn(new DataGridViewTextBoxColumn(), "Quantity", Common.Translate("Quantity"));
+			addColumn(new DataGridViewStoredValueColumn(), "Limit", Res.Limit);
+			addColumn(new DataGridViewStoredValueColumn(), "Result", Res.Result);
+
+			List<KeyValuePair<short, string>> choices = new List<KeyValuePair<short, string>>();
+			foreach (Status status in statuses)
+				choices.Add(new KeyValuePair<short, string>((short)status, Common.GetStatusText((short)status)));
+			DataGridViewComboBoxColumn statusColumn = new DataGridViewComboBoxColumn();
+			statusColumn.DataSource = choices;
+			statusColumn.ValueMember = "Key";
+			statusColumn.DisplayMember = "Value";
+			statusColumn.ValueType = typeof(short);
+			statusColumn.FlatStyle = FlatStyle.Flat;
+			addColumn(statusColumn, "Status", Res.Status).ReadOnly = false;
+
+			Button okButton = new Button();
+			okButton.Text = "OK";
+			okButton.DialogResult = DialogResult.OK;
+			okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			okButton.SetBounds(356, 225, 75, 23);
+			Button cancelButton = new Button();
+			cancelButton.Text = Res.Cancel;
+			cancelButton.DialogResult = DialogResult.Cancel;
+			cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			cancelButton.SetBounds(437, 225, 75, 23);
+			AcceptButton = okButton;
+			CancelButton = cancelButton;
+			Controls.AddRange(new Control[] { grid, okButton, cancelButton });
+		}
+
+		private DataGridViewColumn addColumn(DataGridViewColumn column, string property, string header)
+		{
+			column.DataPropertyName = property;
+			column.Name = property;
+			column.HeaderText = header;
+			column.ReadOnly = true;
+			column.SortMode = DataGridViewColumnSortMode.NotSortable;
+			grid.Columns.Add(column);
+			return column;
+		}
+	}
+}
