@@ -1,6 +1,5 @@
 using System;
 using GarreBex.BusinessLayer;
-using GarreBex.Configuration.Properties;
 using GarreBex.Main;
 using GarreBex.Main.CustomFormatters;
 using GarreBex.Reports.Localization;

@@ -9,9 +9,6 @@ using GarreBex.Main;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Components;
 using GarreBex.Main.CustomFormatters;
-using GarreBex.Instruments;
-using GarreBex.Instruments.Rcd820PRO;
-using GarreBex.Instruments.Rcd820;
 using System.Windows.Forms;
 using GarreBex.InstrumentPlugins;
 

@@ -1,13 +1,9 @@
 using System;
 using Stimulsoft.Report;
-using GarreBex.Instruments.Rcd450FP;
 using System.IO;
 using Stimulsoft.Report.Dictionary;
 using GarreBex.BusinessLayer;
-using GarreBex.Instruments.Rcd420;
 using Stimulsoft.Report.Events;
-using GarreBex.Instruments.Rcd820PRO;
-using GarreBex.Instruments.Rcd820;
 using GarreBex.Reports.Localization;
 using GarreBex.Util;
 using Stimulsoft.Base.Drawing;
@@ -15,7 +11,6 @@ using GarreBex.Main;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Units;
 using System.Windows.Forms;
-using GarreBex.Settings;
 
 namespace GarreBex.Reports
 {

@@ -1,5 +1,6 @@
 using System;
 using Stimulsoft.Report;
+using GarreBex.BusinessLayer;
 
 namespace GarreBex.Reports
 {

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using GarreBex.BusinessLayer;
 using GarreBex.BusinessLayer.Utility;
-using GarreBex.BusinessLayer.Finders;
-using Util;
-using PATLINK_RM;
-using GarreBex.Forms;
 
 namespace GarreBex.Reports
 {

@@ -2,11 +2,7 @@ using System;
 using System.Windows.Forms;
 using GarreBex.BusinessLayer;
 using GarreBex.BusinessLayer.Utility;
-using GarreBex.BusinessLayer.Finders;
-using Util;
-using PATLINK_RM;
 using GarreBex.Util;
-using GarreBex.BusinessLayer.FindAppliances;
 using Stimulsoft.Report;
 
 namespace GarreBex.Reports

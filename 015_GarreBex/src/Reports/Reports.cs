@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GarreBex.BusinessLayer;
-using GarreBex.BusinessLayer.Finders;
 using GarreBex.BusinessLayer.Utility;
-using Util;
 using GarreBex.Util;
 
 namespace GarreBex.Reports

@@ -9,11 +9,8 @@ using Stimulsoft.Base.Drawing;
 using GarreBex.BusinessLayer;
 using System.Data;
 using GarreBex.Main;
-using GarreBex.Instruments.Rcd820;
 using GarreBex.Main.CustomFormatters;
-using GarreBex.Instruments.Rcd820PRO;
 using GarreBex.Util;
-using GarreBex.SimPATLink.BusinessLayer;
 
 namespace GarreBex.Reports
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using GarreBex.BusinessLayer;
-using GarreBex.Configuration.Properties;
 using GarreBex.Main.CustomFormatters;
 using GarreBex.Reports.Localization;
 using GarreBex.Util;
