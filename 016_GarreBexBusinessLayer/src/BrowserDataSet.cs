@@ -21,30 +21,19 @@ namespace GarreBex.BusinessLayer
     {
         private static Logger logger = LogManager.GetCurrentClassLogger();
 
-        private ProjectsDataTable tableProjects;
-        private PremisesDataTable tablePremises;
-        private AppliancesDataTable tableAppliances;
-        private AppliancePropertiesDataTable tableApplianceProperties;
-        private ActivitiesDataTable tableActivities;
-        private PATSDataTable tablePATS;
-        private RepairCodesDataTable tableRepairCodes;
-        private CustomersDataTable tableCustomers;
-        private ValidatorsDataTable tableValidators;
-        private UsersDataTable tableUsers;
-
         public BrowserDataSet()
         {
             DataSetName = "BrowserDataSet";
-            Tables.Add(tableProjects = new ProjectsDataTable());
-            Tables.Add(tablePremises = new PremisesDataTable());
-            Tables.Add(tableAppliances = new AppliancesDataTable());
-            Tables.Add(tableApplianceProperties = new AppliancePropertiesDataTable());
-            Tables.Add(tableActivities = new ActivitiesDataTable());
-            Tables.Add(tablePATS = new PATSDataTable());
-            Tables.Add(tableRepairCodes = new RepairCodesDataTable());
-            Tables.Add(tableCustomers = new CustomersDataTable());
-            Tables.Add(tableValidators = new ValidatorsDataTable());
-            Tables.Add(tableUsers = new UsersDataTable());
+            Tables.Add(new ProjectsDataTable());
+            Tables.Add(new PremisesDataTable());
+            Tables.Add(new AppliancesDataTable());
+            Tables.Add(new AppliancePropertiesDataTable());
+            Tables.Add(new ActivitiesDataTable());
+            Tables.Add(new PATSDataTable());
+            Tables.Add(new RepairCodesDataTable());
+            Tables.Add(new CustomersDataTable());
+            Tables.Add(new ValidatorsDataTable());
+            Tables.Add(new UsersDataTable());
 
             // Ownership (project > premises > location > appliance > property) deletes in
             // cascade; a list entry that appliances still use cannot be deleted.
@@ -71,16 +60,16 @@ namespace GarreBex.BusinessLayer
             relation.ChildKeyConstraint.DeleteRule = deleteRule;
         }
 
-        public ProjectsDataTable Projects => tableProjects;
-        public PremisesDataTable Premises => tablePremises;
-        public AppliancesDataTable Appliances => tableAppliances;
-        public AppliancePropertiesDataTable ApplianceProperties => tableApplianceProperties;
-        public ActivitiesDataTable Activities => tableActivities;
-        public PATSDataTable PATS => tablePATS;
-        public RepairCodesDataTable RepairCodes => tableRepairCodes;
-        public CustomersDataTable Customers => tableCustomers;
-        public ValidatorsDataTable Validators => tableValidators;
-        public UsersDataTable Users => tableUsers;
+        public ProjectsDataTable Projects => (ProjectsDataTable)Tables["Projects"];
+        public PremisesDataTable Premises => (PremisesDataTable)Tables["Premises"];
+        public AppliancesDataTable Appliances => (AppliancesDataTable)Tables["Appliances"];
+        public AppliancePropertiesDataTable ApplianceProperties => (AppliancePropertiesDataTable)Tables["ApplianceProperties"];
+        public ActivitiesDataTable Activities => (ActivitiesDataTable)Tables["Activities"];
+        public PATSDataTable PATS => (PATSDataTable)Tables["PATS"];
+        public RepairCodesDataTable RepairCodes => (RepairCodesDataTable)Tables["RepairCodes"];
+        public CustomersDataTable Customers => (CustomersDataTable)Tables["Customers"];
+        public ValidatorsDataTable Validators => (ValidatorsDataTable)Tables["Validators"];
+        public UsersDataTable Users => (UsersDataTable)Tables["Users"];
 
         #region Fill / Update
 
