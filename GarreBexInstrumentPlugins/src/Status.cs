@@ -18,6 +18,7 @@ namespace GarreBex.InstrumentPlugins
 
         NotApplicable = NA,
         NOT_SET = NONE,
+        Nothing = NONE,
         Default = NONE,
         FNOTTESTED = NONE,
         PASS = Pass,

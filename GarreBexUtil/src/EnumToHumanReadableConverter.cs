@@ -8,8 +8,8 @@ namespace GarreBex.Util
     /// <summary>
     /// Turns enum values into the texts of a resource table and back. The key of a member is
     /// looked up as "&lt;EnumType&gt;&lt;Member&gt;" first (e.g. Status.PASS -> "StatusPass"), then as
-    /// "&lt;Member&gt;" (e.g. ConnectionStatus.L_OPEN -> "L_OPEN"), both without regard to case; a
-    /// member without a key is shown by its name.
+    /// "&lt;Member&gt;" (e.g. ConnectionStatus.L_OPEN -> "L_OPEN"), both without regard to case, for
+    /// each name the value has; a value without a key is shown by its name.
     /// </summary>
     public static class EnumToHumanReadableConverter
     {
@@ -20,8 +20,17 @@ namespace GarreBex.Util
             string name = value.ToString();
             if (rm == null)
                 return name;
-            string text = lookup(rm, value.GetType().Name + name) ?? lookup(rm, name);
-            return text ?? name;
+            // A value can carry several names (aliases); each is tried, in declaration order.
+            Type type = value.GetType();
+            foreach (string member in Enum.GetNames(type))
+            {
+                if (!Enum.Parse(type, member).Equals(value))
+                    continue;
+                string text = lookup(rm, type.Name + member) ?? lookup(rm, member);
+                if (text != null)
+                    return text;
+            }
+            return name;
         }
 
         public static object GetEnumFor(string text, Type enumType, ResourceManager rm)
