@@ -1,0 +1,63 @@
+using System;
+using GarreBex.InstrumentPlugins.CA6155;
+using GarreBex.InstrumentPlugins.CA6155multi;
+using GarreBex.InstrumentPlugins.CA6155pat;
+using GarreBex.InstrumentPlugins.Interfaces;
+using GarreBex.InstrumentPlugins.Level1;
+using GarreBex.InstrumentPlugins.Level2;
+using GarreBex.InstrumentPlugins.Level3;
+using GarreBex.InstrumentPlugins.Level4;
+using GarreBex.InstrumentPlugins.Nlevel1;
+using GarreBex.InstrumentPlugins.PAT.Definitions;
+using GarreBex.InstrumentPlugins.PAT.TestDefinitions;
+using GarreBex.InstrumentPlugins.TestboyTV465;
+using Xunit;
+
+namespace GarreBex.InstrumentPlugins.Tests
+{
+    /// <summary>The nine plug-ins: construction (with their embedded data), names, flags, auto-test tables, licences.</summary>
+    public class PluginsTests
+    {
+        [Theory]
+        [InlineData(typeof(Level1Plugin), "Level1", false, false)]
+        [InlineData(typeof(Level2Plugin), "Level2", true, false)]
+        [InlineData(typeof(Level3Plugin), "Level3", true, false)]
+        [InlineData(typeof(Level4Plugin), "Level4", true, false)]
+        [InlineData(typeof(CA6155Plugin), "CA6155", true, false)]
+        [InlineData(typeof(CA6155patPlugin), "CA6155 PAT", true, false)]
+        [InlineData(typeof(CA6155multiPlugin), "CA6155 MULTI", false, false)]
+        [InlineData(typeof(Nlevel1Plugin), "Nlevel1", false, true)]
+        [InlineData(typeof(TestboyTV465Plugin), "TESTBOY TV 465", false, false)]
+        public void EachPluginIsConstructedNamesItselfAndRefusesEveryLicenceKey(Type type, string name, bool upload, bool restricted)
+        {
+            IInstrumentPlugin plugin = (IInstrumentPlugin)Activator.CreateInstance(type);
+
+            Assert.Equal(name, plugin.Name);
+            Assert.Equal(upload, plugin.SupportsDataUpload);
+            Assert.Equal(restricted, plugin.RestrictedDataDownload);
+            Assert.NotEqual(Guid.Empty, plugin.Guid);
+            Assert.NotEmpty(plugin.ShownApplianceProperties);
+            Assert.NotEmpty(plugin.Translations);
+            Assert.False(plugin.IsLicenseKeyValid("12345678", "AAAA-BBBB-CCCC-DDDD"));
+            foreach (LicenseType level in Enum.GetValues(typeof(LicenseType)))
+                Assert.False(plugin.IsLicenseKeyValid("12345678", "AAAA-BBBB-CCCC-DDDD", level));
+        }
+
+        [Fact]
+        public void AutoTestCodesSurviveTheDefinitionEditorsOfBothFamilies()
+        {
+            // A code applied to the PAT definition comes back unchanged, earth bond limit times
+            // multiplier included; the same for the text family's definition.
+            Level3Plugin pat = new Level3Plugin();
+            Assert.Equal(50, pat.AutoTestDefinition.InitialTestCode.Length);
+            pat.AutoTestDefinition.AutoTestCode = PatRecords.TestCode;
+            Assert.Equal(PatRecords.TestCode, pat.AutoTestDefinition.AutoTestCode);
+
+            TestboyTV465Plugin testboy = new TestboyTV465Plugin();
+            string code = "11" + "2" + "2" + "1" + "3" + "2" + "0" + "1" + "0" + "1" + "0" + "1" + "1" + "0" + "2" + "2";
+            testboy.AutoTestDefinition.AutoTestCode = code;
+            Assert.Equal(code, testboy.AutoTestDefinition.AutoTestCode);
+            Assert.Equal(17, testboy.AutoTestDefinition.InitialTestCode.Length);
+        }
+    }
+}
