@@ -158,6 +158,7 @@ namespace GarreBex.BusinessLayer.Utility
 
             foreach (string port in GetPortNames())
             {
+                bool portOpens = true;
                 foreach (IInstrumentPlugin plugin in candidates)
                 {
                     List<int> rates = new List<int>(plugin.AvailableBaudRates);
@@ -167,16 +168,21 @@ namespace GarreBex.BusinessLayer.Utility
                     {
                         if (cancelSearch)
                             return null;
-                        IInstrumentPlugin found = askInstrument(plugin, port, rate, candidates);
+                        IInstrumentPlugin found = askInstrument(plugin, port, rate, candidates, ref portOpens);
                         if (found != null)
                             return found;
+                        if (!portOpens)
+                            break;
                     }
+                    // A port that cannot be opened is not asked again.
+                    if (!portOpens)
+                        break;
                 }
             }
             return null;
         }
 
-        private static IInstrumentPlugin askInstrument(IInstrumentPlugin plugin, string port, int rate, List<IInstrumentPlugin> candidates)
+        private static IInstrumentPlugin askInstrument(IInstrumentPlugin plugin, string port, int rate, List<IInstrumentPlugin> candidates, ref bool portOpens)
         {
             searchingPlugin = plugin;
             InstrumentData data = null;
@@ -185,7 +191,10 @@ namespace GarreBex.BusinessLayer.Utility
                 plugin.PortName = port;
                 plugin.BaudRate = rate;
                 if (plugin.OpenCommunication() != PluginStatus.Success)
+                {
+                    portOpens = false;
                     return null;
+                }
                 if (plugin.ReadInstrumentData(ref data) != PluginStatus.Success || data == null)
                     return null;
             }
