@@ -1,0 +1,57 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using GarreBex.BusinessLayer;
+using GarreBex.BusinessLayer.DataLayerControl;
+using Xunit;
+
+namespace GarreBex.Main.Tests
+{
+    public class GarreBexFileTests
+    {
+        /// <summary>
+        /// J17: the whole database written to a .GarreBex file, read back and imported into
+        /// another database, where the appliances stand in their rooms with their results.
+        /// </summary>
+        [Fact]
+        public void FileWrittenAndReadBackIntoAnotherDatabase()
+        {
+            using (TestDatabase db = new TestDatabase("garrebex"))
+            {
+                ExportTests.StoredAppliances();
+                DatabaseDataSet export = new DatabaseDataSet();
+                foreach (DataTable table in export.Tables)
+                {
+                    DataAccess.Fill(table, "SELECT * FROM " + table.TableName);
+                }
+                string file = Path.Combine(db.Folder, "export.GarreBex");
+                Assert.True(GarreBexFile.Create(file, export));
+
+                DatabaseDataSet import;
+                Assert.True(GarreBexFile.Read(file, out import));
+                db.Use("other");
+                Assert.Empty(StorerTests.Filled().Appliances.Rows);
+                Assert.True(import.ImportToDatabase());
+
+                BrowserDataSet copy = StorerTests.Filled();
+                BrowserDataSet.AppliancesRow[] appliances = copy.Appliances.Rows.Cast<BrowserDataSet.AppliancesRow>().OrderBy(r => r.ApplianceTag).ToArray();
+                Assert.Equal(new[] { "K-1", "K-2" }, appliances.Select(r => r.ApplianceTag));
+                Assert.Equal(new[] { "Kitchen", "Office" }, appliances.Select(r => r.PremisesRow.Name));
+                Assert.Equal("SN-100", appliances[0].PATSRow.SerialNumber);
+                Assert.Equal(new[] { "0.05Ω", "0.40Ω" },
+                             appliances[1].TestResultCollection.Single(r => r.FunctionName == "RPE").Function.TestResultDetailsList.Select(d => d.Result));
+            }
+        }
+
+        [Fact]
+        public void ReadingAFileThatIsNotCompressedFails()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<DatabaseDataSet />");
+            DatabaseDataSet import;
+            Assert.False(GarreBexFile.Read(file, out import));
+            Assert.Equal(0, import.Tables["Appliances"].Rows.Count);
+            File.Delete(file);
+        }
+    }
+}
