@@ -16,8 +16,9 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
     /// Base of the binary (PAT) instrument family: Level1 - Level4 and the CA6155 plug-ins.
     /// Protocol (commands are plain ASCII without terminator, followed by their data if any):
     /// "MWH" identity, "MRD" ready, "MEX" end; per data list (see DataListType) "M?C" count,
-    /// "M?R" next item, "MRR" the same item again, "M?S"+record send an item, "M?C"+"\x02"+count
-    /// announce the number of items to be sent. Every reply is framed: "SRE", the record length
+    /// "M?R" next item, "MRR" the same item again, "M?N"+"\x02"+count (two bytes) announce the
+    /// number of items to be sent, "M?S"+record send an item (the record begins with its two-byte
+    /// length). Every reply is framed: "SRE", the record length
     /// as two bytes high byte first, then the record (empty for a plain acknowledgement); a
     /// refused send is answered "ERR", a separator and the error code (1 NACK, 2 no response).
     /// Records are fields ended by NUL; appliance records end with a two-byte checksum,
@@ -312,7 +313,9 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
             return result;
         }
 
-        /// <summary>The list's count command followed by formatDataItemCount's record.</summary>
+        /// <summary>
+        /// "M?N" (the list's count command "M?C" with N for number) followed by formatDataItemCount's record.
+        /// </summary>
         protected PluginStatus sendItemCount(DataListType type, int count)
         {
             RequestCommand countCmd = type.ReadDataListCountCmd as RequestCommand;
@@ -320,7 +323,7 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
                 return PluginStatus.NotSupported;
             try
             {
-                RequestCommand cmd = new RequestCommand(countCmd.Command, countCmd.Receiver, countCmd.ResponseTimeout);
+                RequestCommand cmd = new RequestCommand(countCmd.Command.Substring(0, 2) + "N", countCmd.Receiver, countCmd.ResponseTimeout);
                 cmd.SetInputData(formatDataItemCount(count));
                 PluginStatus status = executeCommand(cmd);
                 return status == PluginStatus.Success ? getSendStatus(cmd.GetOutputData()) : status;
