@@ -70,14 +70,18 @@ namespace GarreBex.Reports
                     Unit = StiUnit.Centimeters
                 };
 
-                // Every iteration works on the same report2 instance, so each sub-report added
-                // below is that one object, not a separate copy per appliance.
+                // Every iteration loads a report of its own, so each sub-report added below keeps
+                // its appliance's data.
                 foreach (BrowserDataSet.AppliancesRow rowData in appliancesParameter)
                 {
                     // A failing appliance is only logged and skipped, so the preview still opens
                     // with the remaining ones, or with none.
                     try
                     {
+                        report2 = GetStimulsoftReportFile(reportNamePath);
+                        report2.GlobalizationManager = GlobalizedManager;
+                        report2.BeginRenderEvent.Script = string.Format(@"Page1.Watermark.Image=Image.FromFile(""images//Report//Pages//MultiZVEH//MultiZVEH_{0}.png"");", culture);
+                        setLogos(report2, images);
                         // This must run before RegData, because it replaces the appliances
                         // collection that is registered on the next line.
                         InitializeDatas(rowData);

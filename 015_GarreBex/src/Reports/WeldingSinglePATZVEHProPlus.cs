@@ -39,6 +39,8 @@ namespace GarreBex.Reports
                 {
                     try
                     {
+                        report1 = GetStimulsoftReportFile(@"images//Report//WeldingSingle.mrt");
+                        report1.GlobalizationManager = GlobalizedManager;
                         // Checks the culture field, which may already be "en" from an earlier
                         // appliance in this loop.
                         if (File.Exists(string.Format(@"images//Report//Pages//Welding//WeldingSingle_{0}.png", culture)))
@@ -83,8 +85,8 @@ namespace GarreBex.Reports
                         report1["Attachment"] = true;
                         report.ReportName = string.Format(ReportRes.ElsalixProPlusSingle, VersionDependencies.getProName());
                         report1.Unit = StiUnit.Centimeters;
-                        // report1 is shared across the loop, so the same instance is added once
-                        // for each appliance.
+                        // report1 is loaded anew for each appliance, so each cover keeps its own
+                        // appliance.
                         report.SubReports.Add(report1, true, false);
                         report2.Unit = StiUnit.Centimeters;
                         report.SubReports.Add(report2);
