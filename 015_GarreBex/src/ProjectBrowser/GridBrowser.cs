@@ -32,6 +32,9 @@ namespace GarreBex.ProjectBrowser
 		public GridBrowser()
 		{
 			InitializeComponent();
+			// Mono binds (and would generate a column per field) inside the DataSource setter,
+			// before OnDataSourceChanged turns generation off, so it is off from the start.
+			AutoGenerateColumns = false;
 		}
 
 		public override string ToString()

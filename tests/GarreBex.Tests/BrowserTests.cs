@@ -1,0 +1,147 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using GarreBex.BusinessLayer;
+using GarreBex.Commands;
+using GarreBex.DataboundTreeView;
+using GarreBex.Main.Properties;
+using GarreBex.ProjectBrowser;
+using GarreBex.UndoRedo;
+using Xunit;
+
+namespace GarreBex.Tests
+{
+    /// <summary>The tree browser; the label edit ends as the window ends it.</summary>
+    public class TestTreeBrowser : TreeBrowser
+    {
+        public void EndEdit(DataboundTreeNode node, string label)
+        {
+            OnAfterLabelEdit(new NodeLabelEditEventArgs(node, label));
+        }
+    }
+
+    /// <summary>A window with the browsers bound to a filled BrowserDataSet as the main form binds them.</summary>
+    public sealed class Browser : IDisposable
+    {
+        public readonly BrowserDataSet Data;
+        public readonly BindingSource Projects, Premises, Appliances, Users, Activities, Customers, Validators, RepairCodes;
+        public readonly TestTreeBrowser Tree = new TestTreeBrowser { Dock = DockStyle.Left, Width = 300, LabelEdit = true, MaxNodeLabelLength = 20, AllowedNodeLevelDepth = 2 };
+        public readonly GridBrowser Grid = new GridBrowser { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+        public readonly Form Form = new Form { Size = new Size(900, 600) };
+
+        public Browser(BrowserDataSet data)
+        {
+            Data = data;
+            Projects = new BindingSource(data, "Projects");
+            Premises = new BindingSource(data, "Premises");
+            Appliances = new BindingSource(data, "Appliances");
+            Users = new BindingSource(data, "Users");
+            Activities = new BindingSource(data, "Activities");
+            RepairCodes = new BindingSource(data, "RepairCodes");
+            Customers = new BindingSource(data, "Customers") { Filter = "NameType=1" };
+            Validators = new BindingSource(data, "Validators") { Filter = "NameType=4" };
+
+            ((System.ComponentModel.ISupportInitialize)Tree).BeginInit();
+            Tree.TopLevel.DataSource = Projects;
+            Tree.TopLevel.DisplayMember = "Name";
+            Tree.TopLevel.IdMember = "ProjectId";
+            Tree.NodeLevel.DataSource = Premises;
+            Tree.NodeLevel.DisplayMember = "Name";
+            Tree.NodeLevel.IdMember = "PremisesId";
+            Tree.NodeLevel.ParentIdMember = "ParentId";
+            Tree.NodeLevel.TopLevelIdMember = "ProjectId";
+            Tree.LeafLevel.DataSource = Appliances;
+            Tree.LeafLevel.DisplayMember = "ApplianceTag";
+            Tree.LeafLevel.IdMember = "ApplianceId";
+            Tree.LeafLevel.ParentIdMember = "PremisesId";
+            Tree.LeafLevel.TopLevelIdMember = "";
+            Form.Controls.Add(Tree);
+            ((System.ComponentModel.ISupportInitialize)Tree).EndInit();
+
+            Grid.UsersBindingSource = Users;
+            Grid.ActivitiesBindingSource = Activities;
+            Grid.ProjectsBindingSource = Projects;
+            Grid.PremisesBindingSource = Premises;
+            Grid.RepairCodesBindingSource = RepairCodes;
+            Form.Controls.Add(Grid);
+            Form.Show();
+            Tree.UpdateDataBinding();
+        }
+
+        public BrowserDataSet.AppliancesRow Appliance(string tag)
+        {
+            return Data.Appliances.Cast<BrowserDataSet.AppliancesRow>().First(r => r.ApplianceTag == tag);
+        }
+
+        public void Dispose()
+        {
+            Form.Dispose();
+        }
+    }
+
+    public class BrowserTests
+    {
+        /// <summary>
+        /// A2/A3: a project and a building are added through their commands, the building is
+        /// renamed through the rename command and the label edit; undo takes back the rename, then
+        /// the building.
+        /// </summary>
+        [Fact]
+        public void TreeBrowserAddsProjectPremisesAndRenamesThroughTheCommands()
+        {
+            using (new TestDatabase())
+            using (Browser b = new Browser(TestDatabase.Filled()))
+            {
+                UndoCommandManager undo = new UndoCommandManager();
+                undo.Add(new AddTopLevelNodeCommand(b.Tree));
+                BrowserDataSet.ProjectsRow project = b.Data.Projects.Cast<BrowserDataSet.ProjectsRow>().Single(p => p.Name == Res.NewProject);
+                Assert.Equal(project.ProjectId, b.Tree.SelectedNode.Id);
+
+                undo.Add(new AddNodeCommand(b.Tree, NodeType.Premise));
+                DataboundTreeNode building = b.Tree.SelectedNode;
+                Assert.Equal(NodeType.Premises, building.NodeType);
+                BrowserDataSet.PremisesRow premises = b.Data.Premises.FindByPremisesId(building.Id);
+                Assert.Equal(Res.NewBuilding, premises.Name);
+                Assert.Equal(project.ProjectId, premises.ProjectId);
+
+                undo.Add(new RenameNodeCommand(b.Tree));
+                b.Tree.EndEdit(building, "Workshop");
+                Assert.Equal("Workshop", premises.Name);
+
+                undo.Undo();
+                Assert.Equal(Res.NewBuilding, premises.Name);
+                undo.Undo();
+                Assert.Null(b.Tree.FindNode(building.Id, NodeType.Premises));
+                Assert.DoesNotContain(b.Data.Premises.Cast<BrowserDataSet.PremisesRow>(), p => p.RowState != System.Data.DataRowState.Deleted && p.ProjectId == project.ProjectId);
+            }
+        }
+
+        /// <summary>A5: the grid browser makes its columns on binding and hands out the selected appliances.</summary>
+        [Fact]
+        public void GridBrowserGeneratesColumnsAndSelectsAppliances()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("K-1", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", GarreBex.InstrumentPlugins.Status.Pass),
+                                   TestDatabase.Appliance("K-2", "Office", new DateTime(2024, 3, 2), "0.08Ohm", GarreBex.InstrumentPlugins.Status.Pass));
+                using (Browser b = new Browser(TestDatabase.Filled()))
+                {
+                    b.Grid.DataSource = b.Appliances;
+                    Assert.Equal(new[] { "ApplianceName", "ApplianceTag", "Location", "RetestDate", "TestDate", "Comment", "Status", "PremisesName", "ParentName", "User", "Activity", "Attachments" },
+                        b.Grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+                    Assert.Equal(2, b.Grid.Rows.Count);
+
+                    b.Grid.ClearSelection();
+                    Assert.False(b.Grid.IsAnyApplianceSelected());
+                    b.Grid.Rows[0].Selected = true;
+                    b.Grid.Rows[1].Selected = true;
+                    Assert.True(b.Grid.IsAnyApplianceSelected());
+                    Assert.True(b.Grid.SelectionInSingleProject);
+                    Assert.Equal(new[] { "K-1", "K-2" }, b.Grid.GetSelectedAppliances(false).Select(a => a.ApplianceTag).OrderBy(t => t));
+                    Assert.Empty(b.Grid.GetSelectedAppliances(true));
+                }
+            }
+        }
+    }
+}
