@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GarreBex.BusinessLayer.Utility;
 using GarreBex.InstrumentPlugins.CA6155;
 using GarreBex.InstrumentPlugins.CA6155multi;
 using GarreBex.InstrumentPlugins.CA6155pat;
@@ -41,6 +45,34 @@ namespace GarreBex.InstrumentPlugins.Tests
             Assert.False(plugin.IsLicenseKeyValid("12345678", "AAAA-BBBB-CCCC-DDDD"));
             foreach (LicenseType level in Enum.GetValues(typeof(LicenseType)))
                 Assert.False(plugin.IsLicenseKeyValid("12345678", "AAAA-BBBB-CCCC-DDDD", level));
+        }
+
+        /// <summary>
+        /// The Plugins folder the build fills beside the program: 015_GarreBex/bin/&lt;Configuration&gt;/Plugins, or
+        /// &lt;artifacts&gt;/bin/GarreBex/&lt;pivot&gt;/Plugins when the build writes to an artifacts folder.
+        /// </summary>
+        private static string buildPluginsFolder()
+        {
+            DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
+            string artifacts = Path.Combine(output.Parent.Parent.FullName, "GarreBex", output.Name, "Plugins");
+            if (Directory.Exists(artifacts))
+                return artifacts;
+            for (DirectoryInfo dir = output; dir != null; dir = dir.Parent)
+            {
+                if (Directory.Exists(Path.Combine(dir.FullName, "015_GarreBex")))
+                    return Path.Combine(dir.FullName, "015_GarreBex", "bin", output.Name, "Plugins");
+            }
+            return null;
+        }
+
+        [Fact]
+        public void ThePluginManagerLoadsTheNinePluginsFromThePluginsFolderOfTheBuild()
+        {
+            MethodInfo load = typeof(InstrumentPluginManager).GetMethod("loadPlugins", BindingFlags.NonPublic | BindingFlags.Static);
+            InstrumentPluginCollection plugins = (InstrumentPluginCollection)load.Invoke(null, new object[] { buildPluginsFolder() });
+
+            Assert.Equal(new[] { "CA6155", "CA6155 MULTI", "CA6155 PAT", "Level1", "Level2", "Level3", "Level4", "Nlevel1", "TESTBOY TV 465" },
+                plugins.Select(p => p.Name).OrderBy(n => n, StringComparer.Ordinal));
         }
 
         [Fact]
