@@ -53,6 +53,12 @@ namespace GarreBex.BusinessLayer.Utility
                 logger.Warn("Plugin folder {0} not found.", folder);
                 return loaded;
             }
+            // Assemblies the plug-ins build on (their family's base) are looked for in the folder too.
+            AppDomain.CurrentDomain.AssemblyResolve += delegate(object sender, ResolveEventArgs args)
+            {
+                string file = Path.Combine(folder, new AssemblyName(args.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
             string[] files = Directory.GetFiles(folder, "*.dll");
             Array.Sort(files, StringComparer.OrdinalIgnoreCase);
             foreach (string file in files)
@@ -69,11 +75,11 @@ namespace GarreBex.BusinessLayer.Utility
                 }
                 foreach (Type type in types)
                 {
-                    if (!type.IsClass || type.IsAbstract || !typeof(IInstrumentPlugin).IsAssignableFrom(type)
-                        || type.GetConstructor(Type.EmptyTypes) == null)
-                        continue;
                     try
                     {
+                        if (!type.IsClass || type.IsAbstract || !typeof(IInstrumentPlugin).IsAssignableFrom(type)
+                            || type.GetConstructor(Type.EmptyTypes) == null)
+                            continue;
                         IInstrumentPlugin plugin = (IInstrumentPlugin)Activator.CreateInstance(type);
                         if (loaded.Exists(delegate(IInstrumentPlugin p) { return p.Guid == plugin.Guid; }))
                             continue;
