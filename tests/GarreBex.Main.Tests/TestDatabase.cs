@@ -43,6 +43,7 @@ namespace GarreBex.Main.Tests
     {
         public readonly List<Appliance> Appliances = new List<Appliance>();
         public readonly List<string> Messages = new List<string>();
+        public readonly CheckBoxList CheckBoxes = new CheckBoxList();
         public InstrumentData Data = new InstrumentData { Name = "Fake PAT", MI = "MI 3309", Serial = "SN-100", Version = "1.2", Type = "PAT" };
 
         public FakePlugin() { Name = "Fake PAT"; }
@@ -55,6 +56,16 @@ namespace GarreBex.Main.Tests
         public override PluginStatus ReadInstrumentData(out InstrumentData instrumentData) { instrumentData = Data; return PluginStatus.Success; }
         public override PluginStatus ReadApplianceCount(ref int count) { count = Appliances.Count; return PluginStatus.Success; }
         public override PluginStatus SendMessage(string message) { Messages.Add(message); return PluginStatus.Success; }
+
+        public override PluginStatus EndDataListTransfer(DataListType type) { return PluginStatus.Success; }
+        public override PluginStatus ReadCheckBoxCount(ref int count) { count = CheckBoxes.Count; return PluginStatus.Success; }
+
+        public override PluginStatus ReadCheckBoxList(CheckBoxList checkBoxList)
+        {
+            for (int i = 0; i < CheckBoxes.Count; i++)
+                OnDataItemRead(i + 1, CheckBoxes.Count, CheckBoxes[i], true);
+            return PluginStatus.Success;
+        }
 
         public override PluginStatus ReadAppliances(Appliances appliances)
         {
