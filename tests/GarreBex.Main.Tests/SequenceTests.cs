@@ -65,21 +65,51 @@ namespace GarreBex.Main.Tests
             }
         }
 
-        /// <summary>No licence key can be valid, so the licence step refuses and the command is never sent.</summary>
         [Fact]
-        public void SendCommandStopsAtTheLicenceStep()
+        public void DataListDownloadStoresTheListInANewGroup()
         {
             using (new TestDatabase("garrebex"))
             {
                 FakePlugin plugin = new FakePlugin();
-                SendCommandSequence sequence = prepared(new SendCommandSequence("~~MCC\r"), plugin);
+                plugin.List.Add("1", "Hall");
+                plugin.List.Add("2", "Annex");
+                DataListDownloadSequence sequence = prepared(new DataListDownloadSequence(new DataList(DataListType.BuildingNames)), plugin);
                 sequence.Execute();
 
-                Assert.Empty(plugin.Messages);
+                Assert.Equal(StepState.FinishedOK, sequence.SequenceState);
+                DataListsDataSet lists = DataListsDataSet.Create(DataListType.BuildingNames.Name, plugin);
+                DataListsDataSet.DataListGroupsRow group = lists.DataListGroups.Single();
+                Assert.StartsWith(Properties.Res.Group, group.Name);
+                Assert.Equal(new[] { "Annex", "Hall" }, group.GetDataListItemsRows().Select(r => r.Value).OrderBy(v => v));
+            }
+        }
+
+        /// <summary>
+        /// No licence key can be valid, so the licence step of the CA edition refuses: a command,
+        /// an appliance upload and a list upload send nothing.
+        /// </summary>
+        [Fact]
+        public void CommandAndUploadsStopAtTheLicenceStep()
+        {
+            using (new TestDatabase("garrebex"))
+            {
+                FakePlugin plugin = new FakePlugin();
+                SendCommandSequence command = prepared(new SendCommandSequence("~~MCC\r"), plugin);
+                command.Execute();
                 Assert.Equal(new[] { StepState.Skipped, StepState.FinishedOK, StepState.FinishedOK, StepState.FinishedNotLicensed,
                                      StepState.Cancelled, StepState.FinishedOK, StepState.FinishedOK },
-                             sequence.Steps.Select(step => step.StepState).ToArray());
-                Assert.Equal(StepState.FinishedFailed, sequence.SequenceState);
+                             command.Steps.Select(step => step.StepState).ToArray());
+                Assert.Equal(StepState.FinishedFailed, command.SequenceState);
+
+                StepSequence[] uploads = { prepared(new ApplianceUploadSequence(ExportTests.StoredAppliances()), plugin),
+                                           prepared(new DataListUploadSequence(plugin.List, true), plugin) };
+                foreach (StepSequence upload in uploads)
+                {
+                    upload.Execute();
+                    Assert.Contains(upload.Steps, step => step.StepState == StepState.FinishedNotLicensed);
+                    Assert.Equal(StepState.FinishedFailed, upload.SequenceState);
+                }
+                Assert.Empty(plugin.Sent);
             }
         }
     }

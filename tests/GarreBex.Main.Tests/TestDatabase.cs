@@ -42,8 +42,10 @@ namespace GarreBex.Main.Tests
     public class FakePlugin : InstrumentPlugin
     {
         public readonly List<Appliance> Appliances = new List<Appliance>();
-        public readonly List<string> Messages = new List<string>();
         public readonly CheckBoxList CheckBoxes = new CheckBoxList();
+        public readonly DataList List = new DataList(DataListType.BuildingNames);
+        /// <summary>Everything sent to the instrument: appliances, lists, messages.</summary>
+        public readonly List<object> Sent = new List<object>();
         public InstrumentData Data = new InstrumentData { Name = "Fake PAT", MI = "MI 3309", Serial = "SN-100", Version = "1.2", Type = "PAT" };
 
         public FakePlugin() { Name = "Fake PAT"; }
@@ -55,7 +57,17 @@ namespace GarreBex.Main.Tests
         public override PluginStatus IsInstrumentReady() { return PluginStatus.Success; }
         public override PluginStatus ReadInstrumentData(out InstrumentData instrumentData) { instrumentData = Data; return PluginStatus.Success; }
         public override PluginStatus ReadApplianceCount(ref int count) { count = Appliances.Count; return PluginStatus.Success; }
-        public override PluginStatus SendMessage(string message) { Messages.Add(message); return PluginStatus.Success; }
+        public override PluginStatus SendMessage(string message) { Sent.Add(message); return PluginStatus.Success; }
+        public override PluginStatus SendAppliance(Appliance appliance) { Sent.Add(appliance); return PluginStatus.Success; }
+        public override PluginStatus SendDataList(DataList dataList) { Sent.Add(dataList); return PluginStatus.Success; }
+        public override PluginStatus ReadDataListCount(DataListType type, ref int count) { count = List.Count; return PluginStatus.Success; }
+
+        public override PluginStatus ReadDataList(DataList dataList)
+        {
+            for (int i = 0; i < List.Count; i++)
+                OnDataItemRead(i + 1, List.Count, List[i], true);
+            return PluginStatus.Success;
+        }
 
         public override PluginStatus EndDataListTransfer(DataListType type) { return PluginStatus.Success; }
         public override PluginStatus ReadCheckBoxCount(ref int count) { count = CheckBoxes.Count; return PluginStatus.Success; }
