@@ -3,9 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GarreBex.BusinessLayer;
+using GarreBex.Reports;
 using Xunit;
 
-namespace GarreBex.Reports.Tests
+namespace GarreBex.Tests
 {
     /// <summary>
     /// Reports of a stand-in database (two rooms, three appliances of a CA6155 PAT with results) made through the
@@ -14,26 +15,21 @@ namespace GarreBex.Reports.Tests
     /// </summary>
     public class ReportTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "garrebex-reports-" + Guid.NewGuid().ToString("N"));
+        private readonly TestDatabase database = new TestDatabase();
         private readonly string output;
         private readonly ApplianceRowCollection appliances;
 
         public ReportTests()
         {
-            output = Path.Combine(folder, "out");
-            Environment.SetEnvironmentVariable("SQLSERVER_STANDIN_DIR", Path.Combine(folder, "db"));
+            output = Path.Combine(database.Folder, "reports");
             Environment.SetEnvironmentVariable("REPORT_OUTPUT_DIR", output);
-            CreateDatabase.Program.Make("garrebex");
-            BusinessLayer.Properties.Settings.Default.ConnectionString = @"Data Source=.\GARLEVO;Initial Catalog=garrebex;Integrated Security=True";
-            TestResultCollectionCache.ClearCache();
             appliances = storeAppliances();
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("SQLSERVER_STANDIN_DIR", null);
             Environment.SetEnvironmentVariable("REPORT_OUTPUT_DIR", null);
-            try { Directory.Delete(folder, true); } catch (IOException) { }
+            database.Dispose();
         }
 
         /// <summary>Project "Site 7", building "Hall" with rooms "Lab" (A-1, A-2 failed) and "Store" (A-3).</summary>
@@ -164,8 +160,8 @@ namespace GarreBex.Reports.Tests
         [Fact]
         public void EachRegisteredReportWritesVariablesRoomsAppliancesAndResults()
         {
-            Assert.Equal(5, Reports.AvailableReports.Count);
-            foreach (Report report in Reports.AvailableReports)
+            Assert.Equal(5, GarreBex.Reports.Reports.AvailableReports.Count);
+            foreach (Report report in GarreBex.Reports.Reports.AvailableReports)
             {
                 report.Appliances = appliances;
                 StiReportFor(report);
