@@ -623,9 +623,9 @@ namespace GarreBex.InstrumentPlugins.Nlevel1
                     cb.Reference = MString.GetGroupText(match, "Reference") + unit;
                     cb.LimitLo = MString.GetGroupText(match, "LimitLo") + unit;
                     cb.LimitHi = MString.GetGroupText(match, "LimitHi") + unit;
-                    // In the default pattern FunctionGroup is never captured, so the group name is
-                    // looked up from whatever GetGroupInteger returns for a missing group.
-                    cb.Group = CheckBoxFunctionProperties.GetCheckBoxName(PluginHelper.GetGroupInteger(match, "FunctionGroup"), 
+                    // In the default pattern FunctionGroup is never captured; those records take
+                    // group 0.
+                    cb.Group = CheckBoxFunctionProperties.GetCheckBoxName(version == 2 ? PluginHelper.GetGroupInteger(match, "FunctionGroup") : 0, 
                         System.Globalization.CultureInfo.CurrentUICulture);
 
                     cbListItem.Add(cb);

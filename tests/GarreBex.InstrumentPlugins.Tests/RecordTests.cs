@@ -56,6 +56,25 @@ namespace GarreBex.InstrumentPlugins.Tests
         }
 
         [Fact]
+        public void CheckBoxLinesOfBothVersionsBecomeItemsWithGroupAndUnits()
+        {
+            // The plug-in's own data is found by its type's namespace, so the protected parser is
+            // reached on a real instance.
+            TestboyTV465Plugin plugin = new TestboyTV465Plugin();
+            System.Reflection.MethodInfo parse = typeof(Nlevel1.Nlevel1Plugin).GetMethod("parseCheckBoxResults",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            CheckBoxListItems items1 = new CheckBoxListItems(), items2 = new CheckBoxListItems();
+            parse.Invoke(plugin, new object[] { crcLine("C;1;2;0;1;0.12;0.10;0;0.30"), items1, 1 });
+            parse.Invoke(plugin, new object[] { crcLine("C;2;2;3;0;2;1.5;1.0;0.3;1.00"), items2, 2 });
+            CheckBoxItem v1 = items1.Single(), v2 = items2.Single();
+
+            Assert.Equal(new object[] { 1, "EarthBond", (short)1, "0.12Ohm", "0.30Ohm", "General" },
+                new object[] { v1.FunctionIndex, v1.FunctionName, v1.Status, v1.Result, v1.LimitHi, v1.Group });
+            Assert.Equal(new object[] { 2, "Insulation", (short)2, "1.5MOhm", "Measurement" },
+                new object[] { v2.FunctionIndex, v2.FunctionName, v2.Status, v2.Result, v2.Group });
+        }
+
+        [Fact]
         public void CA6155PatRecordWithChecksumBecomesApplianceWithFunctions()
         {
             // A site of 700 characters takes the byte sum above 0xFFFF: the checksum is 16 bits.
