@@ -310,6 +310,10 @@ namespace GarreBex.Main
                     resultReportRow.ApplianceTag = applianceRow.ApplianceTag;
                     resultReportRow.ApplianceName = applianceRow.ApplianceName;
                     resultReportRow.Comment = applianceRow.IsCommentNull()?"":applianceRow.Comment;
+                    // User, site and activity fill the User, Site and Activity columns of the export.
+                    resultReportRow.UserName = applianceRow.UsersRow != null ? applianceRow.UsersRow.UserName : "";
+                    resultReportRow.SiteData = applianceRow.IsSiteNull() ? "" : applianceRow.Site;
+                    resultReportRow.ActivityCode = applianceRow.ActivitiesRow != null ? applianceRow.ActivitiesRow.Name : "";
                     if (!string.IsNullOrEmpty(testResult.Result1))
                     {
                         // The same appliance-level Result1 is repeated on every detail row of that

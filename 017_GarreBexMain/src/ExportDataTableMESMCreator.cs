@@ -311,6 +311,10 @@ namespace GarreBex.Main
                         resultReportRow.ApplianceTag = (applianceRow.ApplianceTag).Trim();
                         resultReportRow.ApplianceName = (applianceRow.ApplianceName).Trim();
                         resultReportRow.Comment = applianceRow.IsCommentNull() ? "" : applianceRow.Comment;
+                        // User, site and activity fill the User, Site and Activity columns of the export.
+                        resultReportRow.UserName = applianceRow.UsersRow != null ? applianceRow.UsersRow.UserName : "";
+                        resultReportRow.SiteData = applianceRow.IsSiteNull() ? "" : applianceRow.Site;
+                        resultReportRow.ActivityCode = applianceRow.ActivitiesRow != null ? applianceRow.ActivitiesRow.Name : "";
                         // Values go through StoredValueInfo as format provider so they are written
                         // in the stored form and not in the culture of the current thread.
                         if (!string.IsNullOrEmpty(testResult.Result1))

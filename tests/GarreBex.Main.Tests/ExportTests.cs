@@ -49,8 +49,8 @@ namespace GarreBex.Main.Tests
                 Assert.Equal(25, results.Columns.Count);
                 Assert.Equal(6, results.Rows.Count);
                 DataRow[] rpe = results.Rows.Cast<DataRow>().Where(r => r["ApplianceTag"].Equals("K-1") && r["Result"].Equals("0.05Ω")).ToArray();
-                Assert.Equal(new object[] { "Hall", "Kitchen", "Kettle K-1", pass, pass, "0.05Ω", "0.30Ω" },
-                             new[] { "Premises", "Location", "ApplianceNAme", "Status", "FunctionStatus", "Result1", "Limit" }.Select(c => rpe[0][c]));
+                Assert.Equal(new object[] { "Hall", "Kitchen", "Kettle K-1", pass, "Ann", "Plant 2", pass, "0.05Ω", "0.30Ω" },
+                             new[] { "Premises", "Location", "ApplianceNAme", "Status", "User", "Site", "FunctionStatus", "Result1", "Limit" }.Select(c => rpe[0][c]));
                 Assert.Equal(new object[] { fail, "0.40Ω" }, new[] { "FunctionStatus", "Result1" }.Select(c => rpe[1][c]));
 
                 // J16: the MESM data set with its instrument
@@ -58,8 +58,8 @@ namespace GarreBex.Main.Tests
                 DataTable mesmResults = mesm.Tables["Results"], instruments = mesm.Tables["Instrument"];
                 Assert.Equal(40, mesmResults.Columns.Count);
                 Assert.Equal(6, mesmResults.Rows.Count);
-                Assert.Equal(new object[] { "Hall", "Office", "K-2", "01.03.2024", "01.03.2025", "RPE", "0.40Ω" },
-                             row(mesmResults, 5, "Premises", "Location", "ApplianceTag", "TestDate", "RetestDate", "FunctionName", "Result"));
+                Assert.Equal(new object[] { "Hall", "Office", "K-2", "Ann", "Plant 2", "01.03.2024", "01.03.2025", "RPE", "0.40Ω" },
+                             row(mesmResults, 5, "Premises", "Location", "ApplianceTag", "User", "Site", "TestDate", "RetestDate", "FunctionName", "Result"));
                 Assert.Single(instruments.Rows);
                 Assert.Equal(new object[] { appliances[0].PATId.ToString(), "Fake PAT", "MI 3309", "SN-100", "1.2" },
                              row(instruments, 0, "Id", "Name", "MIName", "Serial", "FwVersion"));

@@ -97,7 +97,7 @@ namespace GarreBex.Main.Tests
         {
             Appliance a = new Appliance
             {
-                ApplianceId = tag, ApplianceName = "Kettle " + tag, Building = building, Location = room, UserName = "Ann",
+                ApplianceId = tag, ApplianceName = "Kettle " + tag, Building = building, Location = room, UserName = "Ann", Site = "Plant 2",
                 Status = Status.Pass, TestDate = new DateTime(2024, 3, 1), RetestDate = new DateTime(2025, 3, 1), Comment = "checked"
             };
             a.AdditionalProperties.Add("UniqueCode", uniqueCode);
