@@ -10,7 +10,7 @@ namespace GarreBex.WindowsComponents
 	/// <summary>
 	/// Edits a <see cref="Util.StoredValue"/>: its relation symbol and unit are shown beside a text
 	/// box for the number, written in the current culture. The value can be bound ("StoredValue");
-	/// an edited number is taken over when the control is validated. The value is put into edit
+	/// an edited number is taken over as it is typed. The value is put into edit
 	/// mode (BeginEdit) when it is given, so its owner can cancel the edit.
 	/// </summary>
 	public class ValueUnitEdit : UserControl
@@ -117,30 +117,30 @@ namespace GarreBex.WindowsComponents
 			updating = false;
 		}
 
+		/// <summary>
+		/// A number written in the current culture goes into the value at once (its symbol and
+		/// unit stay); other text is marked and refused when the control is left.
+		/// </summary>
 		private void valueTextBox_TextChanged(object sender, EventArgs e)
 		{
-			if (!updating)
-				valueTextBox.BackColor = parse() != null || valueTextBox.Text.Length == 0 ? SystemColors.Window : Color.MistyRose;
-		}
-
-		/// <summary>
-		/// Takes a number written in the current culture over into the value (its symbol and unit
-		/// stay); any other text is refused and the number shown before comes back.
-		/// </summary>
-		private void valueTextBox_Validating(object sender, CancelEventArgs e)
-		{
-			if (ReadOnly)
+			if (updating)
 				return;
 			float? number = parse();
-			if (number == null)
-			{
-				showValue();
-				return;
-			}
-			if (storedValue.HasValue && storedValue.FloatValue == number.Value)
+			valueTextBox.BackColor = number != null || valueTextBox.Text.Length == 0 ? SystemColors.Window : Color.MistyRose;
+			if (number == null || ReadOnly || (storedValue.HasValue && storedValue.FloatValue == number.Value))
 				return;
 			storedValue.FloatValue = number.Value;
 			OnStoredValueChanged(EventArgs.Empty);
+		}
+
+		/// <summary>Text that is no number gives way to the value's number again.</summary>
+		private void valueTextBox_Validating(object sender, CancelEventArgs e)
+		{
+			if (parse() == null)
+			{
+				showValue();
+				valueTextBox.BackColor = SystemColors.Window;
+			}
 		}
 
 		private float? parse()
