@@ -35,14 +35,18 @@ namespace GarreBex.Main.Tests
                 Assert.Equal(ThreeStateStatus.Success, storer.StoreAppliance(Samples.Appliance("K-2", "Hall", "Office", "U-2"), false));
                 Assert.Equal(ThreeStateStatus.Skip, storer.StoreAppliance(Samples.Appliance("K-1", "Hall", "Kitchen", "U-1"), false));
                 Assert.Equal(ThreeStateStatus.Success, storer.StoreAppliance(Samples.Appliance("K-1", "Hall", "Kitchen", "U-1"), true));
+                // given premises win over the appliance's own building and room
+                storer.Premises = ds.Appliances.Rows.Cast<BrowserDataSet.AppliancesRow>().First(r => r.ApplianceTag == "K-2").PremisesRow;
+                Assert.Equal(ThreeStateStatus.Success, storer.StoreAppliance(Samples.Appliance("K-3", "Annex", "Store", "U-3"), false));
 
                 BrowserDataSet read = Filled();
-                Assert.Equal(3, read.Appliances.Rows.Count);
+                Assert.Equal(4, read.Appliances.Rows.Count);
                 Assert.Single(read.Projects.Rows);
                 BrowserDataSet.AppliancesRow k1 = read.Appliances.Rows.Cast<BrowserDataSet.AppliancesRow>().First(r => r.ApplianceTag == "K-1");
                 BrowserDataSet.AppliancesRow k2 = read.Appliances.Rows.Cast<BrowserDataSet.AppliancesRow>().First(r => r.ApplianceTag == "K-2");
                 Assert.Equal("Kitchen", k1.PremisesRow.Name);
                 Assert.Equal("Office", k2.PremisesRow.Name);
+                Assert.Equal(k2.PremisesId, read.Appliances.Rows.Cast<BrowserDataSet.AppliancesRow>().First(r => r.ApplianceTag == "K-3").PremisesId);
                 Assert.Equal("Hall", k1.PremisesRow.PremisesRowParentByFK_Premises_Premises1.Name);
                 Assert.Equal(k1.PremisesRow.ParentId, k2.PremisesRow.ParentId);
                 Assert.StartsWith(Res.NewProject, k1.PremisesRow.ProjectsRow.Name);
