@@ -45,6 +45,7 @@ namespace GarreBex
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false
             };
             grid.CellDoubleClick += grid_CellDoubleClick;
+            grid.DataBindingComplete += delegate { grid.Columns["SubjectId"].Visible = false; };
             Controls.Add(grid);
 
             var okButton = new Button { Name = "btnOk", Text = Res.OK, Location = new Point(426, grid.Bottom + 10), DialogResult = DialogResult.OK };
