@@ -95,6 +95,24 @@ namespace GarreBex.BusinessLayer
         }
 
         /// <summary>
+        /// Reads every table of another database (the connection string names it) into this
+        /// document, with that database's ids, as ImportToDatabase takes them.
+        /// </summary>
+        public void Fill(string connectionString)
+        {
+            using (SqlConnection connection = new SqlConnection(connectionString))
+            {
+                connection.Open();
+                foreach (DataTable table in Tables)
+                {
+                    DataAccess.Load(table, connection, string.Format("SELECT {0} FROM {1}",
+                        string.Join(", ", table.Columns.Cast<DataColumn>().Select(column => column.ColumnName)), table.TableName));
+                }
+            }
+            AcceptChanges();
+        }
+
+        /// <summary>
         /// Adds every record to the database in one transaction, each under the id the database
         /// gives it, with its references changed to the new ids. A list entry (user, instrument,
         /// repair code, auto test...) that the database already holds is used instead of a copy.
