@@ -4,7 +4,7 @@
 // refused item is answered "ERR:" and a code (1: not acknowledged). Fields end with NUL.
 //   MWH  identity: 2-char code, Name, MI, Version, [Type,] Serial, Firm, PrintHeader, LastCalibration
 //   MRD  ready        MEX  end of command
-//   M?C  number of records of list ? (and back to its first record); M?C\x02<count, 2 bytes>: that many will come
+//   M?C  number of records of list ? (and back to its first record)   M?N\x02<count, 2 bytes>: that many will come
 //   M?R  next record of list ?      MRR  the last record again      M?S<length, 2 bytes><record>  store a record
 // Lists: A appliances, T auto-test codes (name, code), N appliance names, B building names, L room names.
 // Appliances, Type PAT: one record each: status, double-test byte, Building, Location, ApplianceId, ApplianceName,
@@ -82,21 +82,18 @@ namespace Instrument
                 answer = Frame(lastRecord);
             else if (command[0] == 'M' && lists.ContainsKey(list) && command[2] == 'C')
             {
-                if (used < data.Count && data[used] == 2)
-                {
-                    // the number of records that will be sent
-                    if (data.Count < used + 3)
-                        return 0;
-                    Console.WriteLine("<- {0}: {1} records will come", command, data[used + 1] * 256 + data[used + 2]);
-                    lists[list].Clear();
-                    used += 3;
-                    answer = Frame(string.Empty);
-                }
-                else
-                {
-                    next[list] = 0;
-                    answer = Frame(Number(lists[list].Count));
-                }
+                next[list] = 0;
+                answer = Frame(Number(lists[list].Count));
+            }
+            else if (command[0] == 'M' && lists.ContainsKey(list) && command[2] == 'N')
+            {
+                // \x02 and the number of records that will be sent
+                if (data.Count < used + 3)
+                    return 0;
+                Console.WriteLine("<- {0}: {1} records will come", command, data[used + 1] * 256 + data[used + 2]);
+                lists[list].Clear();
+                used += 3;
+                answer = Frame(string.Empty);
             }
             else if (command[0] == 'M' && lists.ContainsKey(list) && command[2] == 'R')
             {
