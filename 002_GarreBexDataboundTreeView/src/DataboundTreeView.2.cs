@@ -137,11 +137,29 @@ namespace GarreBex.DataboundTreeView
         }
     }
 
+    /// <summary>
+    /// The three node levels. The other names are the ones the program gives the same levels:
+    /// projects and list groups are top-level nodes, premises are nodes, and appliances and list
+    /// items (the deepest bound level) are leaves.
+    /// </summary>
     public enum NodeType
     {
         TopLevel,
         Node,
         Leaf,
+
+        Project = TopLevel,
+        TopLocation = TopLevel,
+        Root = TopLevel,
+        Parent = TopLevel,
+
+        Premises = Node,
+        Premise = Node,
+        Location = Node,
+
+        Appliance = Leaf,
+        Asset = Leaf,
+        Child = Leaf,
     }
 
     enum NodeRegion

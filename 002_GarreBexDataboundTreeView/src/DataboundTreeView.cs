@@ -195,7 +195,7 @@ namespace GarreBex.DataboundTreeView
                 return null;
             }
 
-            return (string)this.namePropertyDescriptor.GetValue(this.CurrencyManager.List[position]);
+            return Convert.ToString(this.namePropertyDescriptor.GetValue(this.CurrencyManager.List[position]));
         }
 
         public string GetName()
