@@ -744,19 +744,29 @@ namespace GarreBex.DataboundTreeView
                 return;
             }
 
+            // The first state of a type and id counts, as in NodeStateCollection.Merge.
+            Dictionary<KeyValuePair<NodeType, int>, bool> expanded = new Dictionary<KeyValuePair<NodeType, int>, bool>();
             List<DataboundTreeNode> nodes = new List<DataboundTreeNode>();
             this.addAllNodes(nodes, this.Nodes);
 
+            foreach (NodeState state in states)
+            {
+                KeyValuePair<NodeType, int> key = new KeyValuePair<NodeType, int>(state.NodeType, state.NodeId);
+
+                if (!expanded.ContainsKey(key))
+                {
+                    expanded.Add(key, state.IsExpanded);
+                }
+            }
+
             foreach (DataboundTreeNode node in nodes)
             {
-                NodeState state = states.Find(delegate(NodeState item)
-                {
-                    return (item.NodeType == node.NodeType) && (item.NodeId == node.Id);
-                });
+                bool isExpanded;
 
-                if ((state != null) && (state.IsExpanded != node.IsExpanded))
+                if (expanded.TryGetValue(new KeyValuePair<NodeType, int>(node.NodeType, node.Id), out isExpanded) &&
+                    (isExpanded != node.IsExpanded))
                 {
-                    if (state.IsExpanded)
+                    if (isExpanded)
                     {
                         node.Expand();
                     }
