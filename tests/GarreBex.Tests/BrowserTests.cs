@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using GarreBex.BrowserCustomization;
 using GarreBex.BusinessLayer;
 using GarreBex.Commands;
 using GarreBex.DataboundTreeView;
@@ -140,6 +141,40 @@ namespace GarreBex.Tests
                     Assert.True(b.Grid.SelectionInSingleProject);
                     Assert.Equal(new[] { "K-1", "K-2" }, b.Grid.GetSelectedAppliances(false).Select(a => a.ApplianceTag).OrderBy(t => t));
                     Assert.Empty(b.Grid.GetSelectedAppliances(true));
+                }
+            }
+        }
+        /// <summary>
+        /// A5: the saved default view is applied without its dialog: its conditions (a text
+        /// pattern and a looked-up user) become the appliances' filter, its sort column is handed on.
+        /// </summary>
+        [Fact]
+        public void DefaultViewGivesTheGridBrowsersFilterAndSort()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("K-1", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", GarreBex.InstrumentPlugins.Status.Pass),
+                                   TestDatabase.Appliance("K-2", "Office", new DateTime(2024, 3, 2), "0.08Ohm", GarreBex.InstrumentPlugins.Status.Pass));
+                using (Browser b = new Browser(TestDatabase.Filled()))
+                {
+                    b.Grid.DataSource = b.Appliances;
+                    BrowserSettings view = new BrowserSettings("Second kettle") { SortColumn = "TestDate", SortDirection = System.ComponentModel.ListSortDirection.Descending };
+                    view.Conditions.Add(new BrowserFilterCondition("ApplianceName", "LIKE", "K-2"));
+                    view.Conditions.Add(new BrowserFilterCondition("User", "=", "Ann"));
+                    Properties.Settings.Default.ProjectBrowserSettings = new BrowserSettingsColl { view };
+                    Properties.Settings.Default.ProjectBrowserDefaultSetting = "Second kettle";
+
+                    BrowserCustomizationEventArgs applied = null;
+                    using (ProjectBrowserCustomization customization = new ProjectBrowserCustomization(b.Grid.Columns))
+                    {
+                        customization.ApplySettings += (sender, e) => applied = e;
+                        customization.PerformApply();
+                    }
+                    Assert.Equal("TestDate", applied.SortColumn);
+                    Assert.Equal(System.ComponentModel.ListSortDirection.Descending, applied.SortDirection);
+                    b.Appliances.Filter = applied.SearchQuery;
+                    Assert.Equal(new[] { "K-2" }, b.Appliances.Cast<System.Data.DataRowView>().Select(r => r["ApplianceTag"]));
+                    Properties.Settings.Default.Reload();
                 }
             }
         }
