@@ -1005,7 +1005,8 @@ namespace GarreBex.DataboundTreeView
         #region Drag and drop
 
         /// <summary>
-        /// Dragging carries the dragged node; the drop handlers move the rows of all selected nodes.
+        /// Dragging carries the dragged node; the drop handlers move the rows of all selected
+        /// nodes, so a node dragged from outside the selection is selected first.
         /// </summary>
         protected override void OnItemDrag(ItemDragEventArgs e)
         {
@@ -1013,6 +1014,11 @@ namespace GarreBex.DataboundTreeView
 
             if (this.AllowDrop)
             {
+                if (!this.selectedNodes.Contains(e.Item as DataboundTreeNode))
+                {
+                    this.SelectedNode = e.Item as DataboundTreeNode;
+                }
+
                 this.DoDragDrop(e.Item, DragDropEffects.Move);
             }
         }
