@@ -84,9 +84,9 @@ namespace GarreBex.Tests
     public class BrowserTests
     {
         /// <summary>
-        /// A2/A3: a project and a building are added through their commands, the building is
-        /// renamed through the rename command and the label edit; undo takes back the rename, then
-        /// the building.
+        /// A2/A3: a project and a building are added through their commands, the context menu offers
+        /// the next steps, the building is renamed through the rename command and the label edit;
+        /// undo takes back the rename, then the building.
         /// </summary>
         [Fact]
         public void TreeBrowserAddsProjectPremisesAndRenamesThroughTheCommands()
@@ -105,6 +105,12 @@ namespace GarreBex.Tests
                 BrowserDataSet.PremisesRow premises = b.Data.Premises.FindByPremisesId(building.Id);
                 Assert.Equal(Res.NewBuilding, premises.Name);
                 Assert.Equal(project.ProjectId, premises.ProjectId);
+
+                // the context menu offers premises and appliances under the building
+                BrowserContextMenuStrip menu = new BrowserContextMenuStrip { Browser = b.Tree };
+                menu.SetContextMenu(building.Bounds.X + 2, building.Bounds.Y + 2, false);
+                Assert.True(menu.Enabled && menu.AddPremisesMenuItem.Enabled && menu.AddApplianceMenuItem.Enabled && menu.RenameMenuItem.Enabled);
+                Assert.False(menu.MoveToCurrentDataMenuItem.Enabled);
 
                 undo.Add(new RenameNodeCommand(b.Tree));
                 b.Tree.EndEdit(building, "Workshop");
