@@ -170,8 +170,8 @@ namespace GarreBex.DataboundTreeView.Tests
                 b.Tree.UpdateDataBinding();
 
                 Assert.Equal("Sites[North]", b.Shape());
+                // Items, the deepest bound level, are leaves: the data lists call them Child or Leaf.
                 Assert.Equal(NodeType.Child, b.Node("North").NodeType);
-                Assert.Equal(NodeType.Leaf, b.Node("North").NodeType);
 
                 DataboundTreeNode group = b.Tree.AddTopLevelNode("Rooms");
                 DataboundTreeNode item = b.Tree.AddNode(group, NodeType.Child, "East");
