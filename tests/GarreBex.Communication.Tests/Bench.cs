@@ -37,7 +37,7 @@ namespace GarreBex.Communication.Tests
 
         public Bench(string dataFile)
         {
-            if (!File.ReadAllText("/proc/self/maps").Contains("libptyshim"))
+            if (!File.ReadAllText("/proc/self/maps").Contains("ptyshim"))
                 throw new InvalidOperationException("Run the tests with LD_PRELOAD=<folder>/libptyshim.so built from stubs/ptyshim (see README).");
             Directory.CreateDirectory(Folder);
             // a user of the product's market: dates as day.month
