@@ -8,20 +8,15 @@ using GarreBex.BusinessLayer.DataListsDataSetTableAdapters;
 using GarreBex.BusinessLayer.Utility;
 using GarreBex.BusinessLayer.Validators;
 using GarreBex.Communication;
-using GarreBex.Datalists;
-using GarreBex.DataListXmlGenerator;
-using GarreBex.DataListXmlGenerator.CheckBoxList;
 using GarreBex.Controls;
 using GarreBex.InstrumentPlugins;
 using GarreBex.Main;
 using GarreBex.Main.Communication;
-using GarreBex.Paths;
 using GarreBex.Properties;
 using GarreBex.DataboundTreeView;
 using GarreBex.Reports;
 using GarreBex.Util;
 using InstrumentResult = GarreBex.Main.InstrumentResult;
-using Strings = GarreBex.Util.Strings;
 using NLog;
 using System.Data;
 using System.Globalization;
@@ -361,7 +356,7 @@ namespace GarreBex
 
         private object getStringValue(string value)
         {
-            return string.Format(CustomFormatters.StoredValueInfo.Create(), "{0}", value);
+            return string.Format(Main.CustomFormatters.StoredValueInfo.Create(), "{0}", value);
         }
 
         private void updateCheckBoxItems()

@@ -15,7 +15,7 @@ namespace GarreBex.Main.Communication
     /// Downloads the instrument's checkbox test list and stores each item in the data-list database
     /// while the download is still running.
     /// </summary>
-    public class CheckBoxDownloadSequence : StepSequence
+    public class CheckBoxDownloadSequence : DownloadSequence
     {
         private CheckBoxList cbList;
         private int itemCount = -1;

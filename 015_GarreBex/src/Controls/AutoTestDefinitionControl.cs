@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Windows.Forms;
+using GarreBex.InstrumentPlugins.PAT.TestDefinitions.Interfaces;
+
+namespace GarreBex.Controls
+{
+	/// <summary>
+	/// Editor of an auto-test code: one row per function of the definition with its mode, its limit
+	/// and its parameters. A mode enables only the settings its AvailableModes entry names ("Limit"
+	/// or a parameter name). Every change is written into the function and the code rebuilt from
+	/// the definition.
+	/// </summary>
+	public partial class AutoTestDefinitionControl : UserControl, ISupportInitialize
+	{
+		private const string limitSetting = "Limit";
+
+		private IAutoTestDefinition autoTestDefinition;
+		private bool isReadOnly;
+		private bool initializing;
+		// Set while the combos are filled from the functions, so that filling writes nothing back.
+		private bool updating;
+		private readonly List<FunctionRow> rows = new List<FunctionRow>();
+
+		public AutoTestDefinitionControl()
+		{
+			this.InitializeComponent();
+		}
+
+		[DefaultValue(null), Browsable(false)]
+		public IAutoTestDefinition AutoTestDefinition
+		{
+			get { return this.autoTestDefinition; }
+			set
+			{
+				this.autoTestDefinition = value;
+				if (!this.initializing)
+				{
+					this.createRows();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Setting a code applies it to the functions of the definition and shows their selections;
+		/// reading gives the code the definition builds from the current selections.
+		/// </summary>
+		[DefaultValue("")]
+		public string AutoTestCode
+		{
+			get { return this.autoTestDefinition == null ? string.Empty : this.autoTestDefinition.AutoTestCode; }
+			set
+			{
+				if (this.autoTestDefinition == null)
+				{
+					return;
+				}
+				this.autoTestDefinition.AutoTestCode = value;
+				this.showSelections();
+			}
+		}
+
+		[DefaultValue(false)]
+		public bool IsReadOnly
+		{
+			get { return this.isReadOnly; }
+			set
+			{
+				this.isReadOnly = value;
+				this.updateEnabled();
+			}
+		}
+
+		public void BeginInit()
+		{
+			this.initializing = true;
+		}
+
+		public void EndInit()
+		{
+			this.initializing = false;
+			this.createRows();
+		}
+
+		private void createRows()
+		{
+			this.functionsTable.SuspendLayout();
+			this.functionsTable.Controls.Clear();
+			this.functionsTable.RowStyles.Clear();
+			this.functionsTable.RowCount = 0;
+			this.rows.Clear();
+			if (this.autoTestDefinition != null && this.autoTestDefinition.Functions != null)
+			{
+				foreach (IFunctionDefinition function in this.autoTestDefinition.Functions)
+				{
+					this.addRow(function);
+				}
+			}
+			this.functionsTable.ResumeLayout(true);
+			this.showSelections();
+		}
+
+		private void addRow(IFunctionDefinition function)
+		{
+			FunctionRow row = new FunctionRow();
+			row.Function = function;
+			row.Mode = newComboBox(110);
+			row.Mode.Items.AddRange(new List<string>(function.AvailableModes.Keys).ToArray());
+			row.Mode.SelectedIndexChanged += delegate { this.selectionChanged(row); };
+			row.Limit = newComboBox(80);
+			foreach (string limit in function.Limits)
+			{
+				row.Limit.Items.Add(limit);
+			}
+			row.Limit.SelectedIndexChanged += delegate { this.selectionChanged(row); };
+			FlowLayoutPanel parameters = new FlowLayoutPanel();
+			parameters.AutoSize = true;
+			parameters.WrapContents = false;
+			parameters.Margin = new Padding(0);
+			foreach (KeyValuePair<string, StringCollection> parameter in function.Parameters)
+			{
+				Label name = new Label();
+				name.AutoSize = true;
+				name.Text = parameter.Key + ":";
+				name.Margin = new Padding(3, 7, 0, 0);
+				ComboBox values = newComboBox(70);
+				values.Tag = parameter.Key;
+				foreach (string value in parameter.Value)
+				{
+					values.Items.Add(value);
+				}
+				values.SelectedIndexChanged += delegate { this.selectionChanged(row); };
+				parameters.Controls.Add(name);
+				parameters.Controls.Add(values);
+				row.Parameters.Add(values);
+			}
+			Label caption = new Label();
+			caption.AutoSize = true;
+			caption.Text = function.Caption;
+			caption.Margin = new Padding(3, 7, 3, 0);
+
+			int index = this.functionsTable.RowCount++;
+			this.functionsTable.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+			this.functionsTable.Controls.Add(caption, 0, index);
+			this.functionsTable.Controls.Add(row.Mode, 1, index);
+			this.functionsTable.Controls.Add(row.Limit, 2, index);
+			this.functionsTable.Controls.Add(parameters, 3, index);
+			this.rows.Add(row);
+		}
+
+		private static ComboBox newComboBox(int width)
+		{
+			ComboBox comboBox = new ComboBox();
+			comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			comboBox.Width = width;
+			return comboBox;
+		}
+
+		/// <summary>Shows each function's mode, limit and parameters and the code they give.</summary>
+		private void showSelections()
+		{
+			this.updating = true;
+			try
+			{
+				foreach (FunctionRow row in this.rows)
+				{
+					row.Mode.SelectedItem = row.Function.Mode;
+					row.Limit.SelectedItem = row.Function.SelectedLimit;
+					foreach (ComboBox values in row.Parameters)
+					{
+						values.SelectedItem = row.Function.GetSelectedParameter((string)values.Tag);
+					}
+				}
+			}
+			finally
+			{
+				this.updating = false;
+			}
+			this.updateEnabled();
+			this.codeTextBox.Text = this.AutoTestCode;
+		}
+
+		private void selectionChanged(FunctionRow row)
+		{
+			if (this.updating)
+			{
+				return;
+			}
+			if (row.Mode.SelectedItem != null)
+			{
+				row.Function.Mode = (string)row.Mode.SelectedItem;
+			}
+			if (row.Limit.SelectedItem != null)
+			{
+				row.Function.SelectedLimit = (string)row.Limit.SelectedItem;
+			}
+			foreach (ComboBox values in row.Parameters)
+			{
+				if (values.SelectedItem != null)
+				{
+					row.Function.SetSelectedParameter((string)values.Tag, (string)values.SelectedItem);
+				}
+			}
+			this.updateEnabled();
+			this.codeTextBox.Text = this.AutoTestCode;
+		}
+
+		private void updateEnabled()
+		{
+			foreach (FunctionRow row in this.rows)
+			{
+				StringCollection settings = null;
+				if (row.Function.Mode != null)
+				{
+					row.Function.AvailableModes.TryGetValue(row.Function.Mode, out settings);
+				}
+				row.Mode.Enabled = !this.isReadOnly && row.Mode.Items.Count > 1;
+				row.Limit.Enabled = !this.isReadOnly && settings != null && settings.Contains(limitSetting) && row.Limit.Items.Count != 0;
+				foreach (ComboBox values in row.Parameters)
+				{
+					values.Enabled = !this.isReadOnly && settings != null && settings.Contains((string)values.Tag);
+				}
+			}
+		}
+
+		private class FunctionRow
+		{
+			public IFunctionDefinition Function;
+			public ComboBox Mode;
+			public ComboBox Limit;
+			public readonly List<ComboBox> Parameters = new List<ComboBox>();
+		}
+	}
+}
