@@ -29,7 +29,7 @@ namespace GarreBex.Tests
         public readonly BindingSource Projects, Premises, Appliances, Users, Activities, Customers, Validators, RepairCodes;
         public readonly TestTreeBrowser Tree = new TestTreeBrowser { Dock = DockStyle.Left, Width = 300, LabelEdit = true, MaxNodeLabelLength = 20, AllowedNodeLevelDepth = 2 };
         public readonly GridBrowser Grid = new GridBrowser { Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
-        public readonly Form Form = new Form { Size = new Size(900, 600) };
+        public readonly Form Form = new Form { Size = new Size(900, 600), StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) };
 
         public Browser(BrowserDataSet data)
         {
