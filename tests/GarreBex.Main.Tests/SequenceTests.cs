@@ -40,6 +40,30 @@ namespace GarreBex.Main.Tests
             }
         }
 
+        /// <summary>A plug-in whose instrument has an adapter that cannot be read.</summary>
+        class AdapterFailingPlugin : FakePlugin
+        {
+            public AdapterFailingPlugin() { IsReadAdapterData = true; }
+            public override PluginStatus ReadAdapterData(out InstrumentData adapterData) { adapterData = null; return PluginStatus.CommunicationError; }
+        }
+
+        /// <summary>A failed adapter read fails the reading step, and nothing is stored (S12: it was ANDed into FinishedOK).</summary>
+        [Fact]
+        public void DownloadStopsWhenTheAdapterCannotBeRead()
+        {
+            using (new TestDatabase("garrebex"))
+            {
+                FakePlugin plugin = new AdapterFailingPlugin();
+                plugin.Appliances.Add(Samples.Appliance("K-1", "Hall", "Kitchen", "U-1"));
+                ApplianceDownloadSequence sequence = prepared(new ApplianceDownloadSequence(StorerTests.Filled()), plugin);
+                sequence.Execute();
+
+                Assert.Equal(StepState.FinishedFailed, sequence.Steps[3].StepState);
+                Assert.NotEqual(StepState.FinishedOK, sequence.SequenceState);
+                Assert.Empty(StorerTests.Filled().Appliances.Rows);
+            }
+        }
+
         [Fact]
         public void CheckBoxDownloadStoresEachRecordOnce()
         {
