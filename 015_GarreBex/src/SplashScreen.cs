@@ -62,11 +62,15 @@ namespace GarreBex
             splashScreen.Update();
         }
 
+        /// <summary>
+        /// Disposes the splash screen rather than closing it: under Mono a window that another
+        /// thread's modal dialog (the upcoming retests of the start) has disabled ignores Close.
+        /// </summary>
         public static void CloseSplashScreen()
         {
             if (splashScreen != null)
             {
-                splashScreen.Close();
+                splashScreen.Dispose();
                 splashScreen = null;
             }
         }
