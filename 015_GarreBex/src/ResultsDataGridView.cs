@@ -33,6 +33,10 @@ namespace GarreBex {
                 testResultCollectionBindingSource.DataSource = dataSource;
                 testResultCollectionBindingSource.ResumeBinding();
                 testResultCollectionBindingSource.ResetBindings(false);
+                // Mono's grid binds its columns to the list's properties only when its own data
+                // source is set, so after the main window's DataSource = null it is set again.
+                grid.DataSource = null;
+                grid.DataSource = testResultCollectionBindingSource;
                 if (dataSource != null && dataSource.InitialAppliance.TestResultCollection != null)
                 {
                     Result2Column.Visible = dataSource.InitialAppliance.TestResultCollection.HasSecondResult;
