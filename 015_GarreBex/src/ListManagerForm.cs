@@ -136,6 +136,11 @@ namespace GarreBex
 				switch (row.RowState)
 				{
 					case DataRowState.Added:
+						// The grid's empty new row adds nothing.
+						if (list.Columns.Cast<DataColumn>().All(column => column == key || column.ColumnName == "NameType" || row.IsNull(column)))
+						{
+							break;
+						}
 						DataTable target = BrowserTableFor(row, DataRowVersion.Current);
 						DataRow added = target.NewRow();
 						copy(row, added, key);
