@@ -173,5 +173,58 @@ namespace GarreBex.Tests
             Assert.NotNull(expected);
             Assert.Equal(expected.ToString(System.Globalization.CultureInfo.CurrentCulture), shown);
         }
+        /// <summary>
+        /// A7: a click on a result's edit cell opens its details; the status set there is saved
+        /// with the appliance's results. EditStoredValue writes an edited value back on OK only.
+        /// </summary>
+        [Fact]
+        public void FunctionDetailsAndStoredValueAreEdited()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("K-1", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", Status.Pass));
+                BrowserDataSet.AppliancesRow k1 = TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Single();
+                using (Form form = new Form { Size = new Size(700, 300) })
+                {
+                    ResultsDataGridView results = new ResultsDataGridView { Dock = DockStyle.Fill };
+                    form.Controls.Add(results);
+                    form.Show();
+                    results.DataSource = new TestResultCollectionView(k1, null);
+                    DataGridView grid = Child<DataGridView>(results, "grid");
+                    using (Timer timer = new Timer { Interval = 100 })
+                    {
+                        timer.Tick += (sender, e) =>
+                        {
+                            EditFunctionDetails details = Application.OpenForms.OfType<EditFunctionDetails>().FirstOrDefault();
+                            if (details == null || !details.Visible)
+                                return;
+                            timer.Stop();
+                            DataGridView lines = details.Controls.OfType<DataGridView>().Single();
+                            lines.Rows[0].Cells["Status"].Value = (short)Status.Fail;
+                            details.AcceptButton.PerformClick();
+                        };
+                        timer.Start();
+                        typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                    }
+                }
+                TestResultCollectionCache.ClearCache();
+                BrowserDataSet.AppliancesRow read = TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Single();
+                Assert.Equal((short)Status.Fail, read.TestResultCollection.Single().Function.TestResultDetailsList[0].Status);
+            }
+
+            GarreBex.Util.NameValuePair limit = new GarreBex.Util.NameValuePair("Limit", "Limit", "0.30Ohm");
+            foreach (DialogResult result in new[] { DialogResult.Cancel, DialogResult.OK })
+            {
+                using (EditStoredValue edit = new EditStoredValue { DataSource = limit, DataMember = "Value" })
+                {
+                    edit.Show();
+                    Child<GarreBex.WindowsComponents.ValueUnitEdit>(edit, "valueUnitEdit").ValueControl.Text = 0.5f.ToString();
+                    edit.DialogResult = result;
+                    edit.Close();
+                }
+                Assert.Equal(result == DialogResult.OK ? "0.5Ohm" : "0.30Ohm", limit.Value);
+            }
+        }
     }
 }
