@@ -282,10 +282,12 @@ namespace GarreBex.DataboundTreeView
             }
 
             BindingMember level = (sender == this.topLevel.DataSource) ? this.topLevel :
-                                  (sender == this.nodeLevel.DataSource) ? this.nodeLevel : this.leafLevel;
-            PropertyDescriptors descriptors = level.PropertyDescriptors;
+                                  (sender == this.nodeLevel.DataSource) ? this.nodeLevel :
+                                  (sender == this.leafLevel.DataSource) ? this.leafLevel : null;
+            // A list no longer bound to a level (its level was unbound since) changes no node.
+            PropertyDescriptors descriptors = (level == null) ? null : level.PropertyDescriptors;
 
-            if (descriptors.IsBindingSuspended)
+            if ((descriptors == null) || descriptors.IsBindingSuspended)
             {
                 return;
             }

@@ -22,6 +22,8 @@ namespace GarreBex.Controls
 		private bool initializing;
 		// Set while the combos are filled from the functions, so that filling writes nothing back.
 		private bool updating;
+		// The definitions build a code from the one set last, so none is read before a code is set.
+		private bool codeSet;
 		private readonly List<FunctionRow> rows = new List<FunctionRow>();
 
 		public AutoTestDefinitionControl()
@@ -36,6 +38,7 @@ namespace GarreBex.Controls
 			set
 			{
 				this.autoTestDefinition = value;
+				this.codeSet = false;
 				if (!this.initializing)
 				{
 					this.createRows();
@@ -58,6 +61,7 @@ namespace GarreBex.Controls
 					return;
 				}
 				this.autoTestDefinition.AutoTestCode = value;
+				this.codeSet = true;
 				this.showSelections();
 			}
 		}
@@ -179,7 +183,12 @@ namespace GarreBex.Controls
 				this.updating = false;
 			}
 			this.updateEnabled();
-			this.codeTextBox.Text = this.AutoTestCode;
+			this.showCode();
+		}
+
+		private void showCode()
+		{
+			this.codeTextBox.Text = this.codeSet ? this.AutoTestCode : string.Empty;
 		}
 
 		private void selectionChanged(FunctionRow row)
@@ -204,7 +213,7 @@ namespace GarreBex.Controls
 				}
 			}
 			this.updateEnabled();
-			this.codeTextBox.Text = this.AutoTestCode;
+			this.showCode();
 		}
 
 		private void updateEnabled()
