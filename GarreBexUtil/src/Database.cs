@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
 
@@ -42,11 +43,17 @@ namespace GarreBex.Util
             if (grid == null || string.IsNullOrEmpty(text) || text.Trim().Length == 0)
                 return string.Empty;
 
+            // A column's type is that of the bound property; the column's ValueType only when the
+            // list does not name it (generated columns leave ValueType empty, even for dates).
+            ITypedList list = grid.DataSource as ITypedList;
+            PropertyDescriptorCollection properties = list == null ? null : list.GetItemProperties(null);
             List<string> columns = new List<string>();
             foreach (DataGridViewColumn column in grid.Columns)
             {
+                PropertyDescriptor property = properties == null || string.IsNullOrEmpty(column.DataPropertyName) ? null : properties.Find(column.DataPropertyName, true);
+                Type type = property != null ? property.PropertyType : column.ValueType;
                 if (column.Visible && !string.IsNullOrEmpty(column.DataPropertyName)
-                    && (column.ValueType == null || column.ValueType == typeof(string)))
+                    && (type == null || type == typeof(string)))
                     columns.Add(column.DataPropertyName);
             }
             if (columns.Count == 0)
