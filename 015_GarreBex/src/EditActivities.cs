@@ -6,7 +6,7 @@ using GarreBex.Main.Properties;
 namespace GarreBex
 {
 	/// <summary>
-	/// Edits the activity codes of the browser data (name; the use count is only shown). The
+	/// Edits the names of the activity codes of the browser data. The
 	/// changes are saved with the browser data. Cancel takes back the changes made here, when the
 	/// table had none pending before.
 	/// </summary>
@@ -29,9 +29,8 @@ namespace GarreBex
 		{
 			foreach (DataGridViewColumn column in grid.Columns)
 			{
-				column.Visible = column.DataPropertyName != "ActivityId";
-				column.ReadOnly = column.DataPropertyName == "UseCount";
-				column.HeaderText = column.DataPropertyName == "Name" ? Res.Activity : column.DataPropertyName;
+				column.Visible = column.DataPropertyName == "Name";
+				column.HeaderText = Res.Activity;
 			}
 		}
 

@@ -87,7 +87,7 @@ namespace GarreBex
 				{
 					DataColumn dataColumn = list.Columns[column.DataPropertyName];
 					column.Visible = !list.PrimaryKey.Contains(dataColumn) && (dataColumn.ColumnName != "NameType" || column is DataGridViewComboBoxColumn);
-					column.HeaderText = Common.Translate(dataColumn.ColumnName == "NameType" ? "Subject" : dataColumn.ColumnName);
+					column.HeaderText = Common.Translate(dataColumn.ColumnName == "NameType" ? "Subject" : dataColumn.ColumnName == "UserName" ? "User" : dataColumn.ColumnName);
 				}
 			}
 		}

@@ -66,7 +66,7 @@ namespace GarreBex.Tests
                                TestDatabase.Appliance("R-m10", "Office", today.AddYears(-1).AddDays(-10), "0.50Ohm", Status.Fail));
         }
 
-        /// <summary>A4 (File > Export): each format the dialog offers writes the selected appliances' rows.</summary>
+        /// <summary>A9 (File > Export): each format the dialog offers writes the selected appliances' rows.</summary>
         [Fact]
         public void ExportWritesTheAppliancesInEveryFormat()
         {
@@ -131,7 +131,36 @@ namespace GarreBex.Tests
             return cells.GroupBy(c => c.Item1).OrderBy(g => g.Key).Select(g => g.OrderBy(c => c.Item2).Select(c => c.Item3).ToArray()).ToArray();
         }
 
-        /// <summary>A18/A19 (General data > Users, Business objects): new entries are saved and read back.</summary>
+        /// <summary>A9 (File > Import, hidden): the appliances of another database of the instance are imported and shown.</summary>
+        [Fact]
+        public void ImportFormImportsTheAppliancesOfAnotherDatabase()
+        {
+            using (new TestDatabase())
+            {
+                string own = GarreBex.BusinessLayer.Properties.Settings.Default.ConnectionString;
+                CreateDatabase.Program.Make("other");
+                GarreBex.BusinessLayer.Properties.Settings.Default.ConnectionString = own.Replace("garrebex", "other");
+                StoreThree(DateTime.Today);
+                GarreBex.BusinessLayer.Properties.Settings.Default.ConnectionString = own;
+
+                BrowserDataSet data = TestDatabase.Filled();
+                Assert.Equal(0, data.Appliances.Count);
+                using (ImportForm import = new ImportForm(data))
+                {
+                    Run(import, () =>
+                    {
+                        Find<TextBox>(import, "databaseTextBox").Text = "other";
+                        Assert.Equal(Res.ImportSuccessful, Message(() => Find<Button>(import, "importButton").PerformClick()));
+                    });
+                    Assert.Equal(DialogResult.OK, import.DialogResult);
+                }
+                Assert.Equal(new[] { "R-40", "R-5", "R-m10" }, data.Appliances.Select(a => a.ApplianceTag).OrderBy(t => t));
+                Assert.Equal(new[] { "R-40", "R-5", "R-m10" }, TestDatabase.Filled().Appliances.Select(a => a.ApplianceTag).OrderBy(t => t));
+                Assert.Equal("Fake PAT", data.PATS.Single().Name);
+            }
+        }
+
+        /// <summary>A13 (General data > Users, Business objects): new entries are saved and read back.</summary>
         [Fact]
         public void UsersAndBusinessSubjectsAreAddedAndSaved()
         {
@@ -205,7 +234,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A24 (Help > Licence): a key is refused with the program's message and nothing is stored.</summary>
+        /// <summary>A16 (Help > Licence): a key is refused with the program's message and nothing is stored.</summary>
         [Fact]
         public void LicenceKeyIsRefusedAndNothingStored()
         {
