@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GarreBex.BusinessLayer;
+using GarreBex.BusinessLayer.Utility;
+using GarreBex.DataboundTreeView;
+using GarreBex.InstrumentPlugins;
+using GarreBex.ProjectBrowser;
+using Xunit;
+
+namespace GarreBex.Tests
+{
+    /// <summary>
+    /// The program's own start (Program.Start, then the window shown as Application.Run shows it) on a test database,
+    /// and the jobs of the main window through its own menu handlers.
+    /// </summary>
+    public class StartTests
+    {
+        /// <summary>Starts the program as Main does, up to its message loop; the retests window of the start is closed.</summary>
+        internal static MainForm Start(int expectedRetests)
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "garrebex-registry-" + Guid.NewGuid().ToString("N")));
+            Properties.Settings.Default.UpcomingRetestsOnStartupCheckBox = false;
+            Properties.Settings.Default.LastStartupDate = DateTime.Today;
+            Properties.Settings.Default.MainForm_CurrentBrowser = "TreeBrowser";
+            MainForm form = Program.Start();
+            Assert.Contains(typeof(SplashScreen), Application.OpenForms.Cast<Form>().Select(f => f.GetType()));
+            form.Show();
+            until(() => Application.OpenForms.OfType<UpcomingRetests>().Any(f => f.IsHandleCreated && f.Visible));
+            UpcomingRetests retests = Application.OpenForms.OfType<UpcomingRetests>().First();
+            Assert.Equal(expectedRetests, retests.Retests.Rows.Count);
+            retests.Invoke((MethodInvoker)retests.Close);
+            until(() => !Application.OpenForms.OfType<SplashScreen>().Any() && form.Opacity >= 1);
+            return form;
+        }
+
+        /// <summary>Pumps the window's messages until the condition holds (at most a minute).</summary>
+        internal static void until(Func<bool> condition)
+        {
+            for (DateTime end = DateTime.Now.AddMinutes(1); !condition() && DateTime.Now < end; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+            Assert.True(condition(), "timed out");
+        }
+
+        internal static T field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Runs a handler of the window as its menu item (or the window itself) raises it.</summary>
+        internal static void Click(MainForm form, string handler, string item = null)
+        {
+            object sender = item == null ? form : typeof(MainForm).GetField(item, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { sender, EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>Closes the next message box the window shows with the given answer.</summary>
+        internal static void Answer(DialogResult answer)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box == null)
+                    return;
+                timer.Dispose();
+                box.DialogResult = answer;
+            };
+            timer.Start();
+        }
+
+        private static DataboundTreeNode node(TreeBrowser tree, string text)
+        {
+            return tree.Nodes.Cast<TreeNode>().SelectMany(all).OfType<DataboundTreeNode>().First(n => n.Text == text);
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> all(TreeNode n)
+        {
+            return new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(all));
+        }
+
+        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing.</summary>
+        [Fact]
+        public void TheStartOpensTheWindowWithPluginsAndData()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-1).AddDays(5), "0.05", Status.Passed),
+                                   TestDatabase.Appliance("PC-2", "Office", DateTime.Today.AddYears(-1).AddDays(60), "0.05", Status.Passed));
+                MainForm form = Start(1);
+                Assert.Equal(new[] { "CA6155", "CA6155 MULTI", "CA6155 PAT", "Level1", "Level2", "Level3", "Level4", "Nlevel1", "TESTBOY TV 465" },
+                             InstrumentPluginManager.Plugins.Select(p => p.Name).OrderBy(n => n, StringComparer.Ordinal));
+                Assert.Equal("fr-FR", System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+                TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                Assert.True(tree.Visible);
+                Assert.Equal("Hall", node(tree, "KT-1").Parent.Text);
+                Assert.Equal("Office", node(tree, "PC-2").Parent.Text);
+                Assert.Equal(DateTime.Today, Properties.Settings.Default.LastStartupDate.Date);
+
+                field<SplitContainer>(form, "container").SplitterDistance = 333;
+                form.Close();
+                Assert.True(form.IsDisposed);
+                Assert.Equal(333, Properties.Settings.Default.MainVerticalSplitterDistance);
+            }
+        }
+            /// <summary>A6, A7: selecting an appliance in the tree shows its details and its results.</summary>
+        [Fact]
+        public void SelectingAnApplianceShowsItsDetailsAndResults()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
+                MainForm form = Start(0);
+                TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                tree.SelectedNode = node(tree, "KT-1");
+                DataGridView grid = field<DataGridView>(field<ResultsDataGridView>(form, "resultsDataGridView"), "grid");
+                until(() => grid.Rows.Count == 1);
+                Assert.Equal("RPE", grid.Rows[0].Cells["CaptionColumn"].FormattedValue);
+                Assert.Equal("0,05Ohm", grid.Rows[0].Cells["Result1Column"].FormattedValue);
+                Assert.Equal(GarreBex.Main.Common.GetStatusText((short)Status.Pass), grid.Rows[0].Cells["StatusColumn"].FormattedValue);
+                Assert.True(field<Control>(form, "testStatusValueLabel").Visible);
+                form.Close();
+            }
+        }
+        /// <summary>
+        /// A2, A3, A4: a project, a building and an appliance are added through the window's handlers, the closing
+        /// prompt saves them; after a new start the appliance is deleted (confirmed) and saved at once; the archived
+        /// view holds none of them.
+        /// </summary>
+        [Fact]
+        public void AddedNodesAreSavedOnClosingAndDeletedWithConfirmation()
+        {
+            using (new TestDatabase())
+            {
+                MainForm form = Start(0);
+                TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                Click(form, "newProjectItem_Click");
+                Click(form, "newPremisesItem_Click");
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    AddAppliance dialog = Application.OpenForms.OfType<AddAppliance>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Dispose();
+                    field<TextBox>(dialog, "tagTextBox").Text = "KT-9";
+                    field<Button>(dialog, "okButton").PerformClick();
+                };
+                timer.Start();
+                Click(form, "newApplianceItem_Click");
+                Assert.Equal(Main.Properties.Res.NewBuilding, node(tree, "KT-9").Parent.Text);
+                Answer(DialogResult.Yes);
+                form.Close();
+                Assert.True(form.IsDisposed);
+
+                BrowserDataSet.AppliancesRow saved = TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Single();
+                Assert.Equal("KT-9", saved.ApplianceTag);
+                Assert.Equal(Main.Properties.Res.NewProject, saved.PremisesRow.ProjectsRow.Name);
+
+                form = Start(0);
+                tree = field<TreeBrowser>(form, "treeBrowser");
+                tree.SelectedNode = node(tree, "KT-9");
+                Answer(DialogResult.Yes);
+                Click(form, "deleteItem_Click");
+                Assert.Empty(TestDatabase.Filled().Appliances);
+                Assert.NotEmpty(TestDatabase.Filled().Premises);
+
+                Click(form, "loadArchivedDataToolStripMenuItem_Click");
+                Assert.Equal(0, tree.Nodes.Count);
+                Click(form, "loadCurrentDataToolStripMenuItem_Click");
+                Assert.Equal(Main.Properties.Res.NewProject, tree.Nodes[0].Text);
+                form.Close();
+            }
+        }
+        /// <summary>A5: table view and back, quick search in the table, the View menu's panels.</summary>
+        [Fact]
+        public void TableViewQuickSearchAndPanels()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass),
+                                   TestDatabase.Appliance("PC-2", "Office", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
+                MainForm form = Start(0);
+                GridBrowser grid = field<GridBrowser>(form, "gridBrowser");
+                Click(form, "viewTableMenuItem_Click", "viewTableMenuItem");
+                Assert.True(grid.Visible && !field<TreeBrowser>(form, "treeBrowser").Visible);
+                Assert.Equal(2, grid.Rows.Count);
+                field<ToolStripTextBox>(form, "quickSearchTextBox").Text = "PC";
+                Assert.Equal(new[] { "PC-2" }, ((BindingSource)grid.DataSource).Cast<System.Data.DataRowView>().Select(r => (string)r["ApplianceTag"]));
+
+                SplitContainer right = field<SplitContainer>(form, "containerRight");
+                Click(form, "viewResultsMenuItem_Click", "viewResultsMenuItem");
+                Assert.True(right.Panel2Collapsed);
+                Click(form, "viewResultsMenuItem_Click", "viewResultsMenuItem");
+                Assert.False(right.Panel2Collapsed);
+
+                Click(form, "viewTreeMenuItem_Click", "viewTreeMenuItem");
+                Assert.True(field<TreeBrowser>(form, "treeBrowser").Visible && !grid.Visible);
+                form.Close();
+                Assert.Equal("TreeBrowser", Properties.Settings.Default.MainForm_CurrentBrowser);
+            }
+        }
+    }
+}
