@@ -30,6 +30,7 @@ namespace GarreBex.DataboundTreeView
         private readonly NodeCollection selectedNodes = new NodeCollection();
         private readonly NodeCollection highlightedNodes = new NodeCollection();
         private readonly List<BindingSource> boundSources = new List<BindingSource>();
+        private readonly Dictionary<BindingMember, BindingSource> boundLists = new Dictionary<BindingMember, BindingSource>();
         private DataboundTreeNode dropNode;
         private DataboundTreeNode selectionAnchor;
         private int allowedNodeLevelDepth = -1;
@@ -199,6 +200,8 @@ namespace GarreBex.DataboundTreeView
             {
                 level.CreatePropertyDescriptors(this.BindingContext);
 
+                this.boundLists[level] = level.DataSource;
+
                 if (level.DataSource != null)
                 {
                     level.DataSource.ListChanged += this.dataSource_ListChanged;
@@ -255,7 +258,7 @@ namespace GarreBex.DataboundTreeView
                 case NodeType.Node:
                     return this.nodeLevel;
                 default:
-                    return (this.leafLevel.DataSource != null) ? this.leafLevel : this.nodeLevel;
+                    return (this.boundList(this.leafLevel) != null) ? this.leafLevel : this.nodeLevel;
             }
         }
 
@@ -266,7 +269,18 @@ namespace GarreBex.DataboundTreeView
                 return NodeType.TopLevel;
             }
 
-            return ((level == this.leafLevel) || (this.leafLevel.DataSource == null)) ? NodeType.Leaf : NodeType.Node;
+            return ((level == this.leafLevel) || (this.boundList(this.leafLevel) == null)) ? NodeType.Leaf : NodeType.Node;
+        }
+
+        /// <summary>
+        /// The list a level was bound to by UpdateDataBinding, null when it never was. The tree keeps
+        /// working on it when the level's DataSource is set to null afterwards, as the designer code
+        /// of a derived form does.
+        /// </summary>
+        private BindingSource boundList(BindingMember level)
+        {
+            BindingSource list;
+            return this.boundLists.TryGetValue(level, out list) ? list : null;
         }
 
         /// <summary>
@@ -281,10 +295,10 @@ namespace GarreBex.DataboundTreeView
                 return;
             }
 
-            BindingMember level = (sender == this.topLevel.DataSource) ? this.topLevel :
-                                  (sender == this.nodeLevel.DataSource) ? this.nodeLevel :
-                                  (sender == this.leafLevel.DataSource) ? this.leafLevel : null;
-            // A list no longer bound to a level (its level was unbound since) changes no node.
+            BindingMember level = (sender == this.boundList(this.topLevel)) ? this.topLevel :
+                                  (sender == this.boundList(this.nodeLevel)) ? this.nodeLevel :
+                                  (sender == this.boundList(this.leafLevel)) ? this.leafLevel : null;
+            // A list no longer bound to a level changes no node.
             PropertyDescriptors descriptors = (level == null) ? null : level.PropertyDescriptors;
 
             if ((descriptors == null) || descriptors.IsBindingSuspended)
@@ -341,7 +355,7 @@ namespace GarreBex.DataboundTreeView
             {
                 this.Nodes.Clear();
 
-                if (this.topLevel.DataSource != null)
+                if (this.boundList(this.topLevel) != null)
                 {
                     PropertyDescriptors descriptors = this.topLevel.PropertyDescriptors;
 
@@ -388,7 +402,7 @@ namespace GarreBex.DataboundTreeView
         private void addNodes(BindingMember level, Dictionary<int, DataboundTreeNode> topNodes,
                               Dictionary<int, DataboundTreeNode> innerNodes, Dictionary<int, DataboundTreeNode> madeNodes)
         {
-            if (level.DataSource == null)
+            if (this.boundList(level) == null)
             {
                 return;
             }
@@ -569,7 +583,7 @@ namespace GarreBex.DataboundTreeView
             this.BeginDataChange();
             try
             {
-                object row = level.DataSource.AddNew();
+                object row = this.boundList(level).AddNew();
                 int position = descriptors.CurrencyManager.List.IndexOf(row);
                 descriptors.SetName(position, text);
 

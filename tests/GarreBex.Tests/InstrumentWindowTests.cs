@@ -128,11 +128,13 @@ namespace GarreBex.Tests
                 string received = null, sent = null, shown = null;
                 WhenShown<AutoTestNewManager>(editor =>
                 {
+                    click(editor, "newGroupButton");
                     WhenShown<CommunicationDialog>(d => received = Run(d, null));
                     Field<Button>(editor, "receiveButton").PerformClick();
                     DataboundTreeView.DataboundTreeView tree = Field<DataboundTreeView.DataboundTreeView>(editor, "tree");
-                    shown = string.Join(",", tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
-                    tree.SelectedNode = (DataboundTreeNode)tree.Nodes[0];
+                    TreeNode codes = tree.Nodes.Cast<TreeNode>().Single(n => n.Text != "Group 1");
+                    shown = string.Join(",", codes.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                    tree.SelectedNode = (DataboundTreeNode)codes;
                     WhenShown<CommunicationDialog>(d => sent = Run(d, null));
                     Field<Button>(editor, "sendButton").PerformClick();
                 });
