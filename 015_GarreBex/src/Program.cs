@@ -40,6 +40,9 @@ namespace GarreBex
             }
 
             MainForm mainForm = new MainForm();
+            // Mono leaves out the last item of a menu strip that shows its grip in a tool strip
+            // panel, which is the Help menu here.
+            mainForm.MainMenuStrip.GripStyle = ToolStripGripStyle.Hidden;
             mainForm.Shown += delegate { SplashScreen.CloseSplashScreen(); };
             return mainForm;
         }

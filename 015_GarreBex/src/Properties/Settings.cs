@@ -112,7 +112,7 @@ namespace GarreBex.Properties
 			set { this["MainForm_MenuLocation"] = value; }
 		}
 
-		[UserScopedSetting, DefaultSettingValue("3, 24")]
+		[UserScopedSetting, DefaultSettingValue("500, 0")]
 		public Point MainForm_ToolbarLocation
 		{
 			get { return (Point)this["MainForm_ToolbarLocation"]; }
