@@ -168,7 +168,9 @@ namespace GarreBex.Tests
                 Assert.Empty(TestDatabase.Filled().Appliances);
                 Assert.NotEmpty(TestDatabase.Filled().Premises);
 
+                Assert.False(field<ToolStripMenuItem>(form, "loadCurrentDataToolStripMenuItem").Enabled);
                 Click(form, "loadArchivedDataToolStripMenuItem_Click");
+                Assert.True(field<ToolStripMenuItem>(form, "loadCurrentDataToolStripMenuItem").Enabled);
                 Assert.Equal(0, tree.Nodes.Count);
                 Click(form, "loadCurrentDataToolStripMenuItem_Click");
                 Assert.Equal(Main.Properties.Res.NewProject, tree.Nodes[0].Text);
