@@ -70,7 +70,7 @@ namespace GarreBex.Tests
         {
             using (new TestDatabase())
             {
-                List<string> editors = new List<string>();
+                List<string> editors = new List<string>(), codes = new List<string>();
                 WhenShown<DataListsManager>(lists =>
                 {
                     ComboBox instruments = Field<ComboBox>(lists, "instrumentComboBox");
@@ -86,9 +86,16 @@ namespace GarreBex.Tests
                             WhenShown<DataListManager>(editor =>
                             {
                                 editors.Add(instrument + ":" + type + ":" + editor.GetType().Name);
-                                if (type != "RoomNames")
-                                    return;
                                 DataboundTreeView.DataboundTreeView tree = Field<DataboundTreeView.DataboundTreeView>(editor, "tree");
+                                if (type != "RoomNames")
+                                {
+                                    // a new code starts as the definition's initial code, which the editor shows
+                                    click(editor, "newGroupButton");
+                                    tree.SelectedNode = (DataboundTreeNode)tree.Nodes[0];
+                                    click(editor, "newItemButton");
+                                    codes.Add(Field<GarreBex.Controls.AutoTestDefinitionControl>(editor, "autoTestDefinitionControl").AutoTestCode);
+                                    return;
+                                }
                                 click(editor, "newGroupButton");
                                 tree.SelectedNode = (DataboundTreeNode)tree.Nodes[0];
                                 click(editor, "newItemButton");
@@ -109,6 +116,8 @@ namespace GarreBex.Tests
                     manager.ShowDialog();
 
                 Assert.Equal(new[] { "TESTBOY TV 465:AutoTestCodes:AutoTestNewManager", "CA6155:AutoTestCodes:AutoTestManager", "CA6155:RoomNames:DataListManager" }, editors);
+                Assert.Equal(2, codes.Count);
+                Assert.Equal(codes, lists("AutoTestCodes").DataListItems.Select(i => i.Value));
                 DataListsDataSet roomNames = lists("RoomNames");
                 Assert.Equal(new[] { "Group 1|CA6155" }, roomNames.DataListGroups.Select(g => g.Name + "|" + g.InstrumentName));
                 Assert.Equal(new[] { "Kitchen" }, roomNames.DataListItems.Select(i => i.Name));

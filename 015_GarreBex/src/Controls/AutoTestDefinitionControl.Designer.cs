@@ -17,7 +17,7 @@ namespace GarreBex.Controls
 		{
 			this.codeLabel = new System.Windows.Forms.Label();
 			this.codeTextBox = new System.Windows.Forms.TextBox();
-			this.functionsTable = new System.Windows.Forms.TableLayoutPanel();
+			this.functionsPanel = new System.Windows.Forms.FlowLayoutPanel();
 			this.SuspendLayout();
 			// 
 			// codeLabel
@@ -35,25 +35,22 @@ namespace GarreBex.Controls
 			this.codeTextBox.Size = new System.Drawing.Size(300, 20);
 			this.codeTextBox.TabIndex = 0;
 			// 
-			// functionsTable
+			// functionsPanel
 			// 
-			this.functionsTable.AutoSize = true;
-			this.functionsTable.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-			this.functionsTable.ColumnCount = 4;
-			this.functionsTable.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.AutoSize));
-			this.functionsTable.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.AutoSize));
-			this.functionsTable.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.AutoSize));
-			this.functionsTable.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.AutoSize));
-			this.functionsTable.Location = new System.Drawing.Point(0, 30);
-			this.functionsTable.Name = "functionsTable";
-			this.functionsTable.TabIndex = 1;
+			this.functionsPanel.AutoSize = true;
+			this.functionsPanel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+			this.functionsPanel.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
+			this.functionsPanel.Location = new System.Drawing.Point(0, 30);
+			this.functionsPanel.MaximumSize = new System.Drawing.Size(510, 0);
+			this.functionsPanel.Name = "functionsPanel";
+			this.functionsPanel.TabIndex = 1;
+			this.functionsPanel.WrapContents = false;
 			// 
 			// AutoTestDefinitionControl
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.AutoScroll = true;
-			this.Controls.Add(this.functionsTable);
+			this.Controls.Add(this.functionsPanel);
 			this.Controls.Add(this.codeTextBox);
 			this.Controls.Add(this.codeLabel);
 			this.Name = "AutoTestDefinitionControl";
@@ -64,6 +61,6 @@ namespace GarreBex.Controls
 
 		private System.Windows.Forms.Label codeLabel;
 		private System.Windows.Forms.TextBox codeTextBox;
-		private System.Windows.Forms.TableLayoutPanel functionsTable;
+		private System.Windows.Forms.FlowLayoutPanel functionsPanel;
 	}
 }

@@ -90,10 +90,8 @@ namespace GarreBex.Controls
 
 		private void createRows()
 		{
-			this.functionsTable.SuspendLayout();
-			this.functionsTable.Controls.Clear();
-			this.functionsTable.RowStyles.Clear();
-			this.functionsTable.RowCount = 0;
+			this.functionsPanel.SuspendLayout();
+			this.functionsPanel.Controls.Clear();
 			this.rows.Clear();
 			if (this.autoTestDefinition != null && this.autoTestDefinition.Functions != null)
 			{
@@ -102,27 +100,42 @@ namespace GarreBex.Controls
 					this.addRow(function);
 				}
 			}
-			this.functionsTable.ResumeLayout(true);
+			this.functionsPanel.ResumeLayout(true);
 			this.showSelections();
 		}
 
+		/// <summary>
+		/// A row: the function's caption, its mode and limit, then its parameters, wrapped to the
+		/// control's width.
+		/// </summary>
 		private void addRow(IFunctionDefinition function)
 		{
 			FunctionRow row = new FunctionRow();
 			row.Function = function;
-			row.Mode = newComboBox(110);
+			FlowLayoutPanel panel = new FlowLayoutPanel();
+			panel.AutoSize = true;
+			panel.MaximumSize = new System.Drawing.Size(this.functionsPanel.MaximumSize.Width, 0);
+			panel.Margin = new Padding(0, 0, 0, 3);
+
+			Label caption = new Label();
+			caption.AutoEllipsis = true;
+			caption.Size = new System.Drawing.Size(140, 21);
+			caption.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			caption.Text = function.Caption;
+			panel.Controls.Add(caption);
+
+			row.Mode = newComboBox(100);
 			row.Mode.Items.AddRange(new List<string>(function.AvailableModes.Keys).ToArray());
 			row.Mode.SelectedIndexChanged += delegate { this.selectionChanged(row); };
+			panel.Controls.Add(row.Mode);
 			row.Limit = newComboBox(80);
 			foreach (string limit in function.Limits)
 			{
 				row.Limit.Items.Add(limit);
 			}
 			row.Limit.SelectedIndexChanged += delegate { this.selectionChanged(row); };
-			FlowLayoutPanel parameters = new FlowLayoutPanel();
-			parameters.AutoSize = true;
-			parameters.WrapContents = false;
-			parameters.Margin = new Padding(0);
+			panel.Controls.Add(row.Limit);
+
 			foreach (KeyValuePair<string, StringCollection> parameter in function.Parameters)
 			{
 				Label name = new Label();
@@ -136,21 +149,11 @@ namespace GarreBex.Controls
 					values.Items.Add(value);
 				}
 				values.SelectedIndexChanged += delegate { this.selectionChanged(row); };
-				parameters.Controls.Add(name);
-				parameters.Controls.Add(values);
+				panel.Controls.Add(name);
+				panel.Controls.Add(values);
 				row.Parameters.Add(values);
 			}
-			Label caption = new Label();
-			caption.AutoSize = true;
-			caption.Text = function.Caption;
-			caption.Margin = new Padding(3, 7, 3, 0);
-
-			int index = this.functionsTable.RowCount++;
-			this.functionsTable.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-			this.functionsTable.Controls.Add(caption, 0, index);
-			this.functionsTable.Controls.Add(row.Mode, 1, index);
-			this.functionsTable.Controls.Add(row.Limit, 2, index);
-			this.functionsTable.Controls.Add(parameters, 3, index);
+			this.functionsPanel.Controls.Add(panel);
 			this.rows.Add(row);
 		}
 
