@@ -38,15 +38,18 @@ namespace GarreBex.Tests
             Directory.CreateDirectory(folder);
             GarreBex.BusinessLayer.Properties.Settings.Default.PortName = Path.Combine(folder, "A");
             LicenseValidator.SetLicenses(new StringCollection());
+            answering = new Thread(answerMessageBoxes) { IsBackground = true };
+            answering.Start();
             socat = start("socat", string.Format("pty,raw,echo=0,link={0}/A pty,raw,echo=0,link={0}/B", folder));
             for (int i = 0; i < 100 && !File.Exists(Path.Combine(folder, "B")); i++)
                 Thread.Sleep(50);
+            // without a data file nothing answers on the port
+            if (dataFile == null)
+                return;
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Instrument.exe");
             instrument = start("mono", string.Format("\"{0}\" {1}/B \"{2}\"", exe, folder, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", dataFile)));
             for (int i = 0; i < 200 && !Log.Contains("ready"); i++)
                 Thread.Sleep(50);
-            answering = new Thread(answerMessageBoxes) { IsBackground = true };
-            answering.Start();
         }
 
         /// <summary>What the stand-in logged: "&lt;- " each command it got, "-&gt; " each reply.</summary>
@@ -161,7 +164,7 @@ namespace GarreBex.Tests
             Thread.CurrentThread.CurrentCulture = culture;
             foreach (Process process in new[] { instrument, socat })
             {
-                try { if (!process.HasExited) process.Kill(); }
+                try { if (process != null && !process.HasExited) process.Kill(); }
                 catch (InvalidOperationException) { }
             }
             Database.Dispose();

@@ -61,6 +61,39 @@ namespace GarreBex.Tests
             }
         }
 
+        /// <summary>Cancel during the search for the instrument (nothing answers) ends the run; the window closes with Cancel.</summary>
+        [Fact]
+        public void CancelEndsARunningSearch()
+        {
+            using (new InstrumentStandIn(null))
+            {
+                string steps = null;
+                System.TimeSpan cancelling = System.TimeSpan.Zero;
+                WhenShown<CommunicationDialog>(d =>
+                {
+                    Field<Button>(d, "startButton").PerformClick();
+                    System.DateTime end = System.DateTime.Now.AddSeconds(1);
+                    Until(() => System.DateTime.Now > end);
+                    System.DateTime cancelled = System.DateTime.Now;
+                    Assert.True(Field<bool>(d, "running"));
+                    Field<Button>(d, "cancelButton").PerformClick();
+                    Until(() => !Field<bool>(d, "running"));
+                    cancelling = System.DateTime.Now - cancelled;
+                    steps = string.Join(" ", Field<IStepSequence>(d, "sequence").Steps.Select(s => s.StepState == StepState.FinishedOK ? "OK" : s.StepState == StepState.Cancelled ? "C" : "-"));
+                    Field<Button>(d, "cancelButton").PerformClick();
+                });
+                DialogResult result;
+                using (CommunicationDialog dialog = new CommunicationDialog(new ApplianceDownloadSequence(TestDatabase.Filled()))
+                       { InstrumentPlugins = InstrumentPluginManager.findShowablePlugins() })
+                    result = dialog.ShowDialog();
+
+                Assert.Equal(DialogResult.Cancel, result);
+                Assert.True(cancelling.TotalSeconds < 10, cancelling.ToString());
+                // the search ends without an instrument; the steps after it are cancelled, the connection closed
+                Assert.Equal("- C C C C C C C C OK", steps);
+            }
+        }
+
         /// <summary>
         /// Manage data lists opens the editor of each list by instrument family; in a room-name list a group and an
         /// item are added, the item renamed, copied, the copy deleted, and the window's close saves them.
