@@ -150,9 +150,9 @@ namespace GarreBex.Communication.Tests
                     order by c.CheckBoxId");
 
                 Assert.Equal(new[] {
-                    "CheckBoxes|TESTBOY TV 465_46500123|01/02/2024 08:30|1|1|EarthBond|Measurement|1|0.05Ohm|0.05Ohm|0.00Ohm|0.10Ohm",
-                    "CheckBoxes|TESTBOY TV 465_46500123|01/02/2024 08:30|1|2|Insulation|Measurement|1|20.0MOhm|20.0MOhm|10.0MOhm|30.0MOhm",
-                    "CheckBoxes|TESTBOY TV 465_46500123|02/02/2024 09:00|2|1|SubLeakage|Measurement|2|1.20mA|0.50mA|0.40mA|0.60mA" }, rows);
+                    "CheckBoxes|TESTBOY TV 465_46500123|01/02/2024 08:30|2|1|EarthBond|Measurement|2|0.05Ohm|0.05Ohm|0.00Ohm|0.10Ohm",
+                    "CheckBoxes|TESTBOY TV 465_46500123|01/02/2024 08:30|2|2|Insulation|Measurement|2|20.0MOhm|20.0MOhm|10.0MOhm|30.0MOhm",
+                    "CheckBoxes|TESTBOY TV 465_46500123|02/02/2024 09:00|8|1|SubLeakage|Measurement|8|1.20mA|0.50mA|0.40mA|0.60mA" }, rows);
 
                 SendCommandSequence command = new SendCommandSequence("~~MCC\r") { DefaultInstrumentPlugin = plugin };
                 Assert.Contains("readInstrumentData=FinishedOK checkInstrumentLicense=FinishedNotLicensed sendMessage=Cancelled", Bench.Run(command));

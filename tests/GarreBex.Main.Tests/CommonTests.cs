@@ -55,7 +55,7 @@ namespace GarreBex.Main.Tests
             Assert.Equal("Pass", Common.GetStatusText((short)Status.Pass));
             Assert.Equal(Status.Fail, Common.GetStatusEnum(Common.GetStatusText(Status.Fail)));
             Assert.Equal(Color.Red, Common.GetStatusColor((short)Status.Fail));
-            Assert.Equal("Fail", Common.GetCheckBoxStatusText("2"));
+            Assert.Equal("Fail", Common.GetCheckBoxStatusText("8"));
             Assert.Equal(4, Common.GetChechBoxStatusValues().Rows.Count);
             Assert.Equal("Appliance ID", Common.Translate("ApplianceTag"));
             Assert.Equal("NoSuchText", Common.Translate("NoSuchText"));

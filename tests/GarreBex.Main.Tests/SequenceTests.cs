@@ -72,8 +72,8 @@ namespace GarreBex.Main.Tests
                 FakePlugin plugin = new FakePlugin();
                 foreach (string name in new[] { "2024-03-01 10:00", "2024-03-02 11:00", "2024-03-01 10:00" })
                 {
-                    CheckBoxListItems record = new CheckBoxListItems { Name = name, Value = "1" };
-                    record.Add(new CheckBoxItem { FunctionIndex = 1, FunctionName = "Visual", Status = 1, Result = " ok ", Reference = "R", LimitLo = " ", LimitHi = " ", Group = "G" });
+                    CheckBoxListItems record = new CheckBoxListItems { Name = name, Value = "2" };
+                    record.Add(new CheckBoxItem { FunctionIndex = 1, FunctionName = "Visual", Status = 2, Result = " ok ", Reference = "R", LimitLo = " ", LimitHi = " ", Group = "G" });
                     plugin.CheckBoxes.Add(record);
                 }
                 CheckBoxDownloadSequence sequence = prepared(new CheckBoxDownloadSequence(new CheckBoxList()), plugin);

@@ -192,8 +192,8 @@ namespace GarreBex.Tests
         }
 
         /// <summary>
-        /// Test instrument records: the check-box records are received, a record and a check added by hand, a record
-        /// deleted.
+        /// Test instrument records: the check-box records are received (the passed one marked with a tick, the failed
+        /// one with X), a record and a check added by hand, a record deleted.
         /// </summary>
         [Fact]
         public void CheckBoxManagerReceivesAddsAndDeletesRecords()
@@ -202,12 +202,14 @@ namespace GarreBex.Tests
             {
                 string received = null;
                 int checksShown = 0;
+                string marks = null;
                 WhenShown<CheckBoxManager>(manager =>
                 {
                     WhenShown<CommunicationDialog>(d => received = Run(d, "TESTBOY TV 465"));
                     Field<Button>(manager, "receiveButton").PerformClick();
                     DataboundTreeView.DataboundTreeView tree = Field<DataboundTreeView.DataboundTreeView>(manager, "tree");
                     TreeNode group = tree.Nodes[0];
+                    marks = string.Join("|", group.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
                     WhenShown<AddCheckBox>(add => Field<Button>(add, "okButton").PerformClick());
                     tree.SelectedNode = (DataboundTreeNode)group.Nodes[0];
@@ -231,6 +233,7 @@ namespace GarreBex.Tests
 
                 Assert.DoesNotContain("Failed", received);
                 Assert.Equal(2, checksShown);
+                Assert.Equal("01/02/2024 08:30  \u221a|02/02/2024 09:00  X", marks);
                 DataListsDataSet records = lists("CheckBoxes");
                 Assert.Equal(2, records.DataListItems.Count);
                 Assert.Equal(new[] { "1|EarthBond|0.05Ohm", "2|Insulation|20.0MOhm", "3|Insulation|25.0MOhm" },
