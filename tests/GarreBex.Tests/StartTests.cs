@@ -205,5 +205,39 @@ namespace GarreBex.Tests
                 Assert.Equal("TreeBrowser", Properties.Settings.Default.MainForm_CurrentBrowser);
             }
         }
+        /// <summary>
+        /// A3, A4: an appliance dragged onto another room moves there and is saved at once; an archived appliance is
+        /// moved to the current data from the archived view and saved.
+        /// </summary>
+        [Fact]
+        public void DragAndDropMovesAndMoveToCurrentDataUnarchives()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Kitchen", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass),
+                                   TestDatabase.Appliance("PC-2", "Office", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass),
+                                   TestDatabase.Appliance("OLD-3", "Office", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
+                BrowserDataSet data = TestDatabase.Filled();
+                data.Appliances.Cast<BrowserDataSet.AppliancesRow>().Single(a => a.ApplianceTag == "OLD-3").Archived = 1;
+                data.Update();
+
+                MainForm form = Start(0);
+                TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                tree.SelectedNode = node(tree, "KT-1");
+                System.Drawing.Rectangle office = node(tree, "Office").Bounds;
+                System.Drawing.Point drop = tree.PointToScreen(new System.Drawing.Point(office.X + 2, office.Y + 2));
+                DragEventArgs args = new DragEventArgs(new DataObject(node(tree, "KT-1")), 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { args });
+                Assert.Equal("Office", TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Single(a => a.ApplianceTag == "KT-1").PremisesName);
+
+                Click(form, "loadArchivedDataToolStripMenuItem_Click");
+                tree.SelectedNode = node(tree, "OLD-3");
+                Click(form, "moveToCurrentDataMenuItem_Click");
+                Assert.Empty(tree.Nodes.Cast<TreeNode>().SelectMany(all).Where(n => n.Text == "OLD-3"));
+                Click(form, "saveItem_Click");
+                Assert.Contains("OLD-3", TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Select(a => a.ApplianceTag));
+                form.Close();
+            }
+        }
     }
 }
