@@ -477,7 +477,6 @@ namespace GarreBex
             this.testStatusValueLabel.BackColor = System.Drawing.SystemColors.ButtonFace;
             this.testStatusValueLabel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.testStatusValueLabel.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.appliancesBindingSource, "Status", true));
-            this.testStatusValueLabel.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", this.appliancesBindingSource, "Status", true));
             resources.ApplyResources(this.testStatusValueLabel, "testStatusValueLabel");
             this.testStatusValueLabel.Name = "testStatusValueLabel";
             this.helpProvider.SetShowHelp(this.testStatusValueLabel, ((bool)(resources.GetObject("testStatusValueLabel.ShowHelp"))));

@@ -239,5 +239,47 @@ namespace GarreBex.Tests
                 form.Close();
             }
         }
+        /// <summary>
+        /// A7: comparing with the earlier measurement of an unlicensed appliance ends in ProVersionWarning (no key is
+        /// valid); a function deleted from the results grid (confirmed) is gone from the database.
+        /// </summary>
+        [Fact]
+        public void CompareNeedsALicenceAndAFunctionIsDeleted()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-3), "0.05Ohm", Status.Pass));
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.07Ohm", Status.Pass));
+                MainForm form = Start(0);
+                TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                BrowserDataSet.AppliancesRow latest = TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().OrderBy(a => a.TestDate).Last();
+                tree.SelectedNode = tree.FindNode(latest.ApplianceId, NodeType.Appliance);
+                ResultsDataGridView results = field<ResultsDataGridView>(form, "resultsDataGridView");
+                CheckBox compare = field<CheckBox>(form, "compareToCheckBox");
+                until(() => compare.Enabled && field<DataGridView>(results, "grid").Rows.Count == 1);
+
+                bool warned = false;
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    ProVersionWarning warning = Application.OpenForms.OfType<ProVersionWarning>().FirstOrDefault(f => f.Visible);
+                    if (warning == null)
+                        return;
+                    timer.Dispose();
+                    warned = true;
+                    warning.Close();
+                };
+                timer.Start();
+                compare.Checked = true;
+                Assert.True(warned);
+                Assert.False(compare.Checked);
+
+                Answer(DialogResult.Yes);
+                typeof(ResultsDataGridView).GetMethod("OnDeleteFunctionClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { 0 });
+                until(() => !results.Visible);
+                Assert.Equal(0, TestDatabase.Filled().Appliances.FindByApplianceId(latest.ApplianceId).TestResultCollection.Count);
+                form.Close();
+            }
+        }
     }
 }
