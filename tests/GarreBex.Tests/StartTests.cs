@@ -190,8 +190,19 @@ namespace GarreBex.Tests
                 Click(form, "viewTableMenuItem_Click", "viewTableMenuItem");
                 Assert.True(grid.Visible && !field<TreeBrowser>(form, "treeBrowser").Visible);
                 Assert.Equal(2, grid.Rows.Count);
+
+                Click(form, "filterToggleButton_Click");
+                Assert.True(field<ToolStripButton>(form, "filterToggleButton").Checked);
+                Assert.Equal(2, ((BindingSource)grid.DataSource).Count);
+                Click(form, "filterToggleButton_Click");
+                Assert.False(field<ToolStripButton>(form, "filterToggleButton").Checked);
                 field<ToolStripTextBox>(form, "quickSearchTextBox").Text = "PC";
                 Assert.Equal(new[] { "PC-2" }, ((BindingSource)grid.DataSource).Cast<System.Data.DataRowView>().Select(r => (string)r["ApplianceTag"]));
+
+                SplitContainer container = field<SplitContainer>(form, "container");
+                container.SplitterDistance = 400;
+                typeof(MainForm).GetMethod("ResetSplitterDistance", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { container });
+                Assert.Equal(300, container.SplitterDistance);
 
                 SplitContainer right = field<SplitContainer>(form, "containerRight");
                 Click(form, "viewResultsMenuItem_Click", "viewResultsMenuItem");
