@@ -57,6 +57,24 @@ namespace GarreBex.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Closes the next window of type T the code shows; the function tells whether it was shown.</summary>
+        internal static Func<bool> CloseWhenShown<T>() where T : Form
+        {
+            bool shown = false;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                T window = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (window == null)
+                    return;
+                timer.Dispose();
+                shown = true;
+                window.Close();
+            };
+            timer.Start();
+            return () => shown;
+        }
+
         /// <summary>Closes the next message box the window shows with the given answer.</summary>
         internal static void Answer(DialogResult answer)
         {
@@ -82,7 +100,7 @@ namespace GarreBex.Tests
             return new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(all));
         }
 
-        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing.</summary>
+        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing; F1 shows About (A15).</summary>
         [Fact]
         public void TheStartOpensTheWindowWithPluginsAndData()
         {
@@ -99,6 +117,10 @@ namespace GarreBex.Tests
                 Assert.Equal("Hall", node(tree, "KT-1").Parent.Text);
                 Assert.Equal("Office", node(tree, "PC-2").Parent.Text);
                 Assert.Equal(DateTime.Today, Properties.Settings.Default.LastStartupDate.Date);
+
+                Func<bool> about = CloseWhenShown<AboutBox>();
+                typeof(MainForm).GetMethod("MainForm_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, new KeyEventArgs(Keys.F1) });
+                Assert.True(about());
 
                 field<SplitContainer>(form, "container").SplitterDistance = 333;
                 form.Close();
@@ -127,8 +149,8 @@ namespace GarreBex.Tests
         }
         /// <summary>
         /// A2, A3, A4: a project, a building and an appliance are added through the window's handlers, the closing
-        /// prompt saves them; after a new start the appliance is deleted (confirmed) and saved at once; the archived
-        /// view holds none of them.
+        /// prompt saves them; after a new start the appliance is renamed with F2 (the tree keeps 20 characters) and
+        /// saved, then deleted (confirmed) and saved at once; the archived view holds none of them.
         /// </summary>
         [Fact]
         public void AddedNodesAreSavedOnClosingAndDeletedWithConfirmation()
@@ -163,6 +185,10 @@ namespace GarreBex.Tests
                 form = Start(0);
                 tree = field<TreeBrowser>(form, "treeBrowser");
                 tree.SelectedNode = node(tree, "KT-9");
+                typeof(MainForm).GetMethod("treeBrowser_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { tree, new KeyEventArgs(Keys.F2) });
+                typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new NodeLabelEditEventArgs(tree.SelectedNode, "Kettle-in-the-staff-kitchen-2") });
+                Click(form, "saveItem_Click");
+                Assert.Equal("Kettle-in-the-staff-", TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Single().ApplianceTag);
                 Answer(DialogResult.Yes);
                 Click(form, "deleteItem_Click");
                 Assert.Empty(TestDatabase.Filled().Appliances);
@@ -177,7 +203,7 @@ namespace GarreBex.Tests
                 form.Close();
             }
         }
-        /// <summary>A5: table view and back, quick search in the table, the View menu's panels.</summary>
+        /// <summary>A5: table view and back, filter on and off, quick search, splitter reset, the View menu's panels.</summary>
         [Fact]
         public void TableViewQuickSearchAndPanels()
         {
@@ -269,20 +295,9 @@ namespace GarreBex.Tests
                 CheckBox compare = field<CheckBox>(form, "compareToCheckBox");
                 until(() => compare.Enabled && field<DataGridView>(results, "grid").Rows.Count == 1);
 
-                bool warned = false;
-                Timer timer = new Timer { Interval = 100 };
-                timer.Tick += delegate
-                {
-                    ProVersionWarning warning = Application.OpenForms.OfType<ProVersionWarning>().FirstOrDefault(f => f.Visible);
-                    if (warning == null)
-                        return;
-                    timer.Dispose();
-                    warned = true;
-                    warning.Close();
-                };
-                timer.Start();
+                Func<bool> warned = CloseWhenShown<ProVersionWarning>();
                 compare.Checked = true;
-                Assert.True(warned);
+                Assert.True(warned());
                 Assert.False(compare.Checked);
 
                 Answer(DialogResult.Yes);
