@@ -307,5 +307,33 @@ namespace GarreBex.Tests
                 form.Close();
             }
         }
+        /// <summary>
+        /// A10: sending with no appliance selected warns; Get results downloads from the stand-in instrument into the
+        /// tree; sending the downloaded appliance runs up to the licence step, where it stops (no key is valid).
+        /// </summary>
+        [Fact]
+        public void GetResultsFillsTheTreeAndSendingStopsAtTheLicence()
+        {
+            using (new InstrumentStandIn("ca6155.xml"))
+            {
+                MainForm form = Start(0);
+                Func<bool> warned = CloseWhenShown<SendApplianceWarning>();
+                Click(form, "sendResultsToolStripMenuItem_Click");
+                Assert.True(warned());
+
+                string steps = null;
+                InstrumentStandIn.WhenShown<GarreBex.Communication.CommunicationDialog>(dialog => steps = InstrumentStandIn.Run(dialog, "CA6155"));
+                Click(form, "getResultsToolStripMenuItem_Click");
+                Assert.DoesNotContain("Failed", steps);
+                TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                tree.SelectedNode = node(tree, "HD-7");
+
+                InstrumentStandIn.WhenShown<GarreBex.Communication.CommunicationDialog>(dialog => steps = InstrumentStandIn.Run(dialog, "CA6155"));
+                Click(form, "sendResultsToolStripMenuItem_Click");
+                Assert.Contains("checkInstrumentLicense=FinishedNotLicensed", steps);
+                Assert.Contains("closeConnection=FinishedOK", steps);
+                form.Close();
+            }
+        }
     }
 }
