@@ -197,7 +197,7 @@ namespace GarreBex.Tests
                 Assert.False(field<ToolStripMenuItem>(form, "loadCurrentDataToolStripMenuItem").Enabled);
                 Click(form, "loadArchivedDataToolStripMenuItem_Click");
                 Assert.True(field<ToolStripMenuItem>(form, "loadCurrentDataToolStripMenuItem").Enabled);
-                Assert.Equal(0, tree.Nodes.Count);
+                Assert.Empty(tree.Nodes);
                 Click(form, "loadCurrentDataToolStripMenuItem_Click");
                 Assert.Equal(Main.Properties.Res.NewProject, tree.Nodes[0].Text);
                 form.Close();
@@ -270,7 +270,7 @@ namespace GarreBex.Tests
                 Click(form, "loadArchivedDataToolStripMenuItem_Click");
                 tree.SelectedNode = node(tree, "OLD-3");
                 Click(form, "moveToCurrentDataMenuItem_Click");
-                Assert.Empty(tree.Nodes.Cast<TreeNode>().SelectMany(all).Where(n => n.Text == "OLD-3"));
+                Assert.DoesNotContain("OLD-3", tree.Nodes.Cast<TreeNode>().SelectMany(all).Select(n => n.Text));
                 Click(form, "saveItem_Click");
                 Assert.Contains("OLD-3", TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Select(a => a.ApplianceTag));
                 form.Close();
@@ -303,7 +303,7 @@ namespace GarreBex.Tests
                 Answer(DialogResult.Yes);
                 typeof(ResultsDataGridView).GetMethod("OnDeleteFunctionClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { 0 });
                 until(() => !results.Visible);
-                Assert.Equal(0, TestDatabase.Filled().Appliances.FindByApplianceId(latest.ApplianceId).TestResultCollection.Count);
+                Assert.Empty(TestDatabase.Filled().Appliances.FindByApplianceId(latest.ApplianceId).TestResultCollection);
                 form.Close();
             }
         }
