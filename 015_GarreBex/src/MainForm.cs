@@ -1309,7 +1309,9 @@ namespace GarreBex
                 {
                     return null;
                 }
-                return propertyGridControl.ActiveControl as TextBox;
+                // Mono's grid keeps its edit box inside a user control of its own.
+                ContainerControl editor = propertyGridControl.ActiveControl as ContainerControl;
+                return (editor != null ? editor.ActiveControl : propertyGridControl.ActiveControl) as TextBox;
             }
         }
 

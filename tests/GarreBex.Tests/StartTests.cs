@@ -335,5 +335,38 @@ namespace GarreBex.Tests
                 form.Close();
             }
         }
+        /// <summary>A3: the Edit menu cuts and pastes the selected text of a value being edited in the appliance's details.</summary>
+        [Fact]
+        public void EditMenuCutsAndPastesInTheDetails()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
+                MainForm form = Start(0);
+                TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                tree.SelectedNode = node(tree, "KT-1");
+                PropertyGrid grid = field<PropertyGrid>(field<Control>(form, "applianceInfoControl"), "grid2");
+                GridItem root = grid.SelectedGridItem;
+                while (root.Parent != null)
+                    root = root.Parent;
+                grid.SelectedGridItem = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "Comment");
+                Application.DoEvents();
+                TextBox box = descendants(grid).OfType<TextBox>().First(b => b.Text == "checked");
+                box.Focus();
+                box.SelectAll();
+                Click(form, "editToolStripMenuItem_DropDownOpening");
+                Assert.True(field<ToolStripMenuItem>(form, "cutToolStripMenuItem").Enabled);
+                Click(form, "cutToolStripMenuItem_Click");
+                Assert.Equal("", box.Text);
+                Click(form, "pasteToolStripMenuItem_Click");
+                Assert.Equal("checked", box.Text);
+                form.Close();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(descendants(c)));
+        }
     }
 }
