@@ -7,6 +7,7 @@ using GarreBex.BusinessLayer;
 using GarreBex.BusinessLayer.Utility;
 using GarreBex.DataboundTreeView;
 using GarreBex.InstrumentPlugins;
+using GarreBex.Main;
 using GarreBex.ProjectBrowser;
 using Xunit;
 
@@ -203,14 +204,18 @@ namespace GarreBex.Tests
                 form.Close();
             }
         }
-        /// <summary>A5: table view and back, filter on and off, quick search, splitter reset, the View menu's panels.</summary>
+        /// <summary>A5: table view and back, filter on and off, instrument filter, quick search, splitter reset, the View menu's panels.</summary>
         [Fact]
         public void TableViewQuickSearchAndPanels()
         {
             using (new TestDatabase())
             {
-                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass),
-                                   TestDatabase.Appliance("PC-2", "Office", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
+                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
+                FakePlugin other = new FakePlugin();
+                other.Data = new InstrumentData { Name = "Other PAT", MI = "MI 2", Serial = "SN-200", Version = "1.0", Type = "PAT" };
+                ApplianceDataStorer storer = new ApplianceDataStorer(TestDatabase.Filled()) { InstrumentPlugin = other };
+                Assert.True(storer.StoreInstrumentData(other.Data));
+                storer.StoreAppliance(TestDatabase.Appliance("PC-2", "Office", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass), true);
                 MainForm form = Start(0);
                 GridBrowser grid = field<GridBrowser>(form, "gridBrowser");
                 Click(form, "viewTableMenuItem_Click", "viewTableMenuItem");
@@ -222,6 +227,11 @@ namespace GarreBex.Tests
                 Assert.Equal(2, ((BindingSource)grid.DataSource).Count);
                 Click(form, "filterToggleButton_Click");
                 Assert.False(field<ToolStripButton>(form, "filterToggleButton").Checked);
+                ComboBox instruments = field<ComboBox>(form, "instrumentFilterCombo");
+                instruments.SelectedItem = "Other PAT";
+                Assert.Equal(new[] { "PC-2" }, ((BindingSource)grid.DataSource).Cast<System.Data.DataRowView>().Select(r => (string)r["ApplianceTag"]));
+                instruments.SelectedIndex = 0;
+                Assert.Equal(2, ((BindingSource)grid.DataSource).Count);
                 field<ToolStripTextBox>(form, "quickSearchTextBox").Text = "PC";
                 Assert.Equal(new[] { "PC-2" }, ((BindingSource)grid.DataSource).Cast<System.Data.DataRowView>().Select(r => (string)r["ApplianceTag"]));
 
