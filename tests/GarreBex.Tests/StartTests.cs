@@ -254,7 +254,7 @@ namespace GarreBex.Tests
         }
         /// <summary>
         /// A3, A4: an appliance dragged onto another room moves there and is saved at once; an archived appliance is
-        /// moved to the current data from the archived view and saved.
+        /// moved to the current data from the archived view and saved with Ctrl+S.
         /// </summary>
         [Fact]
         public void DragAndDropMovesAndMoveToCurrentDataUnarchives()
@@ -281,7 +281,7 @@ namespace GarreBex.Tests
                 tree.SelectedNode = node(tree, "OLD-3");
                 Click(form, "moveToCurrentDataMenuItem_Click");
                 Assert.DoesNotContain("OLD-3", tree.Nodes.Cast<TreeNode>().SelectMany(all).Select(n => n.Text));
-                Click(form, "saveItem_Click");
+                typeof(MainForm).GetMethod("MainForm_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, new KeyEventArgs(Keys.Control | Keys.S) });
                 Assert.Contains("OLD-3", TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Select(a => a.ApplianceTag));
                 form.Close();
             }
