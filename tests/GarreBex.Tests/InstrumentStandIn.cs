@@ -152,6 +152,9 @@ namespace GarreBex.Tests
                 instruments.SelectedIndex = instruments.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(instrument);
             Field<Button>(dialog, "startButton").PerformClick();
             Until(() => !Field<bool>(dialog, "running"));
+            // The step controls' last updates are posted from the worker thread: let them arrive first.
+            for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
             IStepSequence sequence = Field<IStepSequence>(dialog, "sequence");
             string steps = string.Join(" ", sequence.Steps.Cast<Step>().Select(s => (s.DoWork == null ? "store" : s.DoWork.Method.Name) + "=" + states[(int)s.StepState]));
             Field<Button>(dialog, "cancelButton").PerformClick();
