@@ -5,10 +5,10 @@ namespace GarreBex.InstrumentPlugins
     /// <summary>The data list types a plug-in supports, looked up by kind.</summary>
     public class DataListTypeCollection : List<DataListType>
     {
-        /// <summary>The registered type of the same kind, or null.</summary>
+        /// <summary>The type of the same kind registered last, or null.</summary>
         public DataListType this[DataListType type]
         {
-            get { return Find(delegate(DataListType t) { return t.IsTypeOf(type); }); }
+            get { return FindLast(delegate(DataListType t) { return t.IsTypeOf(type); }); }
         }
 
         /// <summary>True when a type of the same kind is registered.</summary>

@@ -1,4 +1,4 @@
-// Stand-in instrument, not part of the product (see Program.cs): the binary PAT family, e.g. CA6155 / CA6155 MULTI.
+// Stand-in instrument, not part of the product (see Program.cs): the binary PAT family, e.g. Level1-3, CA6155 / CA6155 MULTI.
 // Commands are three ASCII letters, without terminator, followed by their data if any. Every reply is framed: "SRE",
 // the record's length as two bytes (high byte first), the record; a plain acknowledgement has an empty record, a
 // refused item is answered "ERR:" and a code (1: not acknowledged). Fields end with NUL.
@@ -7,10 +7,12 @@
 //   M?C  number of records of list ? (and back to its first record)   M?N\x02<count, 2 bytes>: that many will come
 //   M?R  next record of list ?      MRR  the last record again      M?S<length, 2 bytes><record>  store a record
 // Lists: A appliances, T auto-test codes (name, code), N appliance names, B building names, L room names.
-// Appliances, Type PAT: one record each: status, double-test byte, Building, Location, ApplianceId, ApplianceName,
+// Appliances, Type PAT or none: one record each: status, double-test byte, Building, Location, ApplianceId, ApplianceName,
 //   UserName, TestDate (HH:mm dd.MM.yyyy), TestCode, RetestDate (dd/MM/yyyy), RepairCode, Comment, Site, UniqueCode,
 //   Appliance2Id, Appliance2Name, Make, Model, SerialNumber, ShortcutNumber, the functions, and the checksum
 //   (0xFFFF minus the sum of the bytes before it, 16 bits, high byte first).
+//   Named Level3, it writes ä ü ö Ü Ä ß Ö as its own codes 0x97-0x9D. Named Level1: status, Building, Location,
+//   ApplianceId, UnknownData, UserName, TestDate, TestCode, TestText, RetestDate, Comment, the functions; no checksum.
 // Type MULTI (multiservicer): a header per appliance (number of results as 2 bytes, status, ProjectId, ApplianceId,
 //   Site, Location, ApplianceName, UserName, TestDate, RetestDate, Comment), then one record per result (TestCode,
 //   TestDate (dd.MM.yyyy), the functions); the count covers headers and results.
@@ -44,6 +46,10 @@ namespace Instrument
                     foreach (XElement result in results)
                         records.Add(Fields(Attr(result, "TestCode"), date(result, "TestDate", "dd.MM.yyyy")) + functions(result));
                 }
+                else if (Name == "Level1")
+                    records.Add(Code(appliance, "Status") + Fields(appliance, "Building", "Location", "ApplianceId", "UnknownData",
+                        "UserName") + Fields(date(appliance, "TestDate", "HH:mm dd.MM.yyyy"), Attr(appliance, "TestCode"),
+                        Attr(appliance, "TestText"), date(appliance, "RetestDate", "dd/MM/yyyy"), Attr(appliance, "Comment")) + functions(appliance));
                 else
                 {
                     string record = Code(appliance, "Status") + Code(appliance, "DoubleTest") + Fields(appliance, "Building", "Location",
@@ -51,6 +57,8 @@ namespace Instrument
                         Attr(appliance, "TestCode"), date(appliance, "RetestDate", "dd/MM/yyyy")) + Fields(appliance, "RepairCode",
                         "Comment", "Site", "UniqueCode", "Appliance2Id", "Appliance2Name", "Make", "Model", "SerialNumber",
                         "ShortcutNumber") + functions(appliance);
+                    for (int i = 0; Name == "Level3" && i < 7; i++)
+                        record = record.Replace("äüöÜÄßÖ"[i], (char)(0x97 + i));
                     records.Add(record + Number(Checksum(record)));
                 }
             }

@@ -30,6 +30,8 @@ namespace GarreBex.Communication.Tests
         [Theory]
         [InlineData("Text", "Nlevel1", "TESTBOY TV 465|TV 465|1.04|46500123|2024-01-15|",
             "<Identity Code='TB' Name='TESTBOY TV 465' MI='TV 465' Version='1.04' HwVersion='2.00-UK' Language='EN' Serial='46500123' Firm='Jordan' UserData='' DocVersion='3' LastCalibration='15.01.2024'/>")]
+        [InlineData("PAT", null, "Level1|PAT L1|1.10|10010007|2024-02-05|",
+            "<Identity Code='L1' Name='Level1' MI='PAT L1' Version='1.10' Serial='10010007' Firm='Garre' PrintHeader='' LastCalibration='05.02.2024'/>")]
         [InlineData("PAT", null, "CA6155 MULTI|CA 6155|1.60|61550077|2024-01-11|MULTI",
             "<Identity Code='PT' Name='CA6155 MULTI' MI='CA 6155' Version='1.60' Type='MULTI' Serial='61550077' Firm='Garre' PrintHeader='' LastCalibration='11.01.2024'/>")]
         public void TheConnectedInstrumentIsFoundAndItsIdentityStored(string family, string defaultPlugin, string row, string identity)
@@ -62,6 +64,18 @@ namespace GarreBex.Communication.Tests
             "KT-01|Kettle|Kitchen|1|2024-03-01 10:15|2025-03-01|TESTBOY TV 465|Insulation|1|1.00MOhm|Riso|19.9MOhm|1\n" +
             "DR-02|Drill|Workshop|2|2024-03-02 11:00||TESTBOY TV 465|SubLeakage|2|0.75mA|Isub|1.20mA|2")]
         [InlineData("ca6155.xml", "CA6155", "HD-7|Heater|Hall|1|2024-04-02 09:30|2025-04-02|CA6155|EarthBond|1|0.30|R|0.04Ohm|1")]
+        [InlineData("level1.xml", "Level1",
+            "L1-01||Office|1|2024-06-03 08:15|2025-06-03|Level1|EarthBond|1|0.50Ohm||0.08Ohm|1\n" +
+            "L1-01||Office|1|2024-06-03 08:15|2025-06-03|Level1|Insulation|1|1.00MOhm||19.9MOhm|1\n" +
+            "L1-01||Office|1|2024-06-03 08:15|2025-06-03|Level1|Polarity|1||||\n" +
+            "L1-02||Store|2|2024-06-03 08:40||Level1|SubLeakage|2|0.75mA||1.20mA|2")]
+        [InlineData("level2.xml", "Level2",
+            "L2-01|Kettle|Bay 1|1|2024-07-01 10:05|2025-07-01|Level2|PolarityTest|1||||\n" +
+            "L2-01|Kettle|Bay 1|1|2024-07-01 10:05|2025-07-01|Level2|EarthBond|1|0.30Ohm|R|0.12Ohm|1\n" +
+            "L2-01|Kettle|Bay 1|1|2024-07-01 10:05|2025-07-01|Level2|Insulation|1|1.00MOhm|Riso|2.50MOhm|1")]
+        [InlineData("level3.xml", "Level3",
+            "L3-01|Kühlschrank|Küche|2|2024-08-12 14:20|2024-09-12|Level3|EarthBond|2|0.20Ohm|R|0.45Ohm|2\n" +
+            "L3-01|Kühlschrank|Küche|2|2024-08-12 14:20|2024-09-12|Level3|SubLeakage|1|0.75mA|Isub|0.30mA|1")]
         [InlineData("ca6155multi.xml", "CA6155 MULTI", "MX-1/P1|Welder|Bay 2|1|2024-05-06 00:00|2025-05-06|CA6155 MULTI|EarthBond|1|0.30|R|0.07Ohm|1")]
         public void AppliancesAndResultsAreDownloadedIntoTheDatabase(string data, string plugin, string expected)
         {

@@ -51,6 +51,8 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
             getInstrumentDataCmd = new RequestCommand("MWH", new ResponseReceiver(5, "SRE", 3), 4000);
             isInstrumentReadyCmd = new RequestCommand("MRD", new ResponseReceiver(5, "SRE", 3), 2000);
             endCommunicationCmd = new RequestCommand("MEX", new ResponseReceiver(5, "SRE", 3), 500);
+            // Every instrument of the family keeps appliances; a plug-in registering its own list replaces this one.
+            supportedDataListTypes.Add(new DataListType(DataListType.Appliances));
             initTranslations();
         }
 
@@ -157,6 +159,35 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
             PluginStatus status = base.ReadInstrumentData(instrumentDataString, out instrumentData);
             setFirmwareVersion(instrumentData);
             return status;
+        }
+
+        /// <summary>
+        /// The identity reply ("MWH"): a two-character code, then Name, MI, Version, Serial, firm data, print header,
+        /// each ended by NUL, and the last calibration date (Level4 adds Type after Version). Null when it is not so.
+        /// </summary>
+        public override InstrumentData parseInstrumentData(object data)
+        {
+            Match match = Manager.InstrumentPlugins.MCommunication.GetMatch(data, new Regex(
+                @"(?<Code>.{2})(?<Name>[^\0]*)\0(?<MI>[^\0]*)\0(?<Version>[^\0]*)\0(?<Serial>[^\0]*)\0(?<FirmData>[^\0]*)\0[^\0]*\0(?<LastCalibration>[^\0]*)"));
+            if (!match.Success)
+                return null;
+            try
+            {
+                return new InstrumentData
+                {
+                    Code = match.GetGroupText("Code"),
+                    Name = match.GetGroupText("Name"),
+                    MI = match.GetGroupText("MI"),
+                    Company = match.GetGroupText("FirmData"),
+                    Version = match.GetGroupText("Version"),
+                    Serial = match.GetGroupText("Serial"),
+                    LastCalibration = match.GetGroupDate("LastCalibration")
+                };
+            }
+            catch
+            {
+                return null;
+            }
         }
 
         private void setFirmwareVersion(InstrumentData instrumentData)
