@@ -3,7 +3,7 @@
 // send with records built from a data file (an XML file, see README and the sample data of the tests).
 //   Family="Text": the text (DorbeRia) family, e.g. TESTBOY TV 465 / Nlevel1: CR-ended commands, replies ended
 //                  by "SER", records of ';'-separated fields closed by ";!" and a CRC-16 in hex.
-//   Family="PAT":  the binary PAT family, e.g. CA6155 / CA6155 MULTI: three-letter commands, replies framed as
+//   Family="PAT":  the binary PAT family, e.g. Level1-3, CA6155 / CA6155 MULTI: three-letter commands, replies framed as
 //                  "SRE", a two-byte length and the record; appliance records end with a two-byte checksum.
 // It references none of the project's code: the record formats and checksums are the instrument's own.
 // Usage: mono Instrument.exe <device end of the pty pair> <data file>. It logs each command and reply to stdout.
