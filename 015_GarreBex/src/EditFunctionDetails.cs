@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using GarreBex.BusinessLayer;
@@ -69,13 +70,10 @@ namespace GarreBex
 			addColumn(new DataGridViewStoredValueColumn(), "Limit", Res.Limit);
 			addColumn(new DataGridViewStoredValueColumn(), "Result", Res.Result);
 
-			List<KeyValuePair<short, string>> choices = new List<KeyValuePair<short, string>>();
-			foreach (Status status in statuses)
-				choices.Add(new KeyValuePair<short, string>((short)status, Common.GetStatusText((short)status)));
 			DataGridViewComboBoxColumn statusColumn = new DataGridViewComboBoxColumn();
-			statusColumn.DataSource = choices;
-			statusColumn.ValueMember = "Key";
-			statusColumn.DisplayMember = "Value";
+			statusColumn.CellTemplate = new StatusCell();
+			foreach (Status status in statuses)
+				statusColumn.Items.Add(Common.GetStatusText((short)status));
 			statusColumn.ValueType = typeof(short);
 			statusColumn.FlatStyle = FlatStyle.Flat;
 			addColumn(statusColumn, "Status", Res.Status).ReadOnly = false;
@@ -93,6 +91,31 @@ namespace GarreBex
 			AcceptButton = okButton;
 			CancelButton = cancelButton;
 			Controls.AddRange(new Control[] { grid, okButton, cancelButton });
+		}
+
+		/// <summary>
+		/// A status cell shows the name of its status and takes a chosen name back as the status
+		/// (Mono's combo cell turns neither way through a ValueMember and DisplayMember).
+		/// </summary>
+		private class StatusCell : DataGridViewComboBoxCell
+		{
+			protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+				TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+			{
+				return value is short ? Common.GetStatusText((short)value)
+					: base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+			}
+
+			public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+				TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+			{
+				foreach (Status status in statuses)
+				{
+					if (Common.GetStatusText((short)status).Equals(formattedValue))
+						return (short)status;
+				}
+				return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+			}
 		}
 
 		private DataGridViewColumn addColumn(DataGridViewColumn column, string property, string header)

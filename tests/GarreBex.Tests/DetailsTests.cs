@@ -174,8 +174,8 @@ namespace GarreBex.Tests
             Assert.Equal(expected.ToString(System.Globalization.CultureInfo.CurrentCulture), shown);
         }
         /// <summary>
-        /// A7: a click on a result's edit cell opens its details; the status set there is saved
-        /// with the appliance's results. EditStoredValue writes an edited value back on OK only.
+        /// A7: a click on a result's edit cell opens its details, which show a status by its name; the
+        /// status chosen there is saved with the appliance's results. EditStoredValue writes an edited value back on OK only.
         /// </summary>
         [Fact]
         public void FunctionDetailsAndStoredValueAreEdited()
@@ -191,6 +191,7 @@ namespace GarreBex.Tests
                     form.Show();
                     results.DataSource = new TestResultCollectionView(k1, null);
                     DataGridView grid = Child<DataGridView>(results, "grid");
+                    object shown = null;
                     using (Timer timer = new Timer { Interval = 100 })
                     {
                         timer.Tick += (sender, e) =>
@@ -200,13 +201,17 @@ namespace GarreBex.Tests
                                 return;
                             timer.Stop();
                             DataGridView lines = details.Controls.OfType<DataGridView>().Single();
-                            lines.Rows[0].Cells["Status"].Value = (short)Status.Fail;
+                            lines.CurrentCell = lines.Rows[0].Cells["Status"];
+                            shown = lines.CurrentCell.FormattedValue;
+                            lines.BeginEdit(false);
+                            ((ComboBox)lines.EditingControl).SelectedItem = Common.GetStatusText((short)Status.Fail);
                             details.AcceptButton.PerformClick();
                         };
                         timer.Start();
                         typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic)
                             .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
                     }
+                    Assert.Equal(Common.GetStatusText((short)Status.Pass), shown);
                 }
                 TestResultCollectionCache.ClearCache();
                 BrowserDataSet.AppliancesRow read = TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Single();

@@ -208,7 +208,10 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             }
         }
 
-        /// <summary>A changed detail status is written into its result row and the summary is built again.</summary>
+        /// <summary>
+        /// A changed detail status is written into its result row (the function's status where the
+        /// detail has no result), the summary is built again and becomes the function's status.
+        /// </summary>
         protected virtual void details_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             TestResultDetails details = sender as TestResultDetails;
@@ -216,13 +219,17 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
                 return;
             foreach (TestResultsDataSet.TestResultsRow row in resultRows)
             {
-                if (!row.IsResultIdNull() && row.ResultId == details.ResultId)
+                if (row.IsResultIdNull() ? details.ResultId == 0 : row.ResultId == details.ResultId)
                 {
-                    if (row.IsResultStatusNull() || row.ResultStatus != details.Status)
-                    {
+                    if (row.IsResultIdNull())
+                        row.FunctionStatus = details.Status;
+                    else if (row.IsResultStatusNull() || row.ResultStatus != details.Status)
                         row.ResultStatus = details.Status;
-                        setTestResult();
-                    }
+                    else
+                        return;
+                    setTestResult();
+                    foreach (TestResultsDataSet.TestResultsRow functionRow in resultRows)
+                        functionRow.FunctionStatus = testResult.Status;
                     return;
                 }
             }
