@@ -24,6 +24,7 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
         private readonly List<TestCodeDataTable> tables;
         private readonly string initialTestCode = string.Empty;
         private string autoTestCode = string.Empty;
+        private List<TestCodeDataTableDigit> setDigits = new List<TestCodeDataTableDigit>();
 
         public AutoTestNewDefinition(FunctionProperties functionProperties, TestCodeDataProperties testCodeData)
         {
@@ -98,34 +99,39 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
         }
 
         /// <summary>
-        /// Setting applies each character to its entry's function; reading rebuilds the code from
-        /// the selections. An entry without a function, or whose selection no digit matches, keeps
-        /// the character last set (or "0").
+        /// Setting applies each character to its entry's function (a character the entry has no
+        /// digit for, or an entry past the code's end, selects the entry's first digit); reading
+        /// gives the code as set, with the character of each entry whose selection has changed
+        /// since. An entry without a function, or whose selection no digit matches, keeps the
+        /// character set (or "0").
         /// </summary>
         public string AutoTestCode
         {
             get
             {
                 string code = string.Empty;
+                int length = autoTestCode.Length;
                 for (int i = 0; i < tables.Count; i++)
                 {
-                    IFunctionDefinition function = getFunction(tables[i].FunctionName);
-                    TestCodeDataTableDigit digit = function == null ? null : tables[i].Digit.Find(d => matches(function, d));
-                    code += digit != null ? digit.@char[0] : (i < autoTestCode.Length ? autoTestCode[i] : '0');
+                    TestCodeDataTableDigit digit = selectedDigit(tables[i]);
+                    bool changed = digit != null && (i >= setDigits.Count || digit != setDigits[i]);
+                    if (changed)
+                        length = Math.Max(length, i + 1);
+                    code += !changed && i < autoTestCode.Length ? autoTestCode[i] : (digit != null ? digit.@char[0] : '0');
                 }
-                autoTestCode = code;
-                return code;
+                return code.Length < length ? code + autoTestCode.Substring(code.Length) : code.Substring(0, length);
             }
             set
             {
                 autoTestCode = value ?? string.Empty;
-                for (int i = 0; i < autoTestCode.Length && i < tables.Count; i++)
+                for (int i = 0; i < tables.Count; i++)
                 {
                     IFunctionDefinition function = getFunction(tables[i].FunctionName);
-                    char c = autoTestCode[i];
+                    char c = i < autoTestCode.Length ? autoTestCode[i] : '\0';
                     TestCodeDataTableDigit digit = tables[i].Digit.Find(d => d.@char[0] == c);
-                    if (function == null || digit == null)
+                    if (function == null || tables[i].Digit.Count == 0)
                         continue;
+                    digit = digit ?? tables[i].Digit[0];
                     if (!string.IsNullOrEmpty(digit.Limit))
                         function.SelectedLimit = digit.Limit;
                     foreach (TestCodeDataTableDigitParameter parameter in digit.Parameter)
@@ -136,7 +142,14 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
                             function.SetSelectedParameter(parameter.Name, parameter.Value);
                     }
                 }
+                setDigits = tables.ConvertAll(selectedDigit);
             }
+        }
+
+        private TestCodeDataTableDigit selectedDigit(TestCodeDataTable table)
+        {
+            IFunctionDefinition function = getFunction(table.FunctionName);
+            return function == null ? null : table.Digit.Find(d => matches(function, d));
         }
 
         private bool matches(IFunctionDefinition function, TestCodeDataTableDigit digit)

@@ -89,6 +89,9 @@ namespace GarreBex.InstrumentPlugins.Tests
             string code = "11" + "2" + "2" + "1" + "3" + "2" + "0" + "1" + "0" + "1" + "0" + "1" + "1" + "0" + "2" + "2";
             testboy.AutoTestDefinition.AutoTestCode = code;
             Assert.Equal(code, testboy.AutoTestDefinition.AutoTestCode);
+            // a code with characters the table lacks comes back as it was, whatever was set before
+            testboy.AutoTestDefinition.AutoTestCode = "1A2B";
+            Assert.Equal("1A2B", testboy.AutoTestDefinition.AutoTestCode);
             Assert.Equal(17, testboy.AutoTestDefinition.InitialTestCode.Length);
         }
     }
