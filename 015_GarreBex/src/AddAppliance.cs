@@ -51,6 +51,7 @@ namespace GarreBex
             row.ApplianceName = nameTextBox.Text.Trim();
             row.PremisesId = premises.PremisesId;
             row.PremisesName = premises.Name;
+            row.Status = (short)InstrumentPlugins.Status.FNOTTESTED;
             if (premises.PremisesRowParentByFK_Premises_Premises1 != null)
             {
                 row.ParentName = premises.PremisesRowParentByFK_Premises_Premises1.Name;

@@ -182,6 +182,7 @@ namespace GarreBex.Tests
 
                 BrowserDataSet.AppliancesRow saved = TestDatabase.Filled().Appliances.Cast<BrowserDataSet.AppliancesRow>().Single();
                 Assert.Equal("KT-9", saved.ApplianceTag);
+                Assert.Equal((short)Status.FNOTTESTED, saved.Status);
                 Assert.Equal(Main.Properties.Res.NewProject, saved.PremisesRow.ProjectsRow.Name);
 
                 form = Start(0);
