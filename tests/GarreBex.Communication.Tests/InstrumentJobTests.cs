@@ -83,6 +83,26 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
+        /// B2: a download from an Nlevel1 needs a licence (RestrictedDataDownload) and no key is valid: the run ends at
+        /// that step, stores no appliance, and the user is told why.
+        /// </summary>
+        [Fact]
+        public void RestrictedDownloadEndsAtTheLicenceCheckWithItsMessage()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "testboy.xml")).Replace("TESTBOY TV 465", "Nlevel1"));
+            using (Bench bench = new Bench(file))
+            {
+                ApplianceDownloadSequence sequence = new ApplianceDownloadSequence(browserData());
+                sequence.DefaultInstrumentPlugin = InstrumentPluginManager.GetPlugin("Nlevel1");
+                Assert.Contains("checkInstrumentAtLeastLiteLicense=FinishedNotLicensed", Bench.Run(sequence));
+                Assert.Empty(Bench.Query("select ApplianceTag from Appliances"));
+                Assert.Equal(new[] { "Warning: Downloading data from Nlevel1 needs a licence." }, bench.Messages);
+            }
+            File.Delete(file);
+        }
+
+        /// <summary>
         /// B3: appliances downloaded from a CA6155 are sent back to it. Sending needs a full licence (the step is in
         /// force in the CA edition) and no key is valid: the run ends at that step, the instrument gets no appliance.
         /// </summary>

@@ -218,6 +218,7 @@ namespace GarreBex.Main.Communication
                 if (instrumentData == null || LicenseValidator.IsInstrumentAtLeastLiteLicensed(instrumentData.Serial) == false)
                 {
                     step.StepState = StepState.FinishedNotLicensed;
+                    System.Windows.Forms.MessageBox.Show(Main.Properties.Res.RestrictedDataDownloadFormat(instrumentPlugin.Name), Main.Properties.Res.WarningCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     Cancel();
                 }
                 else
