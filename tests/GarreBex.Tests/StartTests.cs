@@ -102,7 +102,7 @@ namespace GarreBex.Tests
             return new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(all));
         }
 
-        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing; F1 shows About (A15).</summary>
+        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing and read back; F1 shows About (A15).</summary>
         [Fact]
         public void TheStartOpensTheWindowWithPluginsAndData()
         {
@@ -127,7 +127,9 @@ namespace GarreBex.Tests
                 field<SplitContainer>(form, "container").SplitterDistance = 333;
                 form.Close();
                 Assert.True(form.IsDisposed);
+                Properties.Settings.Default.Reload();
                 Assert.Equal(333, Properties.Settings.Default.MainVerticalSplitterDistance);
+                Assert.Equal("dd.MM.yyyy HH:mm", Properties.Settings.Default.DateFormat);
             }
         }
             /// <summary>A6, A7: selecting an appliance in the tree shows its details and its results.</summary>

@@ -9,7 +9,7 @@ namespace GarreBex.Properties
 {
 	/// <summary>
 	/// The program's user settings (window layout, browser views, licences, options). Defaults are
-	/// those of app.config; they are stored per user by the settings provider on Save. The
+	/// those of the attributes below; they are stored per user by the settings provider on Save. The
 	/// designer binds controls to these properties, so every change raises PropertyChanged.
 	/// </summary>
 	internal sealed partial class Settings : ApplicationSettingsBase
@@ -19,6 +19,14 @@ namespace GarreBex.Properties
 		public static Settings Default
 		{
 			get { return defaultInstance; }
+		}
+
+		/// <summary>Mono's provider writes a setting still at its default as an empty value, which reads back as "".</summary>
+		protected override void OnSettingsSaving(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			foreach (SettingsPropertyValue value in PropertyValues)
+				value.PropertyValue = value.PropertyValue;
+			base.OnSettingsSaving(sender, e);
 		}
 
 		/// <summary>False until the settings of an earlier version have been taken over once (Upgrade).</summary>
