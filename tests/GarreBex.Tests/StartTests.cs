@@ -163,6 +163,10 @@ namespace GarreBex.Tests
             {
                 MainForm form = Start(0);
                 TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                // A right-click on the empty tree opens its disabled menu and the program goes on.
+                typeof(TreeView).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { Message.Create(tree.Handle, 0x205, IntPtr.Zero, (IntPtr)(100 << 16 | 5)) });
+                Assert.True(tree.ContextMenuStrip.Visible && !tree.ContextMenuStrip.Enabled);
+                tree.ContextMenuStrip.Close();
                 Click(form, "newProjectItem_Click");
                 Click(form, "newPremisesItem_Click");
                 Timer timer = new Timer { Interval = 100 };
