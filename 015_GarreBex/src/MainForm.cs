@@ -255,6 +255,8 @@ namespace GarreBex
             testInstrumentRecordsToolStripMenuItem.Visible = false;
             importFromAPATToolStripMenuItem.Visible = false;
             exportToMESMToolStripMenuItem.Visible = false;
+            // Mono sizes a tool strip's text box to its text, which left the empty search box no width.
+            quickSearchTextBox.Control.MinimumSize = new Size(140, 0);
 
             aboutHelpMenuItem.Image = Properties.Resources.LogoSmallCA;
             aboutStripButton.Image = Properties.Resources.logo_very_smallCA;

@@ -240,6 +240,7 @@ namespace GarreBex.Tests
                 instruments.SelectedIndex = 0;
                 Assert.Equal(2, ((BindingSource)grid.DataSource).Count);
                 field<ToolStripTextBox>(form, "quickSearchTextBox").Text = "PC";
+                Assert.Equal(140, field<ToolStripTextBox>(form, "quickSearchTextBox").Width);
                 Assert.Equal(new[] { "PC-2" }, ((BindingSource)grid.DataSource).Cast<System.Data.DataRowView>().Select(r => (string)r["ApplianceTag"]));
 
                 SplitContainer container = field<SplitContainer>(form, "container");
