@@ -809,9 +809,12 @@ namespace GarreBex.DataboundTreeView
 
         protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
         {
-            // A rebuild selects the same row again; it is no selection by the user.
+            // A rebuild selects the same row again; it is no selection by the user. Mono selects
+            // on mouse up the node that the mouse down already selected: not again (Ctrl+click
+            // would take it out of the selection).
             if (!this.building)
             {
+                e.Cancel |= e.Node == base.SelectedNode;
                 base.OnBeforeSelect(e);
             }
         }

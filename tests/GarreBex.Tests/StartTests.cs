@@ -141,7 +141,13 @@ namespace GarreBex.Tests
                 TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
                 MainForm form = Start(0);
                 TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
-                tree.SelectedNode = node(tree, "KT-1");
+                tree.ExpandAll();
+                int selected = 0;
+                tree.AfterSelect += delegate { selected++; };
+                // A click selects the node once (Mono's mouse up selected it again, taking a Ctrl+clicked node back out).
+                foreach (string raise in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, node(tree, "KT-1").Bounds.X + 2, node(tree, "KT-1").Bounds.Y + 2, 0) });
+                Assert.Equal(1, selected);
                 DataGridView grid = field<DataGridView>(field<ResultsDataGridView>(form, "resultsDataGridView"), "grid");
                 until(() => grid.Rows.Count == 1);
                 Assert.Equal("RPE", grid.Rows[0].Cells["CaptionColumn"].FormattedValue);
