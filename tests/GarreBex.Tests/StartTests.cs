@@ -102,7 +102,7 @@ namespace GarreBex.Tests
             return new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(all));
         }
 
-        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing; F1 shows About (A15).</summary>
+        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing and read back; F1 shows About (A15).</summary>
         [Fact]
         public void TheStartOpensTheWindowWithPluginsAndData()
         {
@@ -127,7 +127,9 @@ namespace GarreBex.Tests
                 field<SplitContainer>(form, "container").SplitterDistance = 333;
                 form.Close();
                 Assert.True(form.IsDisposed);
+                Properties.Settings.Default.Reload();
                 Assert.Equal(333, Properties.Settings.Default.MainVerticalSplitterDistance);
+                Assert.Equal("dd.MM.yyyy HH:mm", Properties.Settings.Default.DateFormat);
             }
         }
             /// <summary>A6, A7: selecting an appliance in the tree shows its details and its results.</summary>
@@ -139,7 +141,13 @@ namespace GarreBex.Tests
                 TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
                 MainForm form = Start(0);
                 TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
-                tree.SelectedNode = node(tree, "KT-1");
+                tree.ExpandAll();
+                int selected = 0;
+                tree.AfterSelect += delegate { selected++; };
+                // A click selects the node once (Mono's mouse up selected it again, taking a Ctrl+clicked node back out).
+                foreach (string raise in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, node(tree, "KT-1").Bounds.X + 2, node(tree, "KT-1").Bounds.Y + 2, 0) });
+                Assert.Equal(1, selected);
                 DataGridView grid = field<DataGridView>(field<ResultsDataGridView>(form, "resultsDataGridView"), "grid");
                 until(() => grid.Rows.Count == 1);
                 Assert.Equal("RPE", grid.Rows[0].Cells["CaptionColumn"].FormattedValue);
@@ -161,6 +169,10 @@ namespace GarreBex.Tests
             {
                 MainForm form = Start(0);
                 TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
+                // A right-click on the empty tree opens its disabled menu and the program goes on.
+                typeof(TreeView).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { Message.Create(tree.Handle, 0x205, IntPtr.Zero, (IntPtr)(100 << 16 | 5)) });
+                Assert.True(tree.ContextMenuStrip.Visible && !tree.ContextMenuStrip.Enabled);
+                tree.ContextMenuStrip.Close();
                 Click(form, "newProjectItem_Click");
                 Click(form, "newPremisesItem_Click");
                 Timer timer = new Timer { Interval = 100 };
@@ -235,6 +247,7 @@ namespace GarreBex.Tests
                 instruments.SelectedIndex = 0;
                 Assert.Equal(2, ((BindingSource)grid.DataSource).Count);
                 field<ToolStripTextBox>(form, "quickSearchTextBox").Text = "PC";
+                Assert.Equal(140, field<ToolStripTextBox>(form, "quickSearchTextBox").Width);
                 Assert.Equal(new[] { "PC-2" }, ((BindingSource)grid.DataSource).Cast<System.Data.DataRowView>().Select(r => (string)r["ApplianceTag"]));
 
                 SplitContainer container = field<SplitContainer>(form, "container");
