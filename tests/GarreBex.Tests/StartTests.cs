@@ -303,7 +303,8 @@ namespace GarreBex.Tests
         }
         /// <summary>
         /// A7: comparing with the earlier measurement of an unlicensed appliance ends in ProVersionWarning (no key is
-        /// valid); a function deleted from the results grid (confirmed) is gone from the database.
+        /// valid); a function's status edited in its details shows in the status label; a function deleted from the
+        /// results grid (confirmed) is gone from the database.
         /// </summary>
         [Fact]
         public void CompareNeedsALicenceAndAFunctionIsDeleted()
@@ -324,6 +325,24 @@ namespace GarreBex.Tests
                 compare.Checked = true;
                 Assert.True(warned());
                 Assert.False(compare.Checked);
+
+                // A status chosen in the function's details shows in the appliance's status label at once.
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    EditFunctionDetails details = Application.OpenForms.OfType<EditFunctionDetails>().FirstOrDefault(f => f.Visible);
+                    if (details == null)
+                        return;
+                    timer.Dispose();
+                    DataGridView lines = details.Controls.OfType<DataGridView>().Single();
+                    lines.CurrentCell = lines.Rows[0].Cells["Status"];
+                    lines.BeginEdit(false);
+                    ((ComboBox)lines.EditingControl).SelectedItem = Common.GetStatusText((short)Status.Fail);
+                    details.AcceptButton.PerformClick();
+                };
+                timer.Start();
+                typeof(ResultsDataGridView).GetMethod("OnEditFunctionClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { 0 });
+                Assert.Equal(Common.GetStatusText((short)Status.Fail), field<Control>(form, "testStatusValueLabel").Text);
 
                 Answer(DialogResult.Yes);
                 typeof(ResultsDataGridView).GetMethod("OnDeleteFunctionClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { 0 });
