@@ -84,6 +84,9 @@ namespace GarreBex.InstrumentPlugins.Tests
             Assert.Equal(50, pat.AutoTestDefinition.InitialTestCode.Length);
             pat.AutoTestDefinition.AutoTestCode = PatRecords.TestCode;
             Assert.Equal(PatRecords.TestCode, pat.AutoTestDefinition.AutoTestCode);
+            // a received code with 0 in the limit and parameter positions of skipped tests comes back as it was
+            pat.AutoTestDefinition.AutoTestCode = "02111311200000000000000000000000000000000000000000";
+            Assert.Equal("02111311200000000000000000000000000000000000000000", pat.AutoTestDefinition.AutoTestCode);
 
             TestboyTV465Plugin testboy = new TestboyTV465Plugin();
             string code = "11" + "2" + "2" + "1" + "3" + "2" + "0" + "1" + "0" + "1" + "0" + "1" + "1" + "0" + "2" + "2";
