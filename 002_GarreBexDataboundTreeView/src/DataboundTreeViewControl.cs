@@ -46,6 +46,7 @@ namespace GarreBex.DataboundTreeView
         private bool building;
         private bool selectingByCode;
         private bool rebuildPending;
+        private string foundText;
 
         public DataboundTreeView()
         {
@@ -537,8 +538,8 @@ namespace GarreBex.DataboundTreeView
         }
 
         /// <summary>
-        /// Selects the next node, from the selected one on and round to the first, whose text
-        /// holds the given text in any case.
+        /// Selects the next node, round to the first, whose text holds the given text in any case:
+        /// after the selected one when the text is the one searched last, else from it on.
         /// </summary>
         public void FindAndSelectNode(string text)
         {
@@ -549,7 +550,8 @@ namespace GarreBex.DataboundTreeView
 
             List<DataboundTreeNode> nodes = new List<DataboundTreeNode>();
             this.addAllNodes(nodes, this.Nodes);
-            int start = Math.Max(0, nodes.IndexOf(this.SelectedNode));
+            int start = Math.Max(0, nodes.IndexOf(this.SelectedNode) + ((text == this.foundText) ? 1 : 0));
+            this.foundText = text;
 
             for (int i = 0; i < nodes.Count; i++)
             {

@@ -124,6 +124,22 @@ namespace GarreBex.Tests
             }
         }
 
+        /// <summary>Find next with the same text selects the next matching node, round to the first; typing on keeps the match.</summary>
+        [Fact]
+        public void FindNextSelectsTheNextMatchingNode()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-01", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", GarreBex.InstrumentPlugins.Status.Pass),
+                                   TestDatabase.Appliance("DR-02", "Workshop", new DateTime(2024, 3, 2), "0.08Ohm", GarreBex.InstrumentPlugins.Status.Pass));
+                using (Browser b = new Browser(TestDatabase.Filled()))
+                {
+                    string[] found = new[] { "-", "-0", "-0", "-0" }.Select(text => { b.Tree.FindAndSelectNextResult(text); return b.Tree.SelectedNode.Text; }).ToArray();
+                    Assert.Equal(new[] { "KT-01", "KT-01", "DR-02", "KT-01" }, found);
+                }
+            }
+        }
+
         /// <summary>A5: the grid browser makes its columns on binding and hands out the selected appliances.</summary>
         [Fact]
         public void GridBrowserGeneratesColumnsAndSelectsAppliances()
