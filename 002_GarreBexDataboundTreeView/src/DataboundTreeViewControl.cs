@@ -821,6 +821,20 @@ namespace GarreBex.DataboundTreeView
             }
         }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // Mono raises no select events for a click on the tree's own selected node (it begins
+            // the label edit): for a Ctrl+click the tree lets go of that node first, so the click
+            // selects it as any other and takes it out of the selection.
+            if (((Control.ModifierKeys & Keys.Control) == Keys.Control) && (e.Button == MouseButtons.Left) &&
+                (base.SelectedNode != null) && base.SelectedNode.Bounds.Contains(e.Location))
+            {
+                base.SelectedNode = null;
+            }
+
+            base.OnMouseDown(e);
+        }
+
         protected override void OnAfterSelect(TreeViewEventArgs e)
         {
             if (this.building)
@@ -836,6 +850,16 @@ namespace GarreBex.DataboundTreeView
                 if (!this.selectedNodes.Remove(node))
                 {
                     this.selectedNodes.Add(node);
+                }
+                else
+                {
+                    // The tree's own selected node and the current rows go to the node selected
+                    // last of those left, set as a rebuild sets it (no selection by the user).
+                    node = (this.selectedNodes.Count > 0) ? this.selectedNodes[this.selectedNodes.Count - 1] : null;
+                    this.building = true;
+                    base.SelectedNode = node;
+                    this.building = false;
+                    e = new TreeViewEventArgs(node, e.Action);
                 }
 
                 this.selectionAnchor = node;

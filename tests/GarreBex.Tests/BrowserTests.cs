@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GarreBex.BrowserCustomization;
 using GarreBex.BusinessLayer;
@@ -19,6 +20,18 @@ namespace GarreBex.Tests
         public void EndEdit(DataboundTreeNode node, string label)
         {
             OnAfterLabelEdit(new NodeLabelEditEventArgs(node, label));
+        }
+
+        /// <summary>A click on the node's label as the window raises it; Ctrl held down as Mono's keyboard state keeps it.</summary>
+        public void Click(DataboundTreeNode node, bool control)
+        {
+            object keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            byte[] keys = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard);
+            keys[(int)Keys.ControlKey] = (byte)(control ? 0x80 : 0);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0);
+            OnMouseDown(e);
+            OnMouseUp(e);
+            keys[(int)Keys.ControlKey] = 0;
         }
     }
 
@@ -136,6 +149,38 @@ namespace GarreBex.Tests
                 {
                     string[] found = new[] { "-", "-0", "-0", "-0" }.Select(text => { b.Tree.FindAndSelectNextResult(text); return b.Tree.SelectedNode.Text; }).ToArray();
                     Assert.Equal(new[] { "KT-01", "KT-01", "DR-02", "KT-01" }, found);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ctrl+click takes the node clicked last, or another selected one, out of the selection
+        /// without a label edit; the tree's own selected node and the current appliance stay on one still selected.
+        /// </summary>
+        [Fact]
+        public void CtrlClickTakesASelectedNodeOutOfTheSelection()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("KT-01", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", GarreBex.InstrumentPlugins.Status.Pass),
+                                   TestDatabase.Appliance("DR-02", "Workshop", new DateTime(2024, 3, 2), "0.08Ohm", GarreBex.InstrumentPlugins.Status.Pass));
+                using (Browser b = new Browser(TestDatabase.Filled()))
+                {
+                    b.Tree.ExpandAll();
+                    DataboundTreeNode kettle = b.Tree.FindNode(b.Appliance("KT-01").ApplianceId, NodeType.Appliance);
+                    DataboundTreeNode drill = b.Tree.FindNode(b.Appliance("DR-02").ApplianceId, NodeType.Appliance);
+                    b.Tree.Click(kettle, false);
+                    b.Tree.Click(drill, true);
+                    Assert.Equal(new[] { kettle, drill }, b.Tree.SelectedNodes.ToArray());
+                    b.Tree.Click(drill, true);
+                    Assert.False(drill.IsEditing);
+                    Assert.Equal(new[] { kettle }, b.Tree.SelectedNodes.ToArray());
+
+                    b.Tree.Click(drill, true);
+                    b.Tree.Click(kettle, true);
+                    Assert.Equal(new[] { drill }, b.Tree.SelectedNodes.ToArray());
+                    Assert.Same(drill, b.Tree.SelectedNode);
+                    Assert.Equal("DR-02", ((System.Data.DataRowView)b.Appliances.Current)["ApplianceTag"]);
                 }
             }
         }
