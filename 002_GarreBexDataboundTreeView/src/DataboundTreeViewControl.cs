@@ -46,6 +46,7 @@ namespace GarreBex.DataboundTreeView
         private bool building;
         private bool selectingByCode;
         private bool rebuildPending;
+        private string foundText;
 
         public DataboundTreeView()
         {
@@ -537,8 +538,8 @@ namespace GarreBex.DataboundTreeView
         }
 
         /// <summary>
-        /// Selects the next node, from the selected one on and round to the first, whose text
-        /// holds the given text in any case.
+        /// Selects the next node, round to the first, whose text holds the given text in any case:
+        /// after the selected one when the text is the one searched last, else from it on.
         /// </summary>
         public void FindAndSelectNode(string text)
         {
@@ -549,7 +550,8 @@ namespace GarreBex.DataboundTreeView
 
             List<DataboundTreeNode> nodes = new List<DataboundTreeNode>();
             this.addAllNodes(nodes, this.Nodes);
-            int start = Math.Max(0, nodes.IndexOf(this.SelectedNode));
+            int start = Math.Max(0, nodes.IndexOf(this.SelectedNode) + ((text == this.foundText) ? 1 : 0));
+            this.foundText = text;
 
             for (int i = 0; i < nodes.Count; i++)
             {
@@ -819,6 +821,20 @@ namespace GarreBex.DataboundTreeView
             }
         }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // Mono raises no select events for a click on the tree's own selected node (it begins
+            // the label edit): for a Ctrl+click the tree lets go of that node first, so the click
+            // selects it as any other and takes it out of the selection.
+            if (((Control.ModifierKeys & Keys.Control) == Keys.Control) && (e.Button == MouseButtons.Left) &&
+                (base.SelectedNode != null) && base.SelectedNode.Bounds.Contains(e.Location))
+            {
+                base.SelectedNode = null;
+            }
+
+            base.OnMouseDown(e);
+        }
+
         protected override void OnAfterSelect(TreeViewEventArgs e)
         {
             if (this.building)
@@ -834,6 +850,16 @@ namespace GarreBex.DataboundTreeView
                 if (!this.selectedNodes.Remove(node))
                 {
                     this.selectedNodes.Add(node);
+                }
+                else
+                {
+                    // The tree's own selected node and the current rows go to the node selected
+                    // last of those left, set as a rebuild sets it (no selection by the user).
+                    node = (this.selectedNodes.Count > 0) ? this.selectedNodes[this.selectedNodes.Count - 1] : null;
+                    this.building = true;
+                    base.SelectedNode = node;
+                    this.building = false;
+                    e = new TreeViewEventArgs(node, e.Action);
                 }
 
                 this.selectionAnchor = node;
