@@ -257,8 +257,9 @@ namespace GarreBex
             exportToMESMToolStripMenuItem.Visible = false;
             // Mono sizes a tool strip's text box to its text, which left the empty search box no width.
             quickSearchTextBox.Control.MinimumSize = new Size(140, 0);
-            // Mono's binding does not show a changed row again, so the status set by the function's details is read back.
+            // Mono's binding does not show a changed row again, so the status set by the function's details or by a delete is read back.
             resultsDataGridView.EditFunctionClicked += delegate { testStatusValueLabel.DataBindings["Text"].ReadValue(); };
+            resultsDataGridView.DeleteFunctionClicked += delegate { testStatusValueLabel.DataBindings["Text"].ReadValue(); };
 
             aboutHelpMenuItem.Image = Properties.Resources.LogoSmallCA;
             aboutStripButton.Image = Properties.Resources.logo_very_smallCA;

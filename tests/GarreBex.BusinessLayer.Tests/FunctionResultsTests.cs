@@ -111,5 +111,18 @@ namespace GarreBex.BusinessLayer.Tests
             details.Status = 1;
             Assert.Equal((short)1, results[1].Status);
         }
+
+        [Fact]
+        public void DeletingAFunctionGivesTheApplianceTheWorstStatusOfTheOthers()
+        {
+            BrowserDataSet.AppliancesRow appliance = storeAppliance(DateTime.Today, "Insulation", "5MOhm", (short)1, "EarthBond", "0.90Ohm", (short)2);
+            appliance.UpdateResults();
+            Assert.Equal((short)2, appliance.Status);
+            appliance.DeleteFunction(appliance.TestResultCollection[1].Function);
+            Assert.Equal((short)1, appliance.Status);
+            BrowserDataSet stored = new BrowserDataSet();
+            stored.Fill(false);
+            Assert.Equal((short)1, stored.Appliances.FindByApplianceId(appliance.ApplianceId).Status);
+        }
     }
 }

@@ -304,7 +304,7 @@ namespace GarreBex.Tests
         /// <summary>
         /// A7: comparing with the earlier measurement of an unlicensed appliance ends in ProVersionWarning (no key is
         /// valid); a function's status edited in its details shows in the status label; a function deleted from the
-        /// results grid (confirmed) is gone from the database.
+        /// results grid (confirmed) is gone from the database and the label shows the status of what remains.
         /// </summary>
         [Fact]
         public void CompareNeedsALicenceAndAFunctionIsDeleted()
@@ -348,6 +348,8 @@ namespace GarreBex.Tests
                 typeof(ResultsDataGridView).GetMethod("OnDeleteFunctionClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { 0 });
                 until(() => !results.Visible);
                 Assert.Empty(TestDatabase.Filled().Appliances.FindByApplianceId(latest.ApplianceId).TestResultCollection);
+                // The appliance's status is read again from what remains: no function, no status.
+                Assert.Equal(Common.GetStatusText((short)Status.NONE), field<Control>(form, "testStatusValueLabel").Text);
                 form.Close();
             }
         }

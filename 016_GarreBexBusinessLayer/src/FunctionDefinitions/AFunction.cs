@@ -16,7 +16,7 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
     [Serializable]
     public abstract class AFunction : IFunction, INotifyPropertyChanged
     {
-        protected BrowserDataSet.AppliancesRow applianceRow;
+        protected internal BrowserDataSet.AppliancesRow applianceRow;
         protected string name;
         protected TestResult testResult;
         protected List<TestResultsDataSet.TestResultsRow> resultRows = new List<TestResultsDataSet.TestResultsRow>();

@@ -37,7 +37,7 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             return new SpecialFunction(applianceRow, name);
         }
 
-        /// <summary>Deletes the function's stored rows (functions, parameters, limits, results) and drops it from the list.</summary>
+        /// <summary>Deletes the function's stored rows (functions, parameters, limits, results) and drops it and its result from the lists.</summary>
         public void DeleteFunction(IFunction function)
         {
             AFunction aFunction = function as AFunction;
@@ -45,6 +45,7 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             {
                 foreach (int functionId in aFunction.FunctionIds)
                     TestResultsDataSet.DeleteFunction(functionId);
+                aFunction.applianceRow.TestResultCollection.Remove(aFunction.TestResult);
             }
             Remove(function);
         }
