@@ -11,7 +11,8 @@ namespace GarreBex.BusinessLayer
     /// <summary>
     /// Captions of function, parameter and check-box function names in the user's language, kept
     /// in the database table Translations (Name, Language, Caption). The instrument plug-ins bring
-    /// them; a name without a caption in the language is shown as it is.
+    /// them; a name without a caption in the language takes the English one, and without that
+    /// it is shown as it is.
     /// </summary>
     public static class TestLocalization
     {
@@ -59,7 +60,7 @@ namespace GarreBex.BusinessLayer
 
         /// <summary>
         /// All captions of a language (e.g. "de-DE"): stored for the culture itself, else for its
-        /// neutral language ("de").
+        /// neutral language ("de"), else in English ("en").
         /// </summary>
         public static Dictionary<string, string> GetTranslations(string cultureName)
         {
@@ -79,6 +80,16 @@ namespace GarreBex.BusinessLayer
                 if (!row.IsNull("Caption") && (exact || !captions.ContainsKey(name)))
                 {
                     captions[name] = (string)row["Caption"];
+                }
+            }
+            if (!string.Equals(neutral, "en", StringComparison.OrdinalIgnoreCase))
+            {
+                foreach (KeyValuePair<string, string> english in GetTranslations("en"))
+                {
+                    if (!captions.ContainsKey(english.Key))
+                    {
+                        captions[english.Key] = english.Value;
+                    }
                 }
             }
             return captions;

@@ -225,7 +225,8 @@ namespace GarreBex.BusinessLayer.Tests
             Assert.Single(after.Users);
             // The caption of the culture's neutral language is taken when the culture has none.
             Assert.Equal("Insulation", TestResultsDataSet.GetResults(imported, "en-GB").TestResults.Single().FunctionCaption);
-            Assert.Equal("Riso", TestResultsDataSet.GetResults(imported, "de-DE").TestResults.Single().FunctionCaption);
+            // A culture without captions in its language takes the English ones (the plug-ins bring only those).
+            Assert.Equal("Insulation", TestResultsDataSet.GetResults(imported, "de-DE").TestResults.Single().FunctionCaption);
         }
     }
 }
