@@ -161,6 +161,10 @@ namespace GarreBex.Main {
             applianceRow.Appliance2Tag = appliance.Appliance2Id;
             applianceRow.Appliance2Name = appliance.Appliance2Name;
             applianceRow.PremisesId = building.PremisesId;
+            applianceRow.PremisesName = building.Name;
+            if (building.PremisesRowParentByFK_Premises_Premises1 != null) {
+                applianceRow.ParentName = building.PremisesRowParentByFK_Premises_Premises1.Name;
+            }
             applianceRow.Location = appliance.Location;
             applianceRow.Comment = appliance.Comment;
             applianceRow.Status = (short)appliance.Status;

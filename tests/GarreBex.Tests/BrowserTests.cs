@@ -6,6 +6,7 @@ using GarreBex.BrowserCustomization;
 using GarreBex.BusinessLayer;
 using GarreBex.Commands;
 using GarreBex.DataboundTreeView;
+using GarreBex.Main;
 using GarreBex.Main.Properties;
 using GarreBex.ProjectBrowser;
 using GarreBex.UndoRedo;
@@ -150,6 +151,21 @@ namespace GarreBex.Tests
                 }
             }
         }
+
+        /// <summary>A5: right after a download the table view shows the appliance's user by name, its room and building.</summary>
+        [Fact]
+        public void GridBrowserShowsUserRoomAndBuildingRightAfterADownload()
+        {
+            using (new TestDatabase())
+            using (Browser b = new Browser(TestDatabase.Filled()))
+            {
+                ApplianceDataStorer storer = new ApplianceDataStorer(b.Data) { InstrumentPlugin = new FakePlugin() };
+                storer.StoreAppliance(TestDatabase.Appliance("K-1", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", GarreBex.InstrumentPlugins.Status.Pass), true);
+                b.Grid.DataSource = b.Appliances;
+                Assert.Equal(new object[] { "Ann", "Kitchen", "Hall" }, new[] { "User", "PremisesName", "ParentName" }.Select(c => b.Grid.Rows[0].Cells[c].FormattedValue));
+            }
+        }
+
         /// <summary>
         /// A5: the saved default view is applied without its dialog: its conditions (a text
         /// pattern and a looked-up user) become the appliances' filter, its sort column is handed on.

@@ -263,6 +263,7 @@ namespace GarreBex.ProjectBrowser
 		DataGridViewComboBoxColumn createComboColumn(string property)
 		{
 			DataGridViewComboBoxColumn column = new DataGridViewComboBoxColumn();
+			column.CellTemplate = new LookupCell();
 			column.Name = trimId(property);
 			column.DataPropertyName = property;
 			column.HeaderText = Common.Translate(column.Name);
@@ -273,6 +274,23 @@ namespace GarreBex.ProjectBrowser
 			column.SortMode = DataGridViewColumnSortMode.Automatic;
 			Columns.Add(column);
 			return column;
+		}
+
+		/// <summary>
+		/// A combo cell that shows the name its column's DataSource gives for the id (Mono's combo
+		/// cell looks nothing up through DataSource, ValueMember and DisplayMember).
+		/// </summary>
+		private class LookupCell : DataGridViewComboBoxCell
+		{
+			protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+				TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+			{
+				DataGridViewComboBoxColumn column = (DataGridViewComboBoxColumn)OwningColumn;
+				BindingSource names = column.DataSource as BindingSource;
+				int index = names != null && value is int ? names.Find(column.ValueMember, value) : -1;
+				return index != -1 ? ((DataRowView)names[index])[column.DisplayMember]
+					: base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+			}
 		}
 
 		/// <summary>
