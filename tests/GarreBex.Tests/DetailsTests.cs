@@ -71,6 +71,32 @@ namespace GarreBex.Tests
             }
         }
 
+        /// <summary>A6: the details are redrawn for an appliance added by hand (no instrument), so they show its own values.</summary>
+        [Fact]
+        public void DetailsAreRedrawnForAnApplianceAddedByHand()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("K-1", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", Status.Pass));
+                using (Browser b = new Browser(TestDatabase.Filled()))
+                using (AddAppliance add = new AddAppliance(b.Data, b.Appliance("K-1").PremisesRow))
+                {
+                    ApplianceInfoControl info = new ApplianceInfoControl { Dock = DockStyle.Right, Width = 500 };
+                    b.Form.Controls.Add(info);
+                    info.AppliancesBindingSource = b.Appliances;
+                    add.Show();
+                    add.Controls[1].Text = "H-1";
+                    ((Button)add.AcceptButton).PerformClick();
+                    b.Appliances.Position = b.Appliances.Find("ApplianceTag", "H-1");
+
+                    bool redrawn = false;
+                    Child<PropertyGridEx.PropertyGridEx>(info, "grid1").Invalidated += delegate { redrawn = true; };
+                    info.ShowApplianceData(true);
+                    Assert.True(redrawn);
+                }
+            }
+        }
+
         static GridItem FindItem(PropertyGrid grid, string name)
         {
             GridItem root = grid.SelectedGridItem;

@@ -423,9 +423,9 @@ namespace GarreBex.Controls
 
                 if (list == null)
                 {
-                    // A null list returns before the category visibility and refresh below, so
-                    // ShowApplianceData then has no visible effect.
-                    return;
+                    // An appliance without instrument supports none of the items; the category
+                    // visibility and refresh below still run, so the grids show this appliance.
+                    list = new StringCollection();
                 }
 
                 bool isAvailable;
