@@ -234,6 +234,24 @@ namespace GarreBex.Tests
             }
         }
 
+        /// <summary>The Please-wait box goes when its time is up, also while a modal window is open.</summary>
+        [Fact]
+        public void PleaseWaitGoesWhileAModalWindowIsOpen()
+        {
+            UIHelper.PleaseWaitShow();
+            UIHelper.PleaseWaitHide();
+            bool shown = true;
+            using (Form dialog = new Form())
+                Run(dialog, () =>
+                {
+                    for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; System.Threading.Thread.Sleep(20))
+                        Application.DoEvents();
+                    shown = Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Controls.Count == 1 && f.Controls[0].Text == Res.PleaseWait);
+                    dialog.Close();
+                });
+            Assert.False(shown);
+        }
+
         /// <summary>A16 (Help > Licence): a key is refused with the program's message and nothing is stored.</summary>
         [Fact]
         public void LicenceKeyIsRefusedAndNothingStored()

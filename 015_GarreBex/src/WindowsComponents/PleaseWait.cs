@@ -54,8 +54,9 @@ namespace GarreBex.WindowsComponents
 
 		private static void close()
 		{
+			// Disposed rather than closed: Mono does not close a form while a modal window is open.
 			if (window != null && !window.IsDisposed)
-				window.Close();
+				window.Dispose();
 			window = null;
 		}
 
