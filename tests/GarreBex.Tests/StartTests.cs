@@ -385,7 +385,10 @@ namespace GarreBex.Tests
         {
             using (new TestDatabase())
             {
-                TestDatabase.Store(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass));
+                // from a Level1, whose plug-in shows the comment (an appliance without instrument has its details read-only)
+                ApplianceDataStorer storer = new ApplianceDataStorer(TestDatabase.Filled()) { InstrumentPlugin = new FakePlugin() };
+                Assert.True(storer.StoreInstrumentData(new InstrumentData { Name = "Level1", MI = "MI 3309", Serial = "SN-100", Version = "1.2", Type = "PAT" }));
+                storer.StoreAppliance(TestDatabase.Appliance("KT-1", "Hall", DateTime.Today.AddYears(-2), "0.05Ohm", Status.Pass), true);
                 MainForm form = Start(0);
                 TreeBrowser tree = field<TreeBrowser>(form, "treeBrowser");
                 tree.SelectedNode = node(tree, "KT-1");
