@@ -70,25 +70,17 @@ namespace GarreBex.BusinessLayer
             table.Columns.Add("Name");
             table.Columns.Add("Language");
             table.Columns.Add("Caption");
-            DataAccess.Fill(table, "SELECT Name, Language, Caption FROM Translations WHERE Language = @Language OR Language = @Neutral",
-                "@Language", language, "@Neutral", neutral);
+            DataAccess.Fill(table, "SELECT Name, Language, Caption FROM Translations WHERE Language = @Language OR Language = @Neutral OR Language = @English",
+                "@Language", language, "@Neutral", neutral, "@English", "en");
             Dictionary<string, string> captions = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (DataRow row in table.Rows)
+            // English first, then the neutral language, then the culture itself: the closest caption stays.
+            foreach (string captionLanguage in new[] { "en", neutral, language })
             {
-                string name = (string)row["Name"];
-                bool exact = string.Equals((string)row["Language"], language, StringComparison.OrdinalIgnoreCase);
-                if (!row.IsNull("Caption") && (exact || !captions.ContainsKey(name)))
+                foreach (DataRow row in table.Rows)
                 {
-                    captions[name] = (string)row["Caption"];
-                }
-            }
-            if (!string.Equals(neutral, "en", StringComparison.OrdinalIgnoreCase))
-            {
-                foreach (KeyValuePair<string, string> english in GetTranslations("en"))
-                {
-                    if (!captions.ContainsKey(english.Key))
+                    if (!row.IsNull("Caption") && string.Equals((string)row["Language"], captionLanguage, StringComparison.OrdinalIgnoreCase))
                     {
-                        captions[english.Key] = english.Value;
+                        captions[(string)row["Name"]] = (string)row["Caption"];
                     }
                 }
             }
