@@ -50,12 +50,8 @@ namespace GarreBex
             row.ApplianceTag = tagTextBox.Text.Trim();
             row.ApplianceName = nameTextBox.Text.Trim();
             row.PremisesId = premises.PremisesId;
-            row.PremisesName = premises.Name;
+            row.SetPremisesNames(premises);
             row.Status = (short)InstrumentPlugins.Status.FNOTTESTED;
-            if (premises.PremisesRowParentByFK_Premises_Premises1 != null)
-            {
-                row.ParentName = premises.PremisesRowParentByFK_Premises_Premises1.Name;
-            }
             browserDataSet.Appliances.AddAppliancesRow(row);
             DialogResult = DialogResult.OK;
         }

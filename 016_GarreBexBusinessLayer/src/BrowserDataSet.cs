@@ -689,6 +689,16 @@ namespace GarreBex.BusinessLayer
                 tableAppliances = (AppliancesDataTable)Table;
             }
 
+            /// <summary>The room and building names the table view shows, from the appliance's premises.</summary>
+            public void SetPremisesNames(PremisesRow premises)
+            {
+                PremisesName = premises.Name;
+                if (premises.PremisesRowParentByFK_Premises_Premises1 != null)
+                {
+                    ParentName = premises.PremisesRowParentByFK_Premises_Premises1.Name;
+                }
+            }
+
             public int ApplianceId
             {
                 get { return (int)this[tableAppliances.ApplianceIdColumn]; }

@@ -161,10 +161,7 @@ namespace GarreBex.Main {
             applianceRow.Appliance2Tag = appliance.Appliance2Id;
             applianceRow.Appliance2Name = appliance.Appliance2Name;
             applianceRow.PremisesId = building.PremisesId;
-            applianceRow.PremisesName = building.Name;
-            if (building.PremisesRowParentByFK_Premises_Premises1 != null) {
-                applianceRow.ParentName = building.PremisesRowParentByFK_Premises_Premises1.Name;
-            }
+            applianceRow.SetPremisesNames(building);
             applianceRow.Location = appliance.Location;
             applianceRow.Comment = appliance.Comment;
             applianceRow.Status = (short)appliance.Status;
