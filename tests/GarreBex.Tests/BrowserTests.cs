@@ -227,6 +227,31 @@ namespace GarreBex.Tests
             }
         }
 
+        /// <summary>A5: a click on a row of the table view has the projects binding source on that row's project when the selection changes.</summary>
+        [Fact]
+        public void GridBrowserSelectionChangesWithTheRowsProject()
+        {
+            using (new TestDatabase())
+            {
+                TestDatabase.Store(TestDatabase.Appliance("K-1", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", GarreBex.InstrumentPlugins.Status.Pass));
+                TestDatabase.Store(TestDatabase.Appliance("K-2", "Kitchen", new DateTime(2024, 3, 1), "0.05Ohm", GarreBex.InstrumentPlugins.Status.Pass));
+                using (Browser b = new Browser(TestDatabase.Filled()))
+                {
+                    b.Grid.DataSource = b.Appliances;
+                    System.Collections.Generic.List<int> shown = new System.Collections.Generic.List<int>();
+                    b.Grid.SelectionChanged += (sender, e) => shown.Add((int)((System.Data.DataRowView)b.Projects.Current)["ProjectId"]);
+                    foreach (string tag in new[] { "K-2", "K-1" })
+                    {
+                        Rectangle cell = b.Grid.GetCellDisplayRectangle(1, b.Grid.Rows.Cast<DataGridViewRow>().Single(r => b.Grid.GetSourceRow(r).ApplianceTag == tag).Index, false);
+                        MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0);
+                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b.Grid, new object[] { click });
+                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b.Grid, new object[] { click });
+                        Assert.Equal(b.Appliance(tag).PremisesRow.ProjectId, shown.Last());
+                    }
+                }
+            }
+        }
+
         /// <summary>
         /// A5: the saved default view is applied without its dialog: its conditions (a text
         /// pattern and a looked-up user) become the appliances' filter, its sort column is handed on.

@@ -372,11 +372,27 @@ namespace GarreBex.ProjectBrowser
 		/// </summary>
 		protected override void OnRowEnter(DataGridViewCellEventArgs e)
 		{
-			BrowserDataSet.AppliancesRow appliancesRow = GetSourceRow(Rows[e.RowIndex]);
-			if (appliancesRow != null && appliancesRow.PremisesRow != null)
-				projectsBindingSource.Position = projectsBindingSource.Find("ProjectId", appliancesRow.PremisesRow.ProjectId);
+			moveToProjectOf(Rows[e.RowIndex]);
 
 			base.OnRowEnter(e);
+		}
+
+		/// <summary>
+		/// Mono raises SelectionChanged before RowEnter, so the projects binding source is moved to
+		/// the selected row's project first and the details drawn on the selection show that project.
+		/// </summary>
+		protected override void OnSelectionChanged(EventArgs e)
+		{
+			if (SelectedRows.Count > 0)
+				moveToProjectOf(SelectedRows[0]);
+			base.OnSelectionChanged(e);
+		}
+
+		void moveToProjectOf(DataGridViewRow row)
+		{
+			BrowserDataSet.AppliancesRow appliancesRow = GetSourceRow(row);
+			if (appliancesRow != null && appliancesRow.PremisesRow != null)
+				projectsBindingSource.Position = projectsBindingSource.Find("ProjectId", appliancesRow.PremisesRow.ProjectId);
 		}
 
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
