@@ -63,6 +63,7 @@ namespace GarreBex.InstrumentPlugins.CA6155
             foreach (Capture captureResult in captureCollection)
             {
                 index++;
+                has_limit1 = true;
                 // Assumes rcdtBreakDown produced at least as many functions as there are captures;
                 // more captures would index past the list.
                 Function function = arcdt ? functionList[index] : baseFunction;
@@ -95,8 +96,7 @@ namespace GarreBex.InstrumentPlugins.CA6155
 
                     Regex noLimit2Regex = new Regex(noLimit2String, RegexOptions.IgnorePatternWhitespace | RegexOptions.Singleline);
                     mResult = noLimit2Regex.Match(captureResult.Value);
-                    // Never reset to true, so after one record without a limit the later records
-                    // in this call keep no limit either.
+                    // Reset to true at the start of each record, so only this record keeps no limit.
                     has_limit1 = false;
                 }
 

@@ -141,6 +141,22 @@ namespace GarreBex.InstrumentPlugins.Tests
         }
 
         [Fact]
+        public void CA6155LimitOfALaterResultIsKeptAfterAResultWithoutLimit()
+        {
+            // The first earth bond result comes without a limit, the second with the instrument's own.
+            string record = "\x01\0" + PatRecords.Fields("Main", "Room 1", "A-17", "Kettle", "Tom", "10:30 14.12.2026 ",
+                PatRecords.TestCode, "14/12/2027", "", "ok", "", "U1", "", "", "", "", "", "") + "\0"
+                + "F\x02\0R\x01\x01" + "0.05\0\x01" + "R\x01\x01" + "0.06\0\x01" + "L0.20Ohm\0";
+            CA6155patPlugin plugin = new CA6155patPlugin();
+
+            Appliance appliance = plugin.parseAppliance(PatRecords.Frame(PatRecords.WithChecksum(record)));
+
+            PatFunction earthBond = ((AutoTest)appliance.AutoTests[0]).Functions.Single();
+            Assert.Equal("0.20Ohm", earthBond.LimitResultsCollection[0].Limit1);
+            Assert.Equal(new[] { "0.05Ohm", "0.06Ohm" }, earthBond.LimitResultsCollection[0].Results.Select(r => r.Value));
+        }
+
+        [Fact]
         public void ApplianceFormattedForUploadByLevel4ReadsBack()
         {
             UploadingLevel4 plugin = new UploadingLevel4();
