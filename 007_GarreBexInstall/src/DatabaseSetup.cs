@@ -287,8 +287,8 @@ namespace GarreBex.Install
 		{
             bool connected = false;
             RegistryKey resultKey = getApplicationRegistryKey();
-            object conn = resultKey.GetValue("ConnectionString");
-            object pwd = resultKey.GetValue("Pwd");
+            object conn = resultKey != null ? resultKey.GetValue("ConnectionString") : null;
+            object pwd = resultKey != null ? resultKey.GetValue("Pwd") : null;
             if (conn != null && pwd != null)
             {
                 connection.ConnectionString = string.Format(conn.ToString(), pwd.ToString());
@@ -306,6 +306,10 @@ namespace GarreBex.Install
             if (!connected)
             {
                 resultKey = getApplicationRegistryKeyWow6432Node();
+                if (resultKey == null)
+                {
+                    return null;
+                }
                 conn = resultKey.GetValue("ConnectionString");
                 pwd = resultKey.GetValue("Pwd");
                 if (conn != null && pwd != null)
@@ -347,6 +351,10 @@ namespace GarreBex.Install
             RegistryKey appKey = null;
             appKey = Registry.LocalMachine.OpenSubKey("Software",true);
             appKey = appKey.OpenSubKey("Wow6432Node",true);
+            if (appKey == null)
+            {
+                return null;
+            }
             appKey = appKey.CreateSubKey("CA");
             appKey = appKey.CreateSubKey("CALink");
             return appKey;
@@ -459,7 +467,8 @@ namespace GarreBex.Install
             }
 
             if(count < 2){
-                dropDatabase();
+                connection.Close();
+                return false;
             }
             string attachString = string.Format(attachDatabaseScript, connectionString.InitialCatalog, databasePath);
             PATLinkPROInstaller.WriteLogFile("attach database " + attachString);
@@ -492,16 +501,16 @@ namespace GarreBex.Install
             PATLinkPROInstaller.WriteLogFile("Update Database Version: Current Version = " + newVersion);
             foreach (UpgradeScript script in upgradeScripts)
             {
-                newVersion = script.Version;
                 if (currentVersion.CompareTo(script.GetVersion()) < 0)
                 {
                     ok &= runScript(getUpdateScript(script.GetFileName()));
-                    PATLinkPROInstaller.WriteLogFile("Updating database version to " + newVersion);
+                    PATLinkPROInstaller.WriteLogFile("Updating database version to " + script.Version);
                     if (!ok)
                     {
                         break;
                     }
                 }
+                newVersion = script.Version;
             }
             ok &= runScript(string.Format(updateDatabaseVersionInfo, newVersion));
             return ok;
