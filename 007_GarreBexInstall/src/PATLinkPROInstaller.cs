@@ -112,8 +112,8 @@ namespace GarreBex.Install
             GrantModifyAccessToFolder(Path.GetDirectoryName(getParameter(assemblyPathParameter)));
 
             WriteLogFile("Creating / upgrading database.");
-            // Database errors are logged and Rollback is called, but nothing is rethrown. The
-            // finishing log lines still run.
+            // Database errors are logged, Rollback is called and the error is rethrown, so the
+            // finishing log lines do not run.
             try
             {
                 DatabaseSetup.Setup();
@@ -122,11 +122,13 @@ namespace GarreBex.Install
             {
                 WriteLogFile("Systemerror (database setup)", ex);
                 Rollback(stateSaver);
+                throw;
             }
             catch (Exception ex)
             {
                 WriteLogFile("error setup the database ", ex);
                 Rollback(stateSaver);
+                throw;
             }
             WriteLogFile("Creating / upgrading database finished.");
 
