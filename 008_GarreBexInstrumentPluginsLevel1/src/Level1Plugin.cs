@@ -204,6 +204,8 @@ namespace GarreBex.InstrumentPlugins.Level1
 
 
                 }
+                catch
+                { }
                 finally
                 {
                     match = match.NextMatch();
