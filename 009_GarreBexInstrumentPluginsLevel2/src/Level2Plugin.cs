@@ -567,6 +567,7 @@ namespace GarreBex.InstrumentPlugins.Level2 {
 
     protected virtual void appendFunctionResults(ref StringBuilder s, Function function) {
       #region Function Parse code
+            int start = s.Length;
             try
             {
                 s.Append("F");
@@ -614,6 +615,7 @@ namespace GarreBex.InstrumentPlugins.Level2 {
             }
             catch (Exception e)
             {
+                s.Length = start;
                 Console.WriteLine("Error: " + e.Message);
             }
       #endregion
