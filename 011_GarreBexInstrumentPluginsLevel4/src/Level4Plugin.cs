@@ -188,7 +188,7 @@ namespace GarreBex.InstrumentPlugins.Level4
 					}
 					else
 					{
-						for (int j = 0; j < ((Appliance)o).ResultNo; j++)
+						for (int j = 0; o is Appliance && j < ((Appliance)o).ResultNo; j++)
 						{
 							status = readResult(type, (Appliance)o);
 							// Each stored result is read as its own list item, so the item counter

@@ -167,6 +167,26 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
+        /// A CA6155 MULTI (multiservicer) reads a list's items as list items, not as appliances.
+        /// </summary>
+        [Fact]
+        public void AutoTestCodesAreDownloadedFromAMultiservicer()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "ca6155multi.xml"))
+                .Replace("</Instrument>", "<AutoTestCode Name='Class I' Value='0111' /></Instrument>"));
+            using (Bench bench = new Bench(file))
+            {
+                IInstrumentPlugin plugin = InstrumentPluginManager.GetPlugin("CA6155 MULTI");
+                DataList codes = new DataList(plugin.SupportedDataListTypes[DataListType.AutoTestCodes]);
+                DataListDownloadSequence download = new DataListDownloadSequence(codes) { DefaultInstrumentPlugin = plugin };
+                Assert.DoesNotContain("Failed", Bench.Run(download));
+                Assert.Equal(new[] { "Class I|0111" }, Bench.Query("select Name, Value from DataListItems"));
+            }
+            File.Delete(file);
+        }
+
+        /// <summary>
         /// B5: the check-box records of a TESTBOY TV 465 are stored as a data list group with their results; the
         /// command that clears them on the instrument needs a full licence and is not sent.
         /// </summary>
