@@ -86,8 +86,12 @@ namespace GarreBex.InstrumentPlugins.PAT.Definitions
 			{
 				try {
 					// A reply that does not match the pattern yields null here without throwing,
-					// so the status stays Success with null data.
+					// so the status is set to SomeDataLost.
 					instrumentData = parseInstrumentData(getInstrumentDataCmd.GetOutputStringData());
+					if (instrumentData == null)
+					{
+						status = PluginStatus.SomeDataLost;
+					}
 				} catch {
 					logger.Error("Instrument data parsing failed.");
 					status = PluginStatus.SomeDataLost;
