@@ -350,7 +350,7 @@ namespace GarreBex.InstrumentPlugins.Nlevel1
                 {
                     // ind remembers where the last function record ended, so the attachment search
                     // only scans the text after the functions.
-                    ind = match.Index + match.Length + 1;
+                    ind = Math.Min(match.Index + match.Length + 1, str.Length);
                     match = match.NextMatch();
                 }
             }
