@@ -202,7 +202,10 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
                             // An unknown TestCount value throws KeyNotFoundException. The mode's
                             // list of editable settings starts empty and is filled after all
                             // digits have been read.
-                            function.AvailableModes.Add(modeTranslation[par.Value], new StringCollection());
+                            if (!function.AvailableModes.ContainsKey(modeTranslation[par.Value]))
+                            {
+                                function.AvailableModes.Add(modeTranslation[par.Value], new StringCollection());
+                            }
                         }
                         else
                         {
@@ -370,9 +373,11 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
 
                 if (function == null)
                 {
-                    // This indexes the previous code at the current position. The stored code must
-                    // therefore be at least as long as the table.
-                    calculatedCode += autoTestCode[calculatedCode.Length];
+                    // This indexes the previous code at the current position. When the stored code
+                    // is shorter than that, the initial code's character is used.
+                    calculatedCode += calculatedCode.Length < autoTestCode.Length
+                                          ? autoTestCode[calculatedCode.Length]
+                                          : initialTestCode[calculatedCode.Length];
                     continue;
                 }
 
@@ -454,7 +459,11 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
                 }
 
                 // possibleDigits is always empty here, so the result is digit1. When no digit
-                // matched, digit1 is null and nothing is appended.
+                // matched, the entry's first digit is used, as updateFunctionSelections does.
+                if (digit1 == null)
+                {
+                    digit1 = digitTable.Digit[0].@char.ToString();
+                }
                 calculatedCode += getUnion(possibleDigits, digit1);
             }
             return calculatedCode;
