@@ -535,6 +535,9 @@ namespace GarreBex
 			this.tree.NodeLevel.ParentIdMember = null;
 			this.tree.NodeLevel.TopLevelIdMember = "DataListGroupId";
 			
+			this.dataListItemsBindingSource.ResumeBinding();
+			this.dataListGroupsBindingSource.ResumeBinding();
+
 			this.tree.UpdateDataBinding();
 			
 			this.guiElementsUpdate();
