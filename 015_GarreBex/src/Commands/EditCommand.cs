@@ -79,15 +79,14 @@ namespace GarreBex.Commands
         {
             storeNewValue();
 
-            // A null original value throws here, so the edited property must be non-null when the
-            // command is built.
-            if (originalValue.Equals(newValue)) // even if null
+            // A null original value is compared like any other value.
+            if (Equals(originalValue, newValue)) // even if null
                 return false;
 
             // For the nullable date picker both values must parse as dates; an edit to or from a
             // blank date is not recorded.
             return (obj.GetType() != typeof(NullableDateTimePicker)
-                   || (DateTime.TryParse(originalValue.ToString(), out var _)
+                   || (DateTime.TryParse(originalValue?.ToString(), out var _)
                        && DateTime.TryParse(newValue.ToString(), out _)));
         }
 
