@@ -16,6 +16,11 @@ namespace GarreBex.Commands
         }
 
         /// <summary>
+        /// Whether the edited text has already been taken from the selection.
+        /// </summary>
+        private bool bEditedTextTaken;
+
+        /// <summary>
         /// Prepares the node.
         /// </summary>
         protected override void Prepare()
@@ -31,9 +36,13 @@ namespace GarreBex.Commands
         /// </summary>
         protected override void DoNodeCommand()
         {
-            // The edited text read from the selection becomes the value to apply; on redo this
-            // reads whatever node is selected at the time.
-            NodeCaption = treeBrowser.SelectedNode.Text;
+            // The edited text read from the selection becomes the value to apply; on redo the
+            // caption stored by the previous swap is applied instead.
+            if (!bEditedTextTaken)
+            {
+                NodeCaption = treeBrowser.SelectedNode.Text;
+                bEditedTextTaken = true;
+            }
             RenameNode();
         }
 
