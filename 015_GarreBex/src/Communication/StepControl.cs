@@ -41,11 +41,12 @@ namespace GarreBex.Communication
 				// Created stopped (Timeout.Infinite); only entering Progress starts it, so manual
 				// steps never tick.
 				timer = new System.Threading.Timer(timerCallback, null, Timeout.Infinite, Timeout.Infinite);
+				Disposed += delegate { timer.Dispose(); };
 			}
         }
 
         /// <summary>
-        /// The timer is not in components, so Dispose leaves it alone; it is released here instead.
+        /// The timer is not in components, so Dispose leaves it alone; it is released by the Disposed handler and here.
         /// </summary>
         ~StepControl()
         {
@@ -77,7 +78,7 @@ namespace GarreBex.Communication
 				// Counters restart for each run, but the bar keeps its last value until the first
 				// UpdateCounter.
 				case StepState.Progress:
-					statePicture.Image = Resources.error;
+					statePicture.Image = null;
 					modifyFont(boldFont);
 
 					successCount = 0;
