@@ -445,7 +445,7 @@ namespace GarreBex.Controls
                 }
 
                 // From here the tally is for grid2 only. grid2 is hidden when none of its items
-                // are supported.
+                // are supported and the appliance has no extra properties.
                 count = 0;
 
                 foreach (CustomProperty item in grid2.Items)
@@ -482,7 +482,7 @@ namespace GarreBex.Controls
 
                 try
                 {
-                    grid2.Visible = count != 0;
+                    grid2.Visible = count != 0 || currentAppliance.ApplianceProperties.Count != 0;
                 }
                 catch { }
             }
