@@ -34,6 +34,7 @@ namespace GarreBex.Controls
 				{
 					throw new ArgumentException("Invalid cell type");
 				}
+				base.CellTemplate = value;
 			}
 		}
 	}
