@@ -66,6 +66,7 @@ namespace GarreBex
 				{
 					return null;
 				}
+				this.selectedItems.Clear();
 				getSelectedItems(this.selectedItems, this.tree.SelectedNodes.List);
 				return this.selectedItems;
 			}
