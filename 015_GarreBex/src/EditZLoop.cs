@@ -57,7 +57,14 @@ namespace GarreBex {
             // The first entry in EuroFuseSet has no current or time choice.
             currentCombo.Enabled = typeCombo.SelectedIndex != 0;
             timeCombo.Enabled = typeCombo.SelectedIndex != 0;
+            updateLimit();
 
+            zResultTextBox.DataBindings.Clear();
+            iscResultTextBox.DataBindings.Clear();
+            rResultTextBox.DataBindings.Clear();
+            xlResultTextBox.DataBindings.Clear();
+            statusLabel.DataBindings.Clear();
+            iscZFactorLabel.DataBindings.Clear();
             zResultTextBox.DataBindings.Add("StoredValue", fuseFunction, "ZResult");
             iscResultTextBox.DataBindings.Add("StoredValue", fuseFunction, "IscResult");
             rResultTextBox.DataBindings.Add("StoredValue", fuseFunction, "RResult");

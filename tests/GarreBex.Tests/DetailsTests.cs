@@ -168,6 +168,8 @@ namespace GarreBex.Tests
                     form.Show();
                     ComboBox type = Child<ComboBox>(form, "typeCombo"), current = Child<ComboBox>(form, "currentCombo"), time = Child<ComboBox>(form, "timeCombo");
                     Button ok = Child<Button>(form, "okButton");
+                    // no current or time chosen yet: no limit, so OK is off from the start
+                    Assert.False(ok.Enabled);
                     type.SelectedValue = FuseType.gG;
                     Assert.False(ok.Enabled);
                     current.SelectedIndex = 3;
