@@ -1044,8 +1044,8 @@ namespace GarreBex
         }
 
         /// <summary>
-        /// Yes saves and No goes on without saving; both return true. Cancel returns false, and the
-        /// caller must stop.
+        /// Yes saves and returns whether the save succeeded; No goes on without saving and returns
+        /// true. Cancel returns false, and the caller must stop.
         /// </summary>
         private bool saveChanges()
         {
@@ -1058,8 +1058,7 @@ namespace GarreBex
             switch (UIHelper.MessageBoxQuestionCancel(Res.WantToSaveChanges))
             {
                 case DialogResult.Yes:
-                    UpdateDatabase();
-                    return true;
+                    return UpdateDatabase();
                 case DialogResult.No:
                     return true;
                 default:

@@ -218,6 +218,28 @@ namespace GarreBex.Tests
                 form.Close();
             }
         }
+        /// <summary>A save that fails at the closing prompt keeps the window open with the changes, which a later save stores.</summary>
+        [Fact]
+        public void AFailedSaveOnClosingKeepsTheWindowAndTheChanges()
+        {
+            using (new TestDatabase())
+            {
+                MainForm form = Start(0);
+                Click(form, "newProjectItem_Click");
+                string connection = GarreBex.BusinessLayer.Properties.Settings.Default.ConnectionString;
+                GarreBex.BusinessLayer.Properties.Settings.Default.ConnectionString = connection.Replace("garrebex", "missing");
+                Answer(DialogResult.Yes);
+                form.Close();
+                Assert.False(form.IsDisposed);
+
+                GarreBex.BusinessLayer.Properties.Settings.Default.ConnectionString = connection;
+                Answer(DialogResult.Yes);
+                form.Close();
+                Assert.True(form.IsDisposed);
+                Assert.Equal(Main.Properties.Res.NewProject, TestDatabase.Filled().Projects.Cast<BrowserDataSet.ProjectsRow>().Single().Name);
+            }
+        }
+
         /// <summary>A5: table view and back, filter on and off, instrument filter, quick search, splitter reset, the View menu's panels.</summary>
         [Fact]
         public void TableViewQuickSearchAndPanels()
