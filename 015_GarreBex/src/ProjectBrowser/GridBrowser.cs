@@ -26,7 +26,7 @@ namespace GarreBex.ProjectBrowser
 		BindingSource repairCodesBindingSource;
 
 		bool columnsGenerated = false;
-		int maxColumnCount = 14;
+		int maxColumnCount = 12;
 
 		
 		public GridBrowser()
@@ -157,8 +157,7 @@ namespace GarreBex.ProjectBrowser
 		}
 
 		/// <summary>
-		/// False when nothing is selected or the first row has no premises; later rows are assumed
-		/// to have premises.
+		/// False when nothing is selected or any selected row has no premises.
 		/// </summary>
 		public bool SelectionInSingleProject
 		{
@@ -171,7 +170,10 @@ namespace GarreBex.ProjectBrowser
 				int projectId = firstRow.PremisesRow.ProjectId;
 				foreach (DataGridViewRow row in SelectedRows)
 				{
-					int currentProjectId = (GetSourceRow(row) as BrowserDataSet.AppliancesRow).PremisesRow.ProjectId;
+					BrowserDataSet.AppliancesRow currentRow = GetSourceRow(row);
+					if (currentRow.PremisesRow == null)
+						return false;
+					int currentProjectId = currentRow.PremisesRow.ProjectId;
 					if (currentProjectId != projectId)
 						return false;
 				}
@@ -192,7 +194,7 @@ namespace GarreBex.ProjectBrowser
 			// field.
 			AutoGenerateColumns = false;
 
-			// With no data source, all columns are dropped and the grid is left empty.
+			// With no data source before the first columns were made, the grid is left empty.
 			if (DataSource == null)
 			{
 				Columns.Clear();
@@ -357,10 +359,13 @@ namespace GarreBex.ProjectBrowser
 
 		protected override void OnDataSourceChanged(EventArgs e)
 		{
-			// columnsGenerated is never set in this class, so generateColumns runs on every data
-			// source change unless something else sets it.
+			// columnsGenerated is set once columns exist for a non-null data source, so
+			// generateColumns runs only until then.
 			if (!columnsGenerated)
+			{
 				generateColumns();
+				columnsGenerated = DataSource != null;
+			}
 			base.OnDataSourceChanged(e);
 
 			AutoResizeColumns();
@@ -402,7 +407,7 @@ namespace GarreBex.ProjectBrowser
 
 		void GridBrowser_ColumnAdded(object sender, DataGridViewColumnEventArgs e)
 		{
-			// Runs once, when the last of the 14 columns is added, so resizing, ordering and the
+			// Runs once, when the last of the 12 columns is added, so resizing, ordering and the
 			// content menu see the full column set; changing the number of created columns without
 			// updating maxColumnCount means this never fires.
 			if (Columns.Count == maxColumnCount)
@@ -422,18 +427,12 @@ namespace GarreBex.ProjectBrowser
 		{
 			Columns["ApplianceTag"].DisplayIndex = 0;
 			Columns["ApplianceName"].DisplayIndex = 1;
-			Columns["Project"].DisplayIndex = 2;
-			Columns["Premises"].DisplayIndex = 3;
 			Columns["Location"].DisplayIndex = 4;
 			Columns["TestDate"].DisplayIndex = 5;
 			Columns["RetestDate"].DisplayIndex = 6;
 			Columns["User"].DisplayIndex = 7;
 			Columns["Comment"].DisplayIndex = 8;
 			Columns["Status"].DisplayIndex = 9;
-			Columns["RepairCode"].DisplayIndex = 10;
-			Columns["Appliance2Tag"].DisplayIndex = 11;
-			Columns["Appliance2Name"].DisplayIndex = 12;
-			Columns["Site"].DisplayIndex = 13;
 		}
 	}
 }
