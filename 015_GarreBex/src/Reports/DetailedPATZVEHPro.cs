@@ -113,9 +113,9 @@ namespace GarreBex.Reports
                 }
                 patResultReportAppliancesCollectionAdd(oldroom, applianceRow);
 
-                // Any status other than 1, including faults and other values, marks faults found,
-                // and nothing clears it again.
-                if (applianceRow.Status != 1)
+                // Any status other than 1, including faults, other values and no status, marks
+                // faults found, and nothing clears it again.
+                if (applianceRow.IsStatusNull() || applianceRow.Status != 1)
                 {
                     firstPageVariables.FaultsFound = true;
                 }
