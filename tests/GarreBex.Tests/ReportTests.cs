@@ -211,6 +211,19 @@ namespace GarreBex.Tests
             assertHolds(text, "OrderNo = O-99", "ApplianceTag: A-1", "A-2", "ApplianceTag: A-3");
         }
 
+        /// <summary>
+        /// An appliance without a status (as an imported file can hold) is reported and, not having
+        /// passed, marks faults found on the cover page.
+        /// </summary>
+        [Fact]
+        public void ApplianceWithoutStatusIsReportedAsNotPassed()
+        {
+            appliances[1].SetStatusNull();
+            Type type = typeof(Report).Assembly.GetType("GarreBex.Reports.DetailedPATZVEHProPlus");
+            withVariablesConfirmed(() => Activator.CreateInstance(type, appliances, true));
+            assertHolds(singleOutput(), "ApplianceTag: A-2", "IsFaultsFound = True");
+        }
+
         [Fact]
         public void ReportSelectionMakesTheChosenReportAndOffersNoProReportForUnlicensedAppliances()
         {

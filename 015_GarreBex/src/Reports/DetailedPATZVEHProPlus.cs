@@ -187,9 +187,9 @@ namespace GarreBex.Reports
             appliances = new RoomPATReportCollection();
             firstPageVariables = new ReportData();
             RoomPATReport detailedReport = new RoomPATReport();
-            // The first appliance seeds the earliest date. If its test date is null, it stays
-            // DateTime.MinValue, and no later date can be earlier than that.
-            firstPageVariables.StartTesting = appliancesParameter[0].IsTestDateNull() ? DateTime.MinValue : appliancesParameter[0].TestDate;
+            // The first appliance seeds the earliest date. If its test date is null, the search
+            // starts at DateTime.MaxValue, so any later dated appliance replaces it.
+            firstPageVariables.StartTesting = appliancesParameter[0].IsTestDateNull() ? DateTime.MaxValue : appliancesParameter[0].TestDate;
             // Seeds the minimum search; if no appliance has a retest date, NextInspection stays
             // DateTime.MaxValue.
             firstPageVariables.NextInspection = DateTime.MaxValue;
@@ -221,8 +221,8 @@ namespace GarreBex.Reports
                     detailedReport.RoomName = applianceRow.PremisesRow.Name;
                 }
                 patResultReportAppliancesCollectionAdd(detailedReport, applianceRow);
-                // Any status other than 1 marks the whole report as having faults.
-                if (applianceRow.Status != 1)
+                // Any status other than 1, or no status, marks the whole report as having faults.
+                if (applianceRow.IsStatusNull() || applianceRow.Status != 1)
                 {
                     firstPageVariables.FaultsFound = true;
                 }
@@ -249,6 +249,10 @@ namespace GarreBex.Reports
             if (detailedReport.RoomId != 0)
             {
                 appliances.Add(detailedReport);
+            }
+            if (firstPageVariables.StartTesting == DateTime.MaxValue)
+            {
+                firstPageVariables.StartTesting = DateTime.MinValue;
             }
         }
 
