@@ -35,8 +35,8 @@ namespace GarreBex.Reports
                 setLogos(report2, images);
             }
 
-            // Registered under "Table", while the table itself is named "Datas".
-            report2.RegData("Table", table);
+            // Registered under the table's own name, "Datas".
+            report2.RegData(table.TableName, table);
             report2.Compile();
             if (previewMode == true)
             {
