@@ -101,16 +101,17 @@ namespace GarreBex.Reports
             multiServicerTable = TestResultsDataSet.GetMultiServicerReportData(appliancesParameter, CultureInfo.CurrentCulture.Name);
             firstPageVariables = new ReportData();
             firstPageVariables.NextInspection = DateTime.MaxValue;
-            // An empty data table throws here.
-            firstPageVariables.StartTesting = multiServicerTable[0].TestDate;
+            // The start date is taken from the first row when there is one.
+            if (multiServicerTable.Count > 0)
+            {
+                firstPageVariables.StartTesting = multiServicerTable[0].TestDate;
+            }
             for (int i = 0; i < multiServicerTable.Count; i++) {
                 TestResultsDataSet.MultiservicerReportDataRow row = multiServicerTable[i];
-                // Stops at the first fault found. Dates in later rows are not checked, so the date
-                // range and next inspection cover only the rows before it.
+                // Marks that a fault was found; dates of every row are still checked.
                 if (row.ResultStatus != 1)
                 {
                     firstPageVariables.FaultsFound = true;
-                    return;
                 }
                 if (DateTime.Compare(row.TestDate, firstPageVariables.StartTesting) < 0)
                 {
