@@ -33,8 +33,8 @@ namespace GarreBex.Reports
             RoomPATReport failedAppliancesroomPatReport = new RoomPATReport();
 
             // The start date is seeded from the first row; a null test date gives MinValue, which
-            // no later date can undercut. For example, a first row with no date and later rows
-            // dated the 3rd and the 5th still leave StartTesting at MinValue.
+            // the first real test date found replaces. For example, a first row with no date and
+            // later rows dated the 3rd and the 5th leave StartTesting at the 3rd.
             firstPageVariables.StartTesting = appliancesParameter[0].IsTestDateNull() ? DateTime.MinValue : appliancesParameter[0].TestDate;
             // Seeded with MaxValue so the first retest date found always replaces it; it stays
             // MaxValue if no row has a retest date.
@@ -112,7 +112,7 @@ namespace GarreBex.Reports
 
                 if (!applianceRow.IsTestDateNull()) 
                 {
-                    if (DateTime.Compare(applianceRow.TestDate, firstPageVariables.StartTesting) < 0)
+                    if (firstPageVariables.StartTesting == DateTime.MinValue || DateTime.Compare(applianceRow.TestDate, firstPageVariables.StartTesting) < 0)
                     {
                         firstPageVariables.StartTesting = applianceRow.TestDate;
                     }
