@@ -79,11 +79,11 @@ namespace GarreBex.Reports
 
             patResultReportAppliancesCollectionAdd(roomPatReport, applianceRow);
 
-            if (applianceRow.Status == (short)InstrumentPlugins.Status.FAIL)
+            if (!applianceRow.IsStatusNull() && applianceRow.Status == (short)InstrumentPlugins.Status.FAIL)
             {
                 firstPageVariables.FaultsFound = true;
             }
-            else if (firstPageVariables.FaultsFound != true && applianceRow.Status == (short)InstrumentPlugins.Status.PASS)
+            else if (firstPageVariables.FaultsFound != true && !applianceRow.IsStatusNull() && applianceRow.Status == (short)InstrumentPlugins.Status.PASS)
             {
                 firstPageVariables.FaultsFound = false;
             }
