@@ -124,7 +124,7 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
                 limitResults = new LimitResults()
                 {
                     Name = "Isc",
-                    Limit1 = iscLimit.ToString()
+                    Limit1 = iscLimit != null ? iscLimit.ToString() : null
                 };
                 // Only Isc carries the limit and the pass or fail status; Z, R and Xl are reported
                 // without either.
@@ -165,6 +165,7 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
 
             try
             {
+                string currentValue = null;
                 foreach (TestResultsDataSet.FunctionParametersRow param in parameters.Rows)
                 {
                     if (param.Name.Equals("FuseType"))
@@ -175,10 +176,10 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
                     }
                     else if (param.Name.Equals("Current"))
                     {
-                        // Time may be read after Current, but the current options for BS88, BS3036
-                        // and BS1361 depend on the time index, so the current index can be
-                        // resolved against the wrong list. A value not in the list gives -1.
-                        this.CurrentIndex = Array.IndexOf<string>(this.CurrentOptions, param.Value);
+                        // The current options for BS88, BS3036 and BS1361 depend on the time
+                        // index, so Current is resolved after all rows are read. A value not in
+                        // the list gives -1.
+                        currentValue = param.Value;
                     }
                     else if (param.Name.Equals("Time"))
                     {
@@ -188,6 +189,11 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
                     {
                         this.logger.Warn("Unexpected parameter: {0}", param.Name);
                     }
+                }
+
+                if (currentValue != null)
+                {
+                    this.CurrentIndex = Array.IndexOf<string>(this.CurrentOptions, currentValue);
                 }
 
                 foreach (TestResultsDataSet.TestResultsRow limitResult in results.Rows)
@@ -387,6 +393,10 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             set
             {
                 this.timeIndex = value;
+                if (this.currentIndex > this.getMaxCurrentIndex())
+                {
+                    this.CurrentIndex = -1;
+                }
                 this.OnPropertyChanged("Time");
                 this.OnPropertyChanged("Status");
            }
@@ -692,6 +702,12 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
                 try
                 {
                     this.updateDataSource(property);
+                    if (property.Equals("Current") || property.Equals("Time"))
+                    {
+                        this.updateDataSource("FuseType");
+                        this.updateDataSource("Current");
+                        this.updateDataSource("Time");
+                    }
                 }
                 catch (Exception e)
                 {
@@ -738,17 +754,16 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             {
                 if (limitName.Equals("Z"))
                 {
-                    // A change to Z rewrites that row's limit and status. GetFuseLimit can return
-                    // null here, for example for fuse type NO, and the resulting exception is
-                    // logged by the caller.
-                    StoredValue limit = this.GetFuseLimit();
-                    testResult.Limit = limit.ToString();
                     testResult.Result = zResult.ToString();
-                    testResult.ResultStatus = this.Status;
                 }
                 else if (limitName.Equals("Isc"))
                 {
+                    // A change to Isc rewrites that row's limit and status. GetFuseLimit can
+                    // return null here, for example for fuse type NO.
+                    StoredValue limit = this.GetFuseLimit();
+                    testResult.Limit = limit != null ? limit.ToString() : null;
                     testResult.Result = iscResult.ToString();
+                    testResult.ResultStatus = this.Status;
                 }
                 else if (limitName.Equals("R"))
                 {
