@@ -123,7 +123,7 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             Status status = GarreBex.InstrumentPlugins.Status.PASS;
             foreach (TestResultsDataSet.TestResultsRow resultRow in this.resultRows)
             {
-                if (resultRow.ResultStatus == (short)Status.FAIL)
+                if (!resultRow.IsResultStatusNull() && resultRow.ResultStatus == (short)Status.FAIL)
                 {
                     status = GarreBex.InstrumentPlugins.Status.FAIL;
                     break;
