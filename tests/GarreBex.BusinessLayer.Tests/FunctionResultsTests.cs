@@ -113,6 +113,17 @@ namespace GarreBex.BusinessLayer.Tests
         }
 
         [Fact]
+        public void StatusTrendIsWorseWhenTheStatusRisesByMoreThanOne()
+        {
+            BrowserDataSet.AppliancesRow older = storeAppliance(new DateTime(2023, 1, 1), "VisualTest", "", (short)0);
+            BrowserDataSet.AppliancesRow newer = storeAppliance(new DateTime(2024, 1, 1), "VisualTest", "", (short)2);
+
+            TestResultCollectionView view = new TestResultCollectionView(newer, new ApplianceRowCollection(new[] { older }));
+            // Fail (2) after not set (0): short.CompareTo gives 2, which is worse, not equal.
+            Assert.Equal(ResultComparison.IsWorse, view[0].Trend);
+        }
+
+        [Fact]
         public void DeletingAFunctionGivesTheApplianceTheWorstStatusOfTheOthers()
         {
             BrowserDataSet.AppliancesRow appliance = storeAppliance(DateTime.Today, "Insulation", "5MOhm", (short)1, "EarthBond", "0.90Ohm", (short)2);

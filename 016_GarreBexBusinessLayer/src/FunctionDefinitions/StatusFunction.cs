@@ -67,9 +67,9 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             if (comparedFunction == null || comparedFunction.TestResult == null)
                 return;
 
-            // A lower status than the compared one counts as better, a higher one as worse. Any
-            // CompareTo result other than -1, 0 or 1 falls to IsEqual.
-            switch ((this.TestResult.Status).CompareTo(comparedFunction.TestResult.Status))
+            // A lower status than the compared one counts as better, a higher one as worse. The
+            // sign of the CompareTo result selects the case.
+            switch (Math.Sign((this.TestResult.Status).CompareTo(comparedFunction.TestResult.Status)))
             {
                 case -1:
                     {
