@@ -126,12 +126,12 @@ namespace GarreBex.BusinessLayer
                         // function. A row whose Multipart is "1" starts a special multi-part
                         // function. Any other Multipart value is appended to the function already
                         // open.
-                        if (row.IsMultipartNull())
+                        if (row.IsMultipartNull() && functionId != row.FunctionId)
                         {
                             function = Functions.CreateFunction(applianceRow, row.FunctionName);
                             functions.Add(function);
                         }
-                        else if (row.Multipart.Equals("1"))
+                        else if (!row.IsMultipartNull() && row.Multipart.Equals("1"))
                         {
                             function = new SpecialRCDFunction(applianceRow, row.FunctionName);
                             functions.Add(function);
