@@ -38,10 +38,13 @@ namespace GarreBex.BusinessLayer
         // also use this when adding a new test result
         public static void ClearCollection(BrowserDataSet.AppliancesRow applianceRow)
         {
-            TestResultCollection collection = getFromCache(applianceRow);
-            if(collection != null)
+            lock(cache)
             {
-                cache.Remove(collection);
+                TestResultCollection collection = getFromCache(applianceRow);
+                if(collection != null)
+                {
+                    cache.Remove(collection);
+                }
             }
         }
 
