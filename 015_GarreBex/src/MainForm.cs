@@ -760,6 +760,11 @@ namespace GarreBex
                     setTestResultsVisibility(true);
 
                     TestResultCollectionView collection = new TestResultCollectionView(par.Appliance, par.PastAppliances);
+                    TestResultCollectionView shown = resultsDataGridView.DataSource as TestResultCollectionView;
+                    if (shown != null)
+                    {
+                        shown.Detach();
+                    }
 
                     resultsDataGridView.DataSource = collection;
 

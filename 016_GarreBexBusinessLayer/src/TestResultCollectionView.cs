@@ -151,6 +151,18 @@ namespace GarreBex.BusinessLayer
           }                              
         }
 
+        /// <summary>
+        /// Stops following the results' changes. The results live on in the cached collections,
+        /// so a view that is replaced must be detached, or it keeps recalculating trends.
+        /// </summary>
+        public void Detach()
+        {
+            foreach (TestResult result in this)
+            {
+                result.PropertyChanged -= new PropertyChangedEventHandler(result_PropertyChanged);
+            }
+        }
+
 
     }
 }
