@@ -323,7 +323,8 @@ namespace GarreBex.Main {
 
             // Shortcut for consecutive appliances in the same place. It works only while
             // lastPremises belongs to the same project.
-            if (lastPremises != null && lastPremises.ProjectId == projectId) {
+            if (lastPremises != null && lastPremises.RowState != DataRowState.Detached
+             && lastPremises.ProjectId == projectId) {
                 if (string.IsNullOrEmpty(appliance.Location)) {
                     if (lastPremises.Name.Equals(buildingName)) {
                         return lastPremises;
