@@ -96,6 +96,7 @@ namespace GarreBex.Main.Communication
 					if (status == PluginStatus.NotEnoughMemory)
 					{
 						Cancel();
+						success = false;
 						dataSendingStep.StepState = StepState.FinishedFailed;
 						MessageBox.Show(Res.NotEnoughMemory, Res.InfoCaption, MessageBoxButtons.OK);
 						break;
