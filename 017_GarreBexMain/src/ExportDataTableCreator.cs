@@ -114,9 +114,9 @@ namespace GarreBex.Main
                     if (!app.IsRepairCodeIdNull()) dr["RepairCode"] = app.RepairCodesRow.RepairCode;
                     foreach (GarreBex.Util.NameValuePair applianceProperty in app.ApplianceProperties)
                     {
-                        // This is a break, not a continue, so every property after "UniqueCode" in
-                        // the list is dropped as well as that one.
-                        if (applianceProperty.Name.Equals("UniqueCode")) break;
+                        // Only the "UniqueCode" property itself is skipped; the properties after it
+                        // in the list are still exported.
+                        if (applianceProperty.Name.Equals("UniqueCode")) continue;
                         // Property and function columns are added the first time they are seen,
                         // while rows are already being built. So the column order follows the
                         // first appliance that has each name. Earlier rows get DBNull in those
@@ -271,10 +271,10 @@ namespace GarreBex.Main
                     roomPat.RoomName = appRow.PremisesRow.Name;
                 }
                 patResultReportAppliancesCollectionAdd(roomPat, appRow);
-                // Any status other than 1 counts as a fault, and that includes a null status once
-                // it is read. One such appliance is enough to set FaultsFound for the whole
+                // Any status other than 1 counts as a fault, and that includes a null status.
+                // One such appliance is enough to set FaultsFound for the whole
                 // export.
-                if (appRow.Status != 1)
+                if (appRow.IsStatusNull() || appRow.Status != 1)
                 {
                     this.firstPageVariables.FaultsFound = true;
                 }
