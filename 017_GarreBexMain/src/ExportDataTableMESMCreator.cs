@@ -203,7 +203,7 @@ namespace GarreBex.Main
                             appl.ApplianceTag.Trim(),
                             appl.ApplianceName.Trim(),
                             appl.ApplianceId,
-                            appl.Status,
+                            appl.AppStatus,
                             appl.UserName,                        
                             appl.TestDate == DateTime.MinValue ? null : appl.TestDate.ToString("dd.MM.yyyy"),                            
                             appl.RetestDate == DateTime.MinValue ? null : ((DateTime)appl.RetestDate).ToString("dd.MM.yyyy"),
@@ -344,7 +344,7 @@ namespace GarreBex.Main
 
                         if (!applianceRow.IsStatusNull())
                         {
-                            resultReportRow.AppStatus = Common.GetStatusText(applianceRow.Status);
+                            resultReportRow.AppStatus = applianceRow.Status.ToString();
                         }
 
                         // A parameter that is not there leaves both value and name at whatever the

@@ -60,6 +60,8 @@ namespace GarreBex.Main.Tests
                 Assert.Equal(6, mesmResults.Rows.Count);
                 Assert.Equal(new object[] { "Hall", "Office", "K-2", "Ann", "Plant 2", "01.03.2024", "01.03.2025", "RPE", "0.40Ω" },
                              row(mesmResults, 5, "Premises", "Location", "ApplianceTag", "User", "Site", "TestDate", "RetestDate", "FunctionName", "Result"));
+                // the appliance's status number, not the failed detail's
+                Assert.Equal(new object[] { "1", "2" }, row(mesmResults, 5, "ApplianceStatus", "FunctionStatus"));
                 Assert.Single(instruments.Rows);
                 Assert.Equal(new object[] { appliances[0].PATId.ToString(), "Fake PAT", "MI 3309", "SN-100", "1.2" },
                              row(instruments, 0, "Id", "Name", "MIName", "Serial", "FwVersion"));
