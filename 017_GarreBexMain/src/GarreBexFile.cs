@@ -74,8 +74,8 @@ namespace GarreBex.Main
             //Assume success.
             bool successfull = true;
 
-            // Bytes are decoded chunk by chunk, which works for the single-byte code pages of
-            // Encoding.Default but could split a multi-byte character between reads.
+            // Bytes are decoded chunk by chunk through one decoder of Encoding.Default, which
+            // carries a multi-byte character split between reads over to the next chunk.
             int readBufferSize = 1000;
             // Set before the argument check, so the out value is always a new set, empty on
             // failure.
@@ -96,11 +96,14 @@ namespace GarreBex.Main
 
                 int bytesRead;
                 StringBuilder dataSet = new StringBuilder();
+                Decoder decoder = Encoding.Default.GetDecoder();
+                char[] charBuffer = new char[Encoding.Default.GetMaxCharCount(readBufferSize)];
 
                 do
                 {
                     bytesRead = gzStream.Read(readBuffer, 0, readBufferSize);
-                    dataSet.Append(Encoding.Default.GetString(readBuffer, 0, bytesRead));
+                    int charsDecoded = decoder.GetChars(readBuffer, 0, bytesRead, charBuffer, 0, bytesRead == 0);
+                    dataSet.Append(charBuffer, 0, charsDecoded);
 
                 } while (bytesRead > 0);
 

@@ -43,6 +43,27 @@ namespace GarreBex.Main.Tests
             }
         }
 
+        /// <summary>
+        /// A text of three-byte characters crosses the 1000-byte chunks in which Read decodes the
+        /// file and comes back whole.
+        /// </summary>
+        [Fact]
+        public void CharactersSplitBetweenReadChunksComeBackWhole()
+        {
+            string name = new string('\u20AC', 1200);
+            DatabaseDataSet export = new DatabaseDataSet();
+            DataRow user = export.Tables["Users"].NewRow();
+            user["UserId"] = 1;
+            user["UserName"] = name;
+            export.Tables["Users"].Rows.Add(user);
+            string file = Path.GetTempFileName();
+            Assert.True(GarreBexFile.Create(file, export));
+            DatabaseDataSet import;
+            Assert.True(GarreBexFile.Read(file, out import));
+            File.Delete(file);
+            Assert.Equal(name, import.Tables["Users"].Rows[0]["UserName"]);
+        }
+
         [Fact]
         public void ReadingAFileThatIsNotCompressedFails()
         {
