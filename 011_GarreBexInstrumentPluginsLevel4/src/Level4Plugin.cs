@@ -534,6 +534,7 @@ namespace GarreBex.InstrumentPlugins.Level4
 			foreach (Capture capture in captureCollection)
 			{
 				matchCount++;
+				oldStyleRegex = true;
 				Regex regex = new Regex(@"
                     R
                     (?<Quantity>.)
@@ -563,8 +564,8 @@ namespace GarreBex.InstrumentPlugins.Level4
 					RegexOptions.Singleline | RegexOptions.IgnorePatternWhitespace);
 
 					m = regex2.Match(capture.Value);
-					// This fallback pattern carries no limit. Once any capture needs it, limits
-					// are no longer copied for the remaining captures of this function.
+					// This fallback pattern carries no limit, so this capture's limit is not
+					// copied; the flag is set again for the next capture.
 					oldStyleRegex = false;
 				}
 
