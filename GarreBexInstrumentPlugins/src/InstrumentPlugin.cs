@@ -298,6 +298,8 @@ namespace GarreBex.InstrumentPlugins
                 instrumentData = parseInstrumentData(getInstrumentDataCmd.GetOutputData());
                 if (instrumentData != null)
                     correctInstrumentData(ref instrumentData);
+                else
+                    status = PluginStatus.SomeDataLost;
             }
             catch (Exception ex)
             {
