@@ -109,7 +109,7 @@ namespace GarreBex.Reports
             for (int i = 0; i < multiServicerTable.Count; i++) {
                 TestResultsDataSet.MultiservicerReportDataRow row = multiServicerTable[i];
                 // Marks that a fault was found; dates of every row are still checked.
-                if (row.ResultStatus != 1)
+                if (row.IsResultStatusNull() || row.ResultStatus != 1)
                 {
                     firstPageVariables.FaultsFound = true;
                 }

@@ -73,7 +73,7 @@ namespace GarreBex.Reports
 
                 // A failing row goes to the failed list as well, with its own room grouping.
                 // Failures from rooms A, B, then A again give three failed groups.
-                if (applianceRow.Status == (short)InstrumentPlugins.Status.FAIL)
+                if (!applianceRow.IsStatusNull() && applianceRow.Status == (short)InstrumentPlugins.Status.FAIL)
                 {
                     firstPageVariables.FaultsFound = true;
 
@@ -105,7 +105,7 @@ namespace GarreBex.Reports
                     failedAppliancesroomPatReport.PatReportAppliancesCollection.Add(new PATStiReportAppliance(applianceRow));
                     
                 }
-                else if (firstPageVariables.FaultsFound != true && applianceRow.Status == (short)InstrumentPlugins.Status.PASS)
+                else if (firstPageVariables.FaultsFound != true && !applianceRow.IsStatusNull() && applianceRow.Status == (short)InstrumentPlugins.Status.PASS)
                 {
                     firstPageVariables.FaultsFound = false;
                 }

@@ -99,7 +99,7 @@ namespace GarreBex.Reports
                             AddReport1Data(appliance);
                             // This runs after AddReport1Data, so the status-based value replaces
                             // the FaultsFound value set there.
-                            report1["IsFaultsFound"] = isFaultsFound(appliance.Status);
+                            report1["IsFaultsFound"] = !appliance.IsStatusNull() && isFaultsFound(appliance.Status);
                             addMIandSerials(appliance.FindReferencedPats(), report1);
                             report1.Unit = StiUnit.Centimeters;
                             globalReport.SubReports.Add(report1, true, false);
@@ -129,7 +129,7 @@ namespace GarreBex.Reports
                             // report1 is compiled before its data is assigned, and report2 is
                             // compiled before the dialog values are copied into both.
                             AddReport1Data(appliance);
-                            report1["IsFaultsFound"] = isFaultsFound(appliance.Status);
+                            report1["IsFaultsFound"] = !appliance.IsStatusNull() && isFaultsFound(appliance.Status);
                             addMIandSerials(appliance.FindReferencedPats(), report1);
                             report2.Compile();
 

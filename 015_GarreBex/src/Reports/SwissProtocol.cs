@@ -225,13 +225,13 @@ namespace GarreBex.Reports
 
                 // Status 2 marks faults; status 1 only clears the flag when it is not already
                 // true, and other values leave it unchanged.
-                if (applianceRow.Status == 2)
+                if (!applianceRow.IsStatusNull() && applianceRow.Status == 2)
                 {
                     firstPageVariables.FaultsFound = true;
                 }
                 else if (firstPageVariables.FaultsFound != true)
                 {
-                    if (applianceRow.Status == 1)
+                    if (!applianceRow.IsStatusNull() && applianceRow.Status == 1)
                         firstPageVariables.FaultsFound = false;
                 }
             }

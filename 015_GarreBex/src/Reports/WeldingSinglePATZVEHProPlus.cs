@@ -74,7 +74,7 @@ namespace GarreBex.Reports
                         // report1 is compiled before its variables are set for this appliance.
                         report1.Compile();
                         AddReport1Data(appliance);
-                        report1["IsFaultsFound"] = isFaultsFound(appliance.Status);
+                        report1["IsFaultsFound"] = !appliance.IsStatusNull() && isFaultsFound(appliance.Status);
                         addMIandSerials(appliance.FindReferencedPats(), report1);
                         report2.Compile();
                         reportVariables_FormClosing();
