@@ -24,7 +24,7 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
-        /// B1: the search asks the port with each plug-in (the default one first) and takes the plug-in named as the
+        /// The search asks the port with each plug-in (the default one first) and takes the plug-in named as the
         /// instrument names itself; its identity is stored as the instrument row.
         /// </summary>
         [Theory]
@@ -53,7 +53,7 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
-        /// B2: appliances with their functions, limits and results, as the data file holds them, stored under the
+        /// Appliances with their functions, limits and results, as the data file holds them, stored under the
         /// instrument. The PAT family's download needs no licence (RestrictedDataDownload is false): it runs past the
         /// licence query at its end.
         /// </summary>
@@ -97,7 +97,7 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
-        /// B2: a download from an Nlevel1 needs a licence (RestrictedDataDownload) and no key is valid: the run ends at
+        /// A download from an Nlevel1 needs a licence (RestrictedDataDownload) and no key is valid: the run ends at
         /// that step, stores no appliance, and the user is told why.
         /// </summary>
         [Fact]
@@ -117,7 +117,7 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
-        /// B3: appliances downloaded from a CA6155 are sent back to it. Sending needs a full licence (the step is in
+        /// Appliances downloaded from a CA6155 are sent back to it. Sending needs a full licence (the step is in
         /// force in the CA edition) and no key is valid: the run ends at that step, the instrument gets no appliance.
         /// </summary>
         [Fact]
@@ -141,7 +141,7 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
-        /// B4: the auto-test codes are read into a data list group; sending a list back needs a full licence and ends
+        /// The auto-test codes are read into a data list group; sending a list back needs a full licence and ends
         /// at that step, before any item reaches the instrument.
         /// </summary>
         [Theory]
@@ -187,7 +187,7 @@ namespace GarreBex.Communication.Tests
         }
 
         /// <summary>
-        /// B5: the check-box records of a TESTBOY TV 465 are stored as a data list group with their results; the
+        /// The check-box records of a TESTBOY TV 465 are stored as a data list group with their results; the
         /// command that clears them on the instrument needs a full licence and is not sent.
         /// </summary>
         [Fact]

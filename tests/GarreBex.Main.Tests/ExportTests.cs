@@ -33,7 +33,7 @@ namespace GarreBex.Main.Tests
                 ApplianceRowCollection appliances = StoredAppliances();
                 string pass = Common.GetStatusText(1), fail = Common.GetStatusText(2);
 
-                // J14: one row per appliance, one column per function
+                // One row per appliance, one column per function
                 DataTable flat = new ExportDataTableCreator(appliances).Create(false);
                 Assert.Equal(new[] { "Project", "Building", "ApplianceTag", "ApplianceName", "Status", "User", "TestDate", "RetestDate",
                                      "Location", "Activity", "Comment", "RepairCode", "RISO", "RPE" },
@@ -44,7 +44,7 @@ namespace GarreBex.Main.Tests
                 Assert.Equal("0.05Ω   " + pass, flat.Rows[0]["RPE"]);
                 Assert.Equal("Hall/Office", flat.Rows[1]["Building"]);
 
-                // J15: one row per result detail
+                // One row per result detail
                 DataTable results = new ExportDataTableCreator(appliances).CreateResults(false);
                 Assert.Equal(25, results.Columns.Count);
                 Assert.Equal(6, results.Rows.Count);
@@ -53,7 +53,7 @@ namespace GarreBex.Main.Tests
                              new[] { "Premises", "Location", "ApplianceNAme", "Status", "User", "Site", "FunctionStatus", "Result1", "Limit" }.Select(c => rpe[0][c]));
                 Assert.Equal(new object[] { fail, "0.40Ω" }, new[] { "FunctionStatus", "Result1" }.Select(c => rpe[1][c]));
 
-                // J16: the MESM data set with its instrument
+                // The MESM data set with its instrument
                 DataSet mesm = new ExportDataTableMESMCreator(appliances).DataSet;
                 DataTable mesmResults = mesm.Tables["Results"], instruments = mesm.Tables["Instrument"];
                 Assert.Equal(40, mesmResults.Columns.Count);

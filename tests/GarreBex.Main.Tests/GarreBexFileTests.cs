@@ -10,7 +10,7 @@ namespace GarreBex.Main.Tests
     public class GarreBexFileTests
     {
         /// <summary>
-        /// J17: the whole database written to a .GarreBex file, read back and imported into
+        /// The whole database written to a .GarreBex file, read back and imported into
         /// another database, where the appliances stand in their rooms with their results.
         /// </summary>
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GarreBex.Main.Tests
 {
-    /// <summary>The communication sequences run their steps against a plug-in (J1, J7, J8).</summary>
+    /// <summary>The communication sequences run their steps against a plug-in.</summary>
     public class SequenceTests
     {
         private static T prepared<T>(T sequence, FakePlugin plugin) where T : StepSequence
@@ -47,7 +47,7 @@ namespace GarreBex.Main.Tests
             public override PluginStatus ReadAdapterData(out InstrumentData adapterData) { adapterData = null; return PluginStatus.CommunicationError; }
         }
 
-        /// <summary>A failed adapter read fails the reading step, and nothing is stored (S12: it was ANDed into FinishedOK).</summary>
+        /// <summary>A failed adapter read fails the reading step, and nothing is stored.</summary>
         [Fact]
         public void DownloadStopsWhenTheAdapterCannotBeRead()
         {

@@ -18,9 +18,9 @@ namespace GarreBex.Main.Tests
         }
 
         /// <summary>
-        /// Stores two downloaded appliances (J2) and stores them as the program would, then reads
+        /// Stores two downloaded appliances and stores them as the program would, then reads
         /// them back through 016: placement, user, instrument, functions with their results;
-        /// a duplicate is skipped; a function is appended to a stored appliance (J3).
+        /// a duplicate is skipped; a function is appended to a stored appliance.
         /// </summary>
         [Fact]
         public void StoresDownloadedAppliancesAndAppendsAFunction()

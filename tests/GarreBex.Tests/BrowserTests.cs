@@ -98,7 +98,7 @@ namespace GarreBex.Tests
     public class BrowserTests
     {
         /// <summary>
-        /// A2/A3: a project and a building are added through their commands, the context menu offers
+        /// A project and a building are added through their commands, the context menu offers
         /// the next steps, the building is renamed through the rename command and the label edit;
         /// undo takes back the rename, then the building.
         /// </summary>
@@ -186,7 +186,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A5: the grid browser makes its columns on binding and hands out the selected appliances.</summary>
+        /// <summary>The grid browser makes its columns on binding and hands out the selected appliances.</summary>
         [Fact]
         public void GridBrowserGeneratesColumnsAndSelectsAppliances()
         {
@@ -213,7 +213,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A5: right after a download the table view shows the appliance's user by name, its room and building.</summary>
+        /// <summary>Right after a download the table view shows the appliance's user by name, its room and building.</summary>
         [Fact]
         public void GridBrowserShowsUserRoomAndBuildingRightAfterADownload()
         {
@@ -227,7 +227,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A5: a click on a row of the table view has the projects binding source on that row's project when the selection changes.</summary>
+        /// <summary>A click on a row of the table view has the projects binding source on that row's project when the selection changes.</summary>
         [Fact]
         public void GridBrowserSelectionChangesWithTheRowsProject()
         {
@@ -253,7 +253,7 @@ namespace GarreBex.Tests
         }
 
         /// <summary>
-        /// A5: the saved default view is applied without its dialog: its conditions (a text
+        /// The saved default view is applied without its dialog: its conditions (a text
         /// pattern and a looked-up user) become the appliances' filter, its sort column is handed on.
         /// </summary>
         [Fact]

@@ -22,7 +22,7 @@ namespace GarreBex.Tests
         }
 
         /// <summary>
-        /// A6: the property grids show the current appliance; a field edited in the grid goes into
+        /// The property grids show the current appliance; a field edited in the grid goes into
         /// its row (the edit is ended), and Clear on the grid's menu empties the selected field.
         /// </summary>
         [Fact]
@@ -71,7 +71,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A6: the details are redrawn for an appliance added by hand (no instrument), so they show its own values.</summary>
+        /// <summary>The details are redrawn for an appliance added by hand (no instrument), so they show its own values.</summary>
         [Fact]
         public void DetailsAreRedrawnForAnApplianceAddedByHand()
         {
@@ -111,7 +111,7 @@ namespace GarreBex.Tests
         }
 
         /// <summary>
-        /// A7: the results grid shows the functions of a stored appliance and, compared with its
+        /// The results grid shows the functions of a stored appliance and, compared with its
         /// earlier test, those of the earlier one too: status as text on its colour, the trend
         /// column with an arrow for the compared result.
         /// </summary>
@@ -152,7 +152,7 @@ namespace GarreBex.Tests
         }
 
         /// <summary>
-        /// A7: EditZLoop gives the fuse's Isc limit for the chosen type, current and time, the
+        /// EditZLoop gives the fuse's Isc limit for the chosen type, current and time, the
         /// status of the entered Isc against it, and the function is appended to the appliance.
         /// </summary>
         [Fact]
@@ -202,7 +202,7 @@ namespace GarreBex.Tests
             Assert.Equal(expected.ToString(System.Globalization.CultureInfo.CurrentCulture), shown);
         }
         /// <summary>
-        /// A7: a click on a result's edit cell opens its details, which show a status by its name; the
+        /// A click on a result's edit cell opens its details, which show a status by its name; the
         /// status chosen there is saved with the appliance's results. EditStoredValue writes an edited value back on OK only.
         /// </summary>
         [Fact]

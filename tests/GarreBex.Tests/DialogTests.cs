@@ -15,7 +15,7 @@ using Xunit;
 
 namespace GarreBex.Tests
 {
-    /// <summary>The general-data, export, retest and licence dialogs (issue 11), as the main form opens them.</summary>
+    /// <summary>The general-data, export, retest and licence dialogs, as the main form opens them.</summary>
     public class DialogTests
     {
         /// <summary>Shows the dialog modally and runs the user's steps once it is on screen.</summary>
@@ -66,7 +66,7 @@ namespace GarreBex.Tests
                                TestDatabase.Appliance("R-m10", "Office", today.AddYears(-1).AddDays(-10), "0.50Ohm", Status.Fail));
         }
 
-        /// <summary>A9 (File > Export): each format the dialog offers writes the selected appliances' rows.</summary>
+        /// <summary>File > Export: each format the dialog offers writes the selected appliances' rows.</summary>
         [Fact]
         public void ExportWritesTheAppliancesInEveryFormat()
         {
@@ -131,7 +131,7 @@ namespace GarreBex.Tests
             return cells.GroupBy(c => c.Item1).OrderBy(g => g.Key).Select(g => g.OrderBy(c => c.Item2).Select(c => c.Item3).ToArray()).ToArray();
         }
 
-        /// <summary>A9 (File > Import, hidden): the appliances of another database of the instance are imported and shown.</summary>
+        /// <summary>File > Import, hidden: the appliances of another database of the instance are imported and shown.</summary>
         [Fact]
         public void ImportFormImportsTheAppliancesOfAnotherDatabase()
         {
@@ -160,7 +160,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A13 (General data > Users, Business objects): new entries are saved and read back.</summary>
+        /// <summary>General data > Users, Business objects: new entries are saved and read back.</summary>
         [Fact]
         public void UsersAndBusinessSubjectsAreAddedAndSaved()
         {
@@ -210,7 +210,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A8 (File > Upcoming retests, and at start): the appliances due from the given day to 30 days ahead.</summary>
+        /// <summary>File > Upcoming retests, and at start: the appliances due from the given day to 30 days ahead.</summary>
         [Fact]
         public void UpcomingRetestsListsTheAppliancesDueInTheWindow()
         {
@@ -252,7 +252,7 @@ namespace GarreBex.Tests
             Assert.False(shown);
         }
 
-        /// <summary>A16 (Help > Licence): a key is refused with the program's message and nothing is stored.</summary>
+        /// <summary>Help > Licence: a key is refused with the program's message and nothing is stored.</summary>
         [Fact]
         public void LicenceKeyIsRefusedAndNothingStored()
         {

@@ -102,7 +102,7 @@ namespace GarreBex.Tests
             return new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(all));
         }
 
-        /// <summary>A1: culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing and read back; F1 shows About (A15).</summary>
+        /// <summary>Culture, splash, plug-ins, window with the browser filled, retests at start, settings stored on closing and read back; F1 shows About.</summary>
         [Fact]
         public void TheStartOpensTheWindowWithPluginsAndData()
         {
@@ -132,7 +132,7 @@ namespace GarreBex.Tests
                 Assert.Equal("dd.MM.yyyy HH:mm", Properties.Settings.Default.DateFormat);
             }
         }
-            /// <summary>A6, A7: selecting an appliance in the tree shows its details and its results.</summary>
+            /// <summary>Selecting an appliance in the tree shows its details and its results.</summary>
         [Fact]
         public void SelectingAnApplianceShowsItsDetailsAndResults()
         {
@@ -158,7 +158,7 @@ namespace GarreBex.Tests
             }
         }
         /// <summary>
-        /// A2, A3, A4: a project, a building and an appliance are added through the window's handlers, the closing
+        /// A project, a building and an appliance are added through the window's handlers, the closing
         /// prompt saves them; after a new start the appliance is renamed with F2 (the tree keeps 20 characters) and
         /// saved, then deleted (confirmed) and saved at once; the archived view holds none of them.
         /// </summary>
@@ -240,7 +240,7 @@ namespace GarreBex.Tests
             }
         }
 
-        /// <summary>A5: table view and back, filter on and off, instrument filter, quick search, splitter reset, the View menu's panels.</summary>
+        /// <summary>Table view and back, filter on and off, instrument filter, quick search, splitter reset, the View menu's panels.</summary>
         [Fact]
         public void TableViewQuickSearchAndPanels()
         {
@@ -290,7 +290,7 @@ namespace GarreBex.Tests
             }
         }
         /// <summary>
-        /// A3, A4: an appliance dragged onto another room moves there and is saved at once; an archived appliance is
+        /// An appliance dragged onto another room moves there and is saved at once; an archived appliance is
         /// moved to the current data from the archived view and saved with Ctrl+S.
         /// </summary>
         [Fact]
@@ -324,7 +324,7 @@ namespace GarreBex.Tests
             }
         }
         /// <summary>
-        /// A7: comparing with the earlier measurement of an unlicensed appliance ends in ProVersionWarning (no key is
+        /// Comparing with the earlier measurement of an unlicensed appliance ends in ProVersionWarning (no key is
         /// valid); a function's status edited in its details shows in the status label; a function deleted from the
         /// results grid (confirmed) is gone from the database and the label shows the status of what remains.
         /// </summary>
@@ -376,7 +376,7 @@ namespace GarreBex.Tests
             }
         }
         /// <summary>
-        /// A10: sending with no appliance selected warns; Get results downloads from the stand-in instrument into the
+        /// Sending with no appliance selected warns; Get results downloads from the stand-in instrument into the
         /// tree; sending the downloaded appliance runs up to the licence step, where it stops (no key is valid).
         /// </summary>
         [Fact]
@@ -403,7 +403,7 @@ namespace GarreBex.Tests
                 form.Close();
             }
         }
-        /// <summary>A3: the Edit menu offers cut for the selected text of a value being edited in the appliance's details.</summary>
+        /// <summary>The Edit menu offers cut for the selected text of a value being edited in the appliance's details.</summary>
         [Fact]
         public void EditMenuOffersCutInTheDetails()
         {
