@@ -365,7 +365,7 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
                     // This keeps the digits that fit both the visual test mode and the polarity
                     // mode. If PolarityTest is absent, the visual test digits are used alone. At
                     // least one digit must remain, otherwise [0] throws.
-                    calculatedCode += getUnion(possibleDigits1, possibleDigits2)[0];
+                    calculatedCode += getIntersection(possibleDigits1, possibleDigits2)[0];
                     continue;
                 }
 
@@ -464,7 +464,7 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
                 {
                     digit1 = digitTable.Digit[0].@char.ToString();
                 }
-                calculatedCode += getUnion(possibleDigits, digit1);
+                calculatedCode += getIntersection(possibleDigits, digit1);
             }
             return calculatedCode;
         }
@@ -482,7 +482,7 @@ namespace GarreBex.InstrumentPlugins.PAT.TestDefinitions
         /// Returns the characters of s1 that also appear in s2, in s1's order. For example, "1234"
         /// with "42" gives "24". If either string is null or empty, the other one is returned.
         /// </summary>
-        private string getUnion(string s1, string s2)
+        private string getIntersection(string s1, string s2)
         {
             if (String.IsNullOrEmpty(s1))
             {
