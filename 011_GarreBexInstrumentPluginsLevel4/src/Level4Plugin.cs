@@ -103,7 +103,7 @@ namespace GarreBex.InstrumentPlugins.Level4
 			else
 			{
                 isMultiservicer = false;
-                rcdtCurrentTable = 33;
+                rcdtCurrentTable = RcdtProduct.T33;
 
 				earthBondIndexes.Clear();
 				earthBondIndexes.Add(1);
