@@ -121,16 +121,16 @@ namespace GarreBex.Main
                         
             _dataSet.Tables.Add(_dtable);
 
-            DataTable _dtable2 = new DataTable();
-            _dtable2.TableName = "Instrument";
-            _dtable2.Columns.Add("Id");
-            _dtable2.Columns.Add("Name");
-            _dtable2.Columns.Add("MIName");
-            _dtable2.Columns.Add("CalibrationDate");
-            _dtable2.Columns.Add("Serial");
-            _dtable2.Columns.Add("FwVersion");
+            DataTable _instrumentTable = new DataTable();
+            _instrumentTable.TableName = "Instrument";
+            _instrumentTable.Columns.Add("Id");
+            _instrumentTable.Columns.Add("Name");
+            _instrumentTable.Columns.Add("MIName");
+            _instrumentTable.Columns.Add("CalibrationDate");
+            _instrumentTable.Columns.Add("Serial");
+            _instrumentTable.Columns.Add("FwVersion");
 
-            _dataSet.Tables.Add(_dtable2);
+            _dataSet.Tables.Add(_instrumentTable);
 
             return _dataSet;
         }
