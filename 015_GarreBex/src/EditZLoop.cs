@@ -123,7 +123,7 @@ namespace GarreBex {
         }
         
         private void combo_Format(object sender, ListControlConvertEventArgs e) {
-            e.Value = (object)StoredValue.Format(e.Value.ToString(), System.Globalization.CultureInfo.CurrentCulture);
+            e.Value = StoredValue.Format(e.Value.ToString(), System.Globalization.CultureInfo.CurrentCulture);
         }
 
         public void BeginInit() {
