@@ -48,7 +48,7 @@ namespace GarreBex.InstrumentPlugins.Tests
         }
 
         /// <summary>
-        /// The Plugins folder the build fills beside the program: 015_GarreBex/bin/&lt;Configuration&gt;/Plugins, or
+        /// The Plugins folder the build fills beside the program: GarreBex/bin/&lt;Configuration&gt;/Plugins, or
         /// &lt;artifacts&gt;/bin/GarreBex/&lt;pivot&gt;/Plugins when the build writes to an artifacts folder.
         /// </summary>
         private static string buildPluginsFolder()
@@ -59,8 +59,8 @@ namespace GarreBex.InstrumentPlugins.Tests
                 return artifacts;
             for (DirectoryInfo dir = output; dir != null; dir = dir.Parent)
             {
-                if (Directory.Exists(Path.Combine(dir.FullName, "015_GarreBex")))
-                    return Path.Combine(dir.FullName, "015_GarreBex", "bin", output.Name, "Plugins");
+                if (Directory.Exists(Path.Combine(dir.FullName, "GarreBex")))
+                    return Path.Combine(dir.FullName, "GarreBex", "bin", output.Name, "Plugins");
             }
             return null;
         }

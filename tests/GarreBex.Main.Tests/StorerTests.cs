@@ -19,7 +19,7 @@ namespace GarreBex.Main.Tests
 
         /// <summary>
         /// Stores two downloaded appliances and stores them as the program would, then reads
-        /// them back through 016: placement, user, instrument, functions with their results;
+        /// them back through the business layer: placement, user, instrument, functions with their results;
         /// a duplicate is skipped; a function is appended to a stored appliance.
         /// </summary>
         [Fact]
