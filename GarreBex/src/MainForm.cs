@@ -1569,7 +1569,7 @@ namespace GarreBex
 
             try
             {
-                browserDataSet.DoDataSetCleanup(30);//Note Added 30 days to upcoming retest to prevent removeing of measurements when closing the program after retest notification
+                browserDataSet.DoDataSetCleanup(UpcomingRetests.DaysAhead);//Note Added 30 days to upcoming retest to prevent removeing of measurements when closing the program after retest notification
             }
             catch
             {
