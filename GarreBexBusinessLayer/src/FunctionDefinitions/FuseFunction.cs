@@ -701,12 +701,15 @@ namespace GarreBex.BusinessLayer.FunctionDefinitions
             {
                 try
                 {
-                    this.updateDataSource(property);
                     if (property.Equals("Current") || property.Equals("Time"))
                     {
                         this.updateDataSource("FuseType");
                         this.updateDataSource("Current");
                         this.updateDataSource("Time");
+                    }
+                    else
+                    {
+                        this.updateDataSource(property);
                     }
                 }
                 catch (Exception e)
