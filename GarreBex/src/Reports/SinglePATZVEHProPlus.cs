@@ -112,14 +112,15 @@ namespace GarreBex.Reports
                             // "de". The English image is used when the culture's file is missing. A
                             // culture name shorter than two characters throws, the catch below logs
                             // it, and the appliance is skipped.
-                            report1.BeginRenderEvent.Script = string.Format("Page1.Watermark.Image=Image.FromFile(\"images//Report//Pages//SinglePATZVEH//SinglePATZVEH_{0}.png\");", File.Exists(string.Format("images//Report//Pages//SinglePATZVEH//SinglePATZVEH_{0}.png", GarreBex.Main.RegistrySettings.GetCulture().Substring(0, 2))) ? GarreBex.Main.RegistrySettings.GetCulture().Substring(0, 2) : "en");
+                            string culture = GarreBex.Main.RegistrySettings.GetCulture().Substring(0, 2);
+                            report1.BeginRenderEvent.Script = string.Format("Page1.Watermark.Image=Image.FromFile(\"images//Report//Pages//SinglePATZVEH//SinglePATZVEH_{0}.png\");", File.Exists(string.Format("images//Report//Pages//SinglePATZVEH//SinglePATZVEH_{0}.png", culture)) ? culture : "en");
 
 
                             setLogos(report1, logoManager);
 
                             report2 = GetStimulsoftReportFile("images//Report//SinglePATZVEH2.mrt");
                             report2.GlobalizationManager = GlobalizedManager;
-                            report2.BeginRenderEvent.Script = string.Format("Page1.Watermark.Image=Image.FromFile(\"images//Report//Pages//SinglePATZVEH//SinglePATZVEH2_{0}.png\");", File.Exists(string.Format("images//Report//Pages//SinglePATZVEH//SinglePATZVEH2_{0}.png", GarreBex.Main.RegistrySettings.GetCulture().Substring(0, 2))) ? GarreBex.Main.RegistrySettings.GetCulture().Substring(0, 2) : "en");
+                            report2.BeginRenderEvent.Script = string.Format("Page1.Watermark.Image=Image.FromFile(\"images//Report//Pages//SinglePATZVEH//SinglePATZVEH2_{0}.png\");", File.Exists(string.Format("images//Report//Pages//SinglePATZVEH//SinglePATZVEH2_{0}.png", culture)) ? culture : "en");
 
                             report2.RegData("Data", appliances);
 
