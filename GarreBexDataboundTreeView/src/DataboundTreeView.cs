@@ -93,12 +93,12 @@ namespace GarreBex.DataboundTreeView
                                          System.Globalization.CultureInfo culture,
                                          object value, Type destinationType)
         {
-            // When the converter is asked to convert to a string, return the
+            // When the converter is asked to convert to a string, return the text of the
             // binding member's data source.
             if ((destinationType == typeof(string)) && (value is BindingMember))
             {
                 BindingMember member = (BindingMember)value;
-                return member.DataSource;
+                return base.ConvertTo(context, culture, member.DataSource, destinationType);
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Linq;
@@ -122,6 +123,8 @@ namespace GarreBex.DataboundTreeView.Tests
                 Assert.Equal(1, ((DataRowView)b.Projects.Current)["ProjectId"]);
                 Assert.Equal(new[] { drill }, b.Tree.SelectedNodes.ToArray());
                 Assert.Equal(1, b.Tree.SelectedLeafLevelNodeCount);
+                // the designer shows a level by the text of its data source
+                Assert.Equal(b.Appliances.ToString(), TypeDescriptor.GetConverter(b.Tree.LeafLevel).ConvertToString(b.Tree.LeafLevel));
 
                 // A changed name renames its node at once; other changes rebuild the tree.
                 b.Row("Appliances", 100)["ApplianceTag"] = "Hammer";
