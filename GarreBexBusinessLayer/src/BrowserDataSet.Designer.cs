@@ -770,8 +770,8 @@ namespace GarreBex.BusinessLayer {
                             == global::System.ComponentModel.ListChangedType.ItemChanged)) {
                     global::System.ComponentModel.BindingList<GarreBex.Util.NameValuePair> properties 
                                     = sender as global::System.ComponentModel.BindingList<GarreBex.Util.NameValuePair>;
-                    this.findPropertyRow(properties[e.OldIndex].Name).Value = 
-                                    properties[e.OldIndex].Value;
+                    this.findPropertyRow(properties[e.NewIndex].Name).Value = 
+                                    properties[e.NewIndex].Value;
                 }
             }
 
