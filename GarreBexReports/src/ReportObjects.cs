@@ -26,8 +26,8 @@ namespace GarreBex.Reports
         /// <param name="appliance"></param>
         public void Add(XAStiReportAppliance appliance)
         {
-            // This stores an XAStiReportAppliance in the same list as PAT appliances, so
-            // GetReportAppliance throws InvalidCastException at any index that holds one.
+            // An XAStiReportAppliance is a PATStiReportAppliance, so GetReportAppliance reads it
+            // back like the PAT appliances beside it.
             this.List.Add(appliance);
         }
 

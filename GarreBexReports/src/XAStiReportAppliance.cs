@@ -1,10 +1,16 @@
+using GarreBex.BusinessLayer;
+
 namespace GarreBex.Reports
 {
     /// <summary>
     /// A multiservicer (XA) appliance of a summary report, held in ApplianceReportCollection beside
-    /// PAT appliances. The first commit's code only names it; no report creates one.
+    /// PAT appliances and read back as one of them. The first commit's code only names it; no
+    /// report creates one.
     /// </summary>
-    public class XAStiReportAppliance
+    public class XAStiReportAppliance : PATStiReportAppliance
     {
+        public XAStiReportAppliance(BrowserDataSet.AppliancesRow applianceRow) : base(applianceRow)
+        {
+        }
     }
 }

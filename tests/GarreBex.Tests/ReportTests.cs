@@ -224,6 +224,16 @@ namespace GarreBex.Tests
             assertHolds(singleOutput(), "ApplianceTag: A-2", "IsFaultsFound = True");
         }
 
+        /// <summary>A multiservicer (XA) appliance held beside PAT appliances is read back as one of them.</summary>
+        [Fact]
+        public void XAApplianceIsReadBackBesideThePATAppliances()
+        {
+            ApplianceReportCollection collection = new ApplianceReportCollection();
+            collection.Add(new PATStiReportAppliance(appliances[0]));
+            collection.Add(new XAStiReportAppliance(appliances[1]));
+            Assert.Equal(appliances[1].ApplianceTag, collection.GetReportAppliance(1).ApplianceTag);
+        }
+
         [Fact]
         public void ReportSelectionMakesTheChosenReportAndOffersNoProReportForUnlicensedAppliances()
         {
