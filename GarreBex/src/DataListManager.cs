@@ -145,7 +145,7 @@ namespace GarreBex
 
 		protected virtual void bindData()
 		{
-			dataSet = DataListsDataSet.Create(dataListType.Name, plugin.GetParentPlugin());
+			dataSet = DataListsDataSet.Create(dataListType.Name, plugin != null ? plugin.GetParentPlugin() : null);
 
 			// Binding stays suspended while the data sources and tree levels are rewired. This
 			// also runs again after a receive to reload the lists.
