@@ -58,6 +58,11 @@ namespace GarreBex.Tests
                 Assert.Equal(7, shownSteps);
                 Assert.Equal(2, stored);
                 Assert.Equal(new[] { "KT-01|Kettle", "DR-02|Drill" }, TestDatabase.Filled().Appliances.Select(a => a.ApplianceTag + "|" + a.ApplianceName));
+
+                // a pair put in place among a downloaded appliance's own properties goes into its row
+                BrowserDataSet.AppliancesRow kettle = TestDatabase.Filled().Appliances.First();
+                kettle.ApplianceProperties[0] = new GarreBex.Util.NameValuePair("UniqueCode", "UniqueCode", "U-9");
+                Assert.Equal("U-9", kettle.GetAppliancePropertiesRows().Single(p => p.Name == "UniqueCode").Value);
             }
         }
 
@@ -154,6 +159,9 @@ namespace GarreBex.Tests
                 DataListsDataSet roomNames = lists("RoomNames");
                 Assert.Equal(new[] { "Group 1|CA6155" }, roomNames.DataListGroups.Select(g => g.Name + "|" + g.InstrumentName));
                 Assert.Equal(new[] { "Kitchen" }, roomNames.DataListItems.Select(i => i.Name));
+                // made without an instrument, the editor holds the lists of every instrument
+                using (DataListManager any = new DataListManager(DataListManagerMode.Select, DataListType.RoomNames))
+                    Assert.Single(Field<DataboundTreeView.DataboundTreeView>(any, "tree").Nodes);
             }
         }
 
