@@ -22,6 +22,8 @@ namespace GarreBex.Tests
             Environment.SetEnvironmentVariable("SQLSERVER_STANDIN_DIR", Path.Combine(Folder, "instance"));
             CreateDatabase.Program.Make("garrebex");
             TestResultCollectionCache.ClearCache();
+            // the plug-ins' properties are kept by the database's instrument ids: a new database starts them anew
+            typeof(SupportedAppliancePropertiesCache).TypeInitializer.Invoke(null, null);
             GarreBex.BusinessLayer.Properties.Settings.Default.ConnectionString = @"Data Source=.\GARLEVO;Initial Catalog=garrebex;Integrated Security=True";
         }
 
